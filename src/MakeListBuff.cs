@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds no members or behaviour.
+/// </summary>
+public class MakeListBuff
+{
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using SPACE_UTILS;
+using Stores;
+using DG.Tweening;
+using SimpleJSON;
+
+/// <summary>
+/// Serializable so Unity saves these fields and shows them in the inspector.
+/// </summary>
+[System.Serializable]
+public class RandomBehavior
+{
+    public BehaviorScript behaviorScript;
+    public int percento;
+    public WaveType waveType;
+}

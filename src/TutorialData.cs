@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public enum TutorialData
+{
+    UpgradeShip,
+    UnlockShip,
+    SelectNewShip,
+    EvolveShip,
+    Gacha,
+    DailyQuest,
+    Achievement,
+    Endless,
+    PilotTraining,
+    Booster,
+    BackToCampaign,
+    UnlockDrone,
+    UnlockHardMode,
+    /// <summary>
+    /// MAX equals 13, the count of steps above it, so add new steps before MAX.
+    /// </summary>
+    MAX
+}
