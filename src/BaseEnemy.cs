@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Stores;
 
 public class BaseEnemy : MonoBehaviour 
 {
@@ -122,7 +121,7 @@ public class BaseEnemy : MonoBehaviour
             Pooling.Instance.ReturnObject(explodeEffectName, Pooling.Instance.SpawnObject(explodeEffectName, myTransform.position, true, "Effects/"), 1.5f);
             GameController.Instance.RemoveEnemy(this, true);
 
-            QuestDataCollection.Instance.KilledEnemy(Stores.ENEMY_NAME.DIVER);
+            QuestDataCollection.Instance.KilledEnemy(ENEMY_NAME.DIVER);
         }
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -218,8 +217,8 @@ public class CheckLiveTime : MonoBehaviour
             {
                 // Needs max level 3 or more and gold strictly above the next level-up cost.
                 case TutorialData.UpgradeShip:
-                    int levelMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent();
-                    if (levelMaxCurrent >= 3 && GameData.Instance.dataKeeper.Gold > UIPlayerInfor.Instance.GetGoldForLevelUp())
+                    int levelMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent(false);
+                    if (levelMaxCurrent >= 3 && GameData.Instance.dataKeeper.Gold > UIPlayerInfor.Instance.GetGoldForLevelUp(0))
                     {
                         GameData.Instance.dataKeeper.ChangeTutorialQueue(TutorialData.UpgradeShip, true);
                         if (GameData.Instance.dataKeeper.GetTutorialQueue().Count == 1)
@@ -276,7 +275,7 @@ public class CheckLiveTime : MonoBehaviour
                     }
                     break;
                 case TutorialData.Gacha:
-                    int gachaMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent();
+                    int gachaMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent(false);
                     // Queued from max level 13 onward.
                     if (gachaMaxCurrent >= 13)
                     {
@@ -304,7 +303,7 @@ public class CheckLiveTime : MonoBehaviour
                             listFinishDaily.Add(GameData.Instance.questKeeper.listDailyQuest[j]);
                         }
                     }
-                    int dailyMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent();
+                    int dailyMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent(false);
                     if (dailyMaxCurrent >= 10 && listFinishDaily.Count > 0)
                     {
                         GameData.Instance.dataKeeper.ChangeTutorialQueue(TutorialData.DailyQuest, true);
@@ -327,7 +326,7 @@ public class CheckLiveTime : MonoBehaviour
                             listFinishAchie.Add(GameData.Instance.questKeeper.listAchievementsQuest[j]);
                         }
                     }
-                    int achieMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent();
+                    int achieMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent(false);
                     if (achieMaxCurrent >= 10 && listFinishAchie.Count > 0)
                     {
                         GameData.Instance.dataKeeper.ChangeTutorialQueue(TutorialData.Achievement, true);
@@ -365,7 +364,7 @@ public class CheckLiveTime : MonoBehaviour
                     }
                     break;
                 case TutorialData.Booster:
-                    int boosterMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent();
+                    int boosterMaxCurrent = GameData.Instance.dataKeeper.GetLevelMaxCurrent(false);
                     // Needs max level 7 or more and at least one gun, shield or overload booster.
                     if (boosterMaxCurrent >= 7)
                     {

@@ -53,7 +53,7 @@ public class CorsairRocket : Bullet
                     enem.TakeDamage(damage);
                 }
             }
-            GameObject explode = Pooling.Instance.SpawnBulletExplode(bullletExplodeName, myTransform.position);
+            Transform explode = Pooling.Instance.SpawnBulletExplode(bullletExplodeName, myTransform.position);
             Pooling.Instance.ReturnBulletExplode(explode, 1);
         }
         Pooling.Instance.ReturnBullet(this, 0);

@@ -94,7 +94,7 @@ public class CorvusClone : Flare
         else if (collision.tag.Equals("Enemy"))
         {
             BaseEnemy enemy = collision.GetComponent<BaseEnemy>();
-            GameObject explode = Pooling.Instance.SpawnFlareExplode(flareExplodeName, enemy.myTransform.position);
+            Transform explode = Pooling.Instance.SpawnFlareExplode(flareExplodeName, enemy.myTransform.position);
             Pooling.Instance.ReturnFlareExplode(explode, 1);
             enemy.TakeDamage(damage);
         }
@@ -239,7 +239,7 @@ public class CorvusClone : Flare
                 }
                 else
                 {
-                    GameObject explode = Pooling.Instance.SpawnFlareExplode(flareExplodeName, explodePos);
+                    Transform explode = Pooling.Instance.SpawnFlareExplode(flareExplodeName, explodePos);
                     Pooling.Instance.ReturnFlareExplode(explode, 1);
                 }
             }

@@ -16,7 +16,7 @@ public class CreateSelectShipDrone : CreateInstance<CreateSelectShipDrone>
 
         var rs = Resources.Load("UI/SelectShip_Drone/popup_select_ship_drone");
 
-        m_GameObject = Instantiate(rs) as GameObject;
+        m_GameObject = Object.Instantiate(rs) as GameObject;
 
         m_Transf = m_GameObject.transform;
 

@@ -9,11 +9,11 @@ public class CreateToastMessage : CreateInstance<CreateToastMessage>
         // no fade.
         if (m_GameObject != null)
         {
-            Destroy(m_GameObject);
+            Object.Destroy(m_GameObject);
         }
         var mainCanvas = GameObject.Find("UICanvas").transform;
         var gameObject = Resources.Load("UI/ToastMessage/ToastMessage");
-        m_GameObject = Instantiate(gameObject) as GameObject;
+        m_GameObject = Object.Instantiate(gameObject) as GameObject;
         m_Transf = m_GameObject.transform;
         // False keeps the prefab's local layout instead of its world position under the canvas.
         m_Transf.SetParent(mainCanvas, false);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Copying this struct copies only the collection references, so both copies share the same

@@ -164,7 +164,7 @@ public class Pooling : MonoBehaviour
         }
     }
 
-    public void ReturnObject(string name, GameObject obj, float delayTime)
+    public void ReturnObject(string name, GameObject obj, float delayTime = 0f)
     {
         // Zero or negative returns the object now. Delays use WaitForSecondsRealtime, so they
         // ignore Time.timeScale and still elapse while the game is paused.
@@ -273,7 +273,7 @@ public class Pooling : MonoBehaviour
 		return flareNew;
 	}
 
-	public void ReturnFlare(Flare flare, float delayTime)
+	public void ReturnFlare(Flare flare, float delayTime = 0f)
 	{
 		if (delayTime <= 0)
 		{
@@ -325,7 +325,7 @@ public class Pooling : MonoBehaviour
 		return flareExplodeNew;
 	}
 
-	public void ReturnFlareExplode(Transform flareExplode, float delayTime)
+	public void ReturnFlareExplode(Transform flareExplode, float delayTime = 0f)
 	{
 		if (delayTime <= 0)
 		{

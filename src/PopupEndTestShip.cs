@@ -1,5 +1,4 @@
 using UnityEngine;
-using DoozyUI;
 
 public class PopupEndTestShip : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine;
-using JsonFx.Json;
 using UnityEngine.UI;
 
 public class PopupReceivedGiftCodeController : MonoBehaviour

@@ -1,6 +1,4 @@
 using UnityEngine;
-using SPACE_UTILS;
-using Stores;
 using DG.Tweening;
 using SimpleJSON;
 

@@ -1014,7 +1014,7 @@ public class ShipController : MonoBehaviour {
     /// <summary>
     /// Values of 1 or more clear the slow; 0 holds the ship still.
     /// </summary>
-    public void SetSlow(float value) {
+    public void SetSlow(float value = 1) {
         if (value >= 1) {
             value = 1;
             beingSlowed = false;
@@ -1177,10 +1177,10 @@ public class ShipController : MonoBehaviour {
         droneController.gameObject.name = "MyDrone";
         if (Static.testMode) {
             droneController.InitDroneController(CurrentShip.ActiveShip, DRONE_NAME.Falcon, DRONE_NAME.Grosbeak);
-            droneController.SetupDrone(droneEvolve: 1, droneLevel: 1);
+            droneController.SetupDrone(evolve: 1, level: 1);
         } else if (GameController.Instance.isTestShip) {
             droneController.InitDroneController(CurrentShip.ActiveShip, UIPlayerInfor.Instance.CurrentTestDrone, DRONE_NAME.Empty);
-            droneController.SetupDrone(droneEvolve: 4, droneLevel: 60);
+            droneController.SetupDrone(evolve: 4, level: 60);
         } else {
             droneController.InitDroneController(CurrentShip.ActiveShip, GameData.Instance.dataKeeper.SelectedDrone(0), GameData.Instance.dataKeeper.SelectedDrone(1));
             droneController.SetupDrone();

@@ -1,4 +1,3 @@
-using Firebase.RemoteConfig;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;

@@ -47,6 +47,7 @@ public enum ITEM_NAME
 	NIGHTHAWK_PART 		    = 38,
 	HORNET_PART			    = 39,
 	NONE_ITEM				= 40,
+	NONE = 41,
 }
 
 
@@ -298,7 +299,9 @@ public enum MODE_PLAY
 	HOME,
 	CAMPAIGN,
 	ENDLESS,
-	HARD_CAMPAIGN
+	HARD_CAMPAIGN,
+	MODE_LEVEL_HARD,
+	MODE_LEVEL_NORMAL
 }
 
 public enum SCREEN_NAME

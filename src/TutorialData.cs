@@ -15,8 +15,9 @@ public enum TutorialData
     BackToCampaign,
     UnlockDrone,
     UnlockHardMode,
+    HomeTab,
     /// <summary>
-    /// MAX equals 13, the count of steps above it, so add new steps before MAX.
+    /// MAX equals 14, the count of steps above it, so add new steps before MAX.
     /// </summary>
     MAX
 }

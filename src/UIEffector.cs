@@ -33,7 +33,7 @@ public class UIEffector {
         seq.Append(txt.DOFade(0f, 0f).SetDelay(1f));
     }
 
-    public static void MoveUIEffect(GameObject obj, Vector3 pos, float time, UnityAction callBack) {
+    public static void MoveUIEffect(GameObject obj, Vector3 pos, float time, UnityAction callBack = null) {
         obj.transform.DOLocalMove(pos, time).OnComplete(() => {
             if (callBack != null) {
                 callBack();

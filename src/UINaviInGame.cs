@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Firebase.Messaging;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

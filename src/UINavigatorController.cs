@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Firebase;
 using Firebase.Analytics;
-using Firebase.Messaging;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LorleLin.VolcanoWar;
 
 public class UnlockProgConfig {
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AssetLoader : MonoBehaviour
+{
+    public static AssetLoader Instance;
+    public bool isLoaded;
+}

@@ -1,0 +1,6 @@
+public class BoosterData
+{
+    public int gunBoosterCount;
+    public int overloadBoosterCount;
+    public int shieldBoosterCount;
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class CreateCustomerSupport : CreateInstance<CreateCustomerSupport>
+{
+    public void Init()
+    {
+        throw new NotImplementedException();
+    }
+}

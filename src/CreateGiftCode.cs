@@ -1,0 +1,9 @@
+using System;
+
+public class CreateGiftCode : CreateInstance<CreateGiftCode>
+{
+    public void Init()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,4 @@
+public class CryoIce : Bullet
+{
+    public int scatterCount;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DropItem
+{
+    public string itemName;
+    public float itemDropRate;
+}

@@ -1,0 +1,7 @@
+public class EggBullet : Bullet
+{
+    public void SetUpBulletEgg(int minBullet, int maxBullet)
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,14 @@
+[System.Serializable]
+public class EnemySlot
+{
+    public int placeHolder;
+
+    public EnemySlot()
+    {
+    }
+
+    public void Copy(EnemySlot other)
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+public class EventAniCatcher : MonoBehaviour
+{
+    public Action CallBackDoAction1;
+}

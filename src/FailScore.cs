@@ -1,0 +1,6 @@
+public class FailScore
+{
+    public int level;
+    public int score;
+    public int lastUpdate;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FindAll : MonoBehaviour
+{
+    public static FindAll Instance;
+    public InventoryItem AllInventoryItem;
+}

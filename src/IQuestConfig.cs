@@ -1,0 +1,7 @@
+public class IQuestConfig
+{
+    public IQuestConfig(InventoryQuest inventoryQuest)
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemNameClickTooltip : MonoBehaviour
+{
+    public ITEM_NAME itemName;
+}

@@ -1,0 +1,10 @@
+public enum LanguageSetting
+{
+    English,
+    Vietnamese,
+    Russian,
+    Korean,
+    Japanese,
+    Spanish,
+    Portuguese
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MiniBossHitBox : MonoBehaviour
+{
+    public IHealth health;
+}

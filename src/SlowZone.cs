@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+public class SlowZone : MonoBehaviour
+{
+    public Action<object> ActShipCollision;
+}

@@ -1,0 +1,8 @@
+namespace SyncData.Base
+{
+    public enum RequestType
+    {
+        Load,
+        Save
+    }
+}

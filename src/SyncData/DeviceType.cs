@@ -1,0 +1,8 @@
+namespace SyncData
+{
+    public enum DeviceType
+    {
+        Android,
+        IOS
+    }
+}

@@ -1,0 +1,15 @@
+[System.Serializable]
+public class UIReward
+{
+    public ITEM_NAME itemReward;
+    public ITEM_TYPE itemType;
+    public int sumReward;
+    public int pClassicBox;
+    public int pRareBox;
+    public int pEpicBox;
+
+    public UIReward(ITEM_NAME itemReward, int sumReward)
+    {
+        throw new System.NotImplementedException();
+    }
+}

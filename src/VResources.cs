@@ -1,0 +1,7 @@
+public static class VResources
+{
+    public static T Load<T>(string path) where T : UnityEngine.Object
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,10 @@
+public enum WaveType
+{
+    Formation,
+    Free,
+    Meteor,
+    Stalk,
+    Elite,
+    MiniBoss,
+    Boss
+}
