@@ -25,7 +25,7 @@ public class UbhBaseShot : MonoBehaviour
         for (int i = 0; i < _BulletNum; i++)
         {
             dynamic bullet = pooling.SpawnBullet(_BulletName, "");
-            bullet.myTransform.position = transform.position;
+            ((Component)bullet).transform.position = transform.position;
             bullet.Setup((Vector2)(Quaternion.Euler(0, 0, (i - (_BulletNum - 1) / 2f) * _BetweenAngle) * aim), _BulletSpeed);
         }
         IsShooting = false;
