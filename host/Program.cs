@@ -19,6 +19,7 @@ public static class Program
         {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".spaceshooter-data"));
         }
+        GameServer.Server.Start();
         RegisterScenes();
         SceneManager.LoadScene(FirstScene);
         Engine.Run(1f);
@@ -46,14 +47,261 @@ public static class Program
     /// Scene name -> the game's root components that live in that scene.
     public static void RegisterScenes()
     {
-        Engine.RegisterScene(FirstScene, () => Spawn(typeof(StartingScene)));
-        Engine.RegisterScene("SceneHome", () => Spawn(typeof(UINavigatorController)));
-        Engine.RegisterScene("LevelMap", () => Spawn(typeof(UINavigatorController)));
+        Engine.RegisterScene(FirstScene, () =>
+        {
+            // The persistent objects that the boot path expects, then the start itself.
+            Spawn(typeof(Localization.LocalizationManager), typeof(UILocalization), typeof(SoundManager), typeof(OutGameSound),
+                typeof(GameData), typeof(EventDispatcher), typeof(AssetLoader), typeof(UIPlayerInfor), typeof(CheckLiveTime),
+                typeof(AnalyticsManager), typeof(AnalyticDataCollector), typeof(PopupManager), typeof(PopupManagerAbi),
+                typeof(NotificationManager), typeof(FaderScene), typeof(AdsManager), typeof(FBManager), typeof(Purchaser),
+                typeof(SyncDataManager), typeof(BMain), typeof(ToastMessage), typeof(TordeFen.CrossAdsManager), typeof(StartingScene));
+            // The two splash images that "inusesplash" (default 1) picks from: blank art.
+            SetField(UnityEngine.Object.FindObjectOfType<StartingScene>(), "bgImages", new[] { new Sprite(), new Sprite() });
+        });
+        Engine.RegisterScene("SceneHome", BuildHome);
+        Engine.RegisterScene("LevelMap", BuildHome);
         foreach (var play in new[] { "SceneIngame", "SceneHardMode", "SceneTestShip" })
         {
-            Engine.RegisterScene(play, () => Spawn(typeof(GameController), typeof(UINaviInGame)));
+            string scene = play;
+            Engine.RegisterScene(play, () =>
+            {
+                BuildPlay(typeof(GameController));
+                BuildPlayFlow(scene == "SceneHardMode", scene == "SceneTestShip");
+            });
         }
-        Engine.RegisterScene("SceneEndless", () => Spawn(typeof(EndlessController), typeof(UINaviInGame)));
+        Engine.RegisterScene("SceneEndless", () =>
+        {
+            BuildPlay(typeof(EndlessController));
+            BuildPlayFlow(false, false);
+        });
+    }
+
+    // A play scene: its controller, UI and sound, the main camera over the play area (whose half-extents are Static's
+    // bounds), the dummy target of homing shots, and the player's ship as ShipController finds it: effects under
+    // child 0, one ship model a SHIP_NAME under child 1 (named as the ship data names it, its guns above the hit box),
+    // the shield with its animation and three parts. The drone prefab gets its five drones and the power-up effect
+    // its three parts.
+    static void BuildPlay(Type controller)
+    {
+        Spawn(controller, typeof(UINaviInGame), typeof(InGameSound), typeof(DummyTarget));
+        var cam = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        cam.transform.position = new Vector3(0, 0, -10);
+        Static.MaxX = cam.orthographicSize * cam.aspect;
+        Static.MaxY = cam.orthographicSize;
+        Static.MinX = -Static.MaxX;
+        Static.MinY = -Static.MaxY;
+        UnityEngine.Object.FindObjectOfType<DummyTarget>().transform.position = new Vector3(0, 15);
+        var ship = new GameObject("PlayerShip") { tag = "Ship", layer = LayerMask.NameToLayer("Ship") };
+        ship.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        ship.AddComponent<Magnet>();
+        GameObject models = Kids(ship, 2)[1];
+        var ships = new System.Collections.Generic.List<BaseShip>();
+        foreach (SHIP_NAME name in Enum.GetValues(typeof(SHIP_NAME)))
+        {
+            Type kind = name == SHIP_NAME.FIZARD ? typeof(ShipFizard) : name == SHIP_NAME.PROXIMO ? typeof(ShipProximo)
+                : name == SHIP_NAME.CORVUS ? typeof(ShipCorvus) : name == SHIP_NAME.CRYO ? typeof(ShipCryo) : typeof(ShipCorsair);
+            GameObject model = Kids(models, 1, kind)[0];
+            model.name = GameData.Instance.ships["Ship" + ((int)name + 1).ToString("00")].shipName;
+            GameObject[] guns = Kids(model, 2);
+            guns[0].transform.localPosition = new Vector3(0, 1.2f);
+            guns[1].transform.localPosition = new Vector3(0, 1.8f);
+            BaseShip baseShip = model.GetComponent<BaseShip>();
+            SetField(baseShip, "mainGuns", new[] { guns[0].transform });
+            SetField(baseShip, "turretGuns", new[] { guns[1].transform });
+            if (baseShip is ShipCorvus)
+            {
+                SetField(baseShip, "cloneSpawnPositions", Kids(model, 4).Select(g => g.transform).ToArray());
+            }
+            ships.Add(baseShip);
+        }
+        GameObject shield = Kids(ship, 1, typeof(Animation))[0];
+        Kids(shield, 3);
+        var shipController = ship.AddComponent<ShipController>();
+        SetField(shipController, "listShips", ships);
+        SetField(shipController, "shipShield", shield);
+        SetField(UnityEngine.Object.FindObjectsOfType(controller)[0], "playerShip", shipController);
+
+        GameObject drones = Resources.Load<GameObject>("Prefabs/Drones/PlayerDrone");
+        if (Field<BaseDrone[]>(drones.GetComponent<DroneController>(), "drones").Length < 5)
+        {
+            GameObject[] kids = new[] { typeof(DroneFalcon), typeof(DroneGrosbeak), typeof(DroneKestrel), typeof(DroneNighthawk), typeof(DroneHornet) }
+                .Select(t => Kids(drones, 1, t)[0]).ToArray();
+            foreach (GameObject kid in kids)
+            {
+                Engine.Fill(kid);
+            }
+            SetField(drones.GetComponent<DroneController>(), "drones", kids.Select(k => k.GetComponent<BaseDrone>()).ToArray());
+        }
+        GameObject powerUp = Resources.Load<GameObject>("Prefabs/Effects/Fx_powerUp_Damage");
+        if (powerUp.transform.childCount == 0)
+        {
+            Kids(powerUp, 3, typeof(TrailRenderer));
+        }
+    }
+
+    // A play scene's flow and HUD: the scene's mode flags, the endless behaviour weights, WaveController, UIInGame,
+    // ItemUI, BGInGame, and UINaviInGame's popups with the children that their code reads by index.
+    static void BuildPlayFlow(bool hardMode, bool testShip)
+    {
+        Spawn(typeof(WaveController), typeof(UIInGame), typeof(ItemUI), typeof(BGInGame));
+        var gc = UnityEngine.Object.FindObjectOfType<GameController>();
+        gc.isHardMode = hardMode;
+        gc.isTestShip = testShip;
+        if (gc is EndlessController)
+        {
+            SetField(gc, "randomBehaviors", new[]
+            {
+                new RandomBehavior { behaviorScript = BehaviorScript.MixedBalance, percento = 40, waveType = WaveType.Formation },
+                new RandomBehavior { behaviorScript = BehaviorScript.MixedDiveFocus, percento = 15, waveType = WaveType.Formation },
+                new RandomBehavior { behaviorScript = BehaviorScript.StalkWave, percento = 15, waveType = WaveType.Stalk },
+                new RandomBehavior { behaviorScript = BehaviorScript.FreeWave, percento = 15, waveType = WaveType.Free },
+                new RandomBehavior { behaviorScript = BehaviorScript.AsteroidWave, percento = 15, waveType = WaveType.Meteor }
+            });
+        }
+        // The popups are roots of their own, filled before their parts are added, so that no field takes a part of
+        // another popup; their reward row is a prefab.
+        var ui = UnityEngine.Object.FindObjectOfType<UINaviInGame>();
+        var menu = Popup<PopupMenuInGame>(ui, "popupMenu");
+        var die = Popup<PopupDieCountDown>(ui, "popupDieCountDown");
+        var lose = Popup<PopupDefeat>(ui, "popupLose");
+        var over = Popup<PopupGameOverEndless>(ui, "popupGameOverEndless");
+        var victory = Popup<PopupVictory>(ui, "popupVictory");
+        Popup<QuestInGame>(ui, "popupQuestInGame");
+        SetField(die, "popupMenu", menu);
+        Engine.Fill(ui.gameObject);
+        Kids(Field<GameObject>(ui, "bar_power"), 5, typeof(Image), typeof(Animation));
+        foreach (string toggle in new[] { "tog_sound", "tog_music", "tog_control" })
+        {
+            Kids(Field<Toggle>(menu, toggle).gameObject, 3)[2].AddComponent<Text>();
+        }
+        Kids(Field<GameObject>(menu, "oneStar"), 3);
+        Kids(Field<GameObject>(menu, "twoStar"), 3);
+        foreach (GameObject row in Kids(Field<GameObject>(menu, "threeStar"), 3, typeof(Text)))
+        {
+            Kids(Kids(row, 2)[1], 1, typeof(Text));
+        }
+        Kids(Kids(Field<Button>(die, "btn_Revive").gameObject, 3)[0], 2)[1].AddComponent<Text>();
+        Kids(Field<Button>(die, "btn_ReviveAds").gameObject, 3);
+        GameObject selector = Field<GameObject>(die, "shipSelectorPrefab");
+        selector.AddComponent<Image>();
+        selector.AddComponent<Button>();
+        Kids(selector, 1, typeof(Image));
+        Kids(selector, 1);
+        Kids(selector, 1, typeof(Text));
+        Kids(Kids(Field<Button>(lose, "btnBooster").gameObject, 1)[0], 4);
+        Field<Button>(lose, "btnUpgrade").gameObject.AddComponent<BuffTooltip>();
+        GameObject[] received = Kids(Kids(Field<Transform>(lose, "popupReceivedBooster").gameObject, 1)[0], 3, typeof(Image));
+        Kids(received[2], 1, typeof(Image));
+        Field<Button>(over, "btnUpgrade").gameObject.AddComponent<BuffTooltip>();
+        Kids(Kids(Field<Button>(over, "btnDoubleGold").gameObject, 1)[0], 2);
+        GameObject reward = Resources.Load<GameObject>("Prefabs/UI/RewardVictory");
+        if (reward.transform.childCount < 3)
+        {
+            Kids(reward, 2, typeof(Image));
+        }
+        SetField(over, "prefabReward", reward);
+        SetField(victory, "prefabReward", reward);
+    }
+
+    // A popup as a root object of its own, set into the owner's field (a GameObject or the popup) and filled.
+    static T Popup<T>(Component owner, string field) where T : Component
+    {
+        var popup = new GameObject(field).AddComponent<T>();
+        bool asObject = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FieldType == typeof(GameObject);
+        SetField(owner, field, asObject ? (object)popup.gameObject : popup);
+        Engine.Fill(popup.gameObject);
+        return popup;
+    }
+
+    // The main menu: UINavigatorController with the parts of its scene that its code finds by child index, and its
+    // tab bar (one tab a TAB_TYPE: icon, selection mark, lock overlay... as children, and a twin in listTab2Tut).
+    static void BuildHome()
+    {
+        var nav = new GameObject("UINavigatorController").AddComponent<UINavigatorController>();
+        Engine.Fill(nav.gameObject);
+        nav.transform.GetChild(0).gameObject.AddComponent<BuffTooltip>();
+        Field<Button>(nav, "btnBack").transform.SetParent(Kids(nav.gameObject, 1)[0].transform, false);
+        Kids(nav.g_tab_level_map, 3, typeof(BuffTooltip));
+        Kids(nav.img_ava.gameObject, 2, typeof(Image));
+        foreach (var group in Kids(nav.g_tabs_quest, 2))
+        {
+            Kids(group, 2);
+        }
+        foreach (string effect in new[] { "effectGold1", "effectGold2", "effectCrystal1", "effectCrystal2" })
+        {
+            Kids(Field<GameObject>(nav, effect), 1, typeof(Animation));
+        }
+        var types = new[] { TAB_TYPE.TAB_SHOP, TAB_TYPE.TAB_UPGRADE, TAB_TYPE.TAB_PLAY, TAB_TYPE.TAB_QUEST, TAB_TYPE.TAB_GACHA };
+        Kids(Field<GameObject>(nav, "listTab2Tut"), types.Length);
+        var tabs = Kids(nav.listViewTab, types.Length, typeof(Image), typeof(Button), typeof(ButtonPressed)).Select(t => t.GetComponent<Button>()).ToList();
+        for (int i = 0; i < tabs.Count; i++)
+        {
+            Kids(tabs[i].gameObject, 4, typeof(Image));
+            tabs[i].GetComponent<ButtonPressed>().tabType = types[i];
+        }
+        SetField(nav, "listTabs", tabs);
+        SetField(nav, "btnTabShop", tabs[0]);
+        SetField(nav, "btnTabGacha", tabs[4]);
+        BuildHomeScreens(nav);
+    }
+
+    // What the home's screens hold besides their filled fields: the canvas that popups go under, the tooltip prefab,
+    // the coin effects' own animations; in the layer prefabs (cached, so done once) the endless button's hold area,
+    // the settings' on/off children and the profile's ship cards (icon with level text and evolve slots).
+    static void BuildHomeScreens(UINavigatorController nav)
+    {
+        new GameObject("UICanvas");
+        nav.prefabToolTip.SetActive(false);
+        nav.prefabToolTip.AddComponent<Tooltip>();
+        Engine.Fill(nav.prefabToolTip);
+        Field<GameObject>(nav, "effectGold2").AddComponent<Animation>();
+        Field<GameObject>(nav, "effectCrystal2").AddComponent<Animation>();
+        var home = Resources.Load<GameObject>("Layers/UIHomeController").GetComponent<UIHomeController>();
+        if (Field<Button>(home, "btnEndless").GetComponent<BuffTooltip>() != null)
+        {
+            return;
+        }
+        Field<Button>(home, "btnEndless").gameObject.AddComponent<BuffTooltip>();
+        Field<Tooltip>(home, "toolTip").gameObject.SetActive(false);
+        var settings = Resources.Load<GameObject>("Layers/UISettingController").GetComponent<UISettingController>();
+        foreach (string button in new[] { "btSound", "btMusic", "btControl" })
+        {
+            Kids(Field<GameObject>(settings, button), 2);
+        }
+        var ships = Field<Transform>(Resources.Load<GameObject>("Layers/PopupUserInfor").GetComponent<PopupUserInfor>(), "listShips");
+        for (int id = 0; id < UIConfig.Instance.GetUpgradeConfig().GetSumShip(); id++)
+        {
+            GameObject card = Kids(Kids(ships.gameObject, 1)[0], 2, typeof(Image))[0];
+            Kids(card, 1, typeof(Text));
+            foreach (GameObject slot in Kids(Kids(card, 1)[0], UIConfig.Instance.GetUpgradeConfig().GetShipConfig(id).max_evolve + 1))
+            {
+                Kids(slot, 1);
+            }
+        }
+    }
+
+    static GameObject[] Kids(GameObject parent, int count, params Type[] types)
+    {
+        return Enumerable.Range(0, count).Select(i =>
+        {
+            var child = new GameObject(parent.name + i);
+            child.transform.SetParent(parent.transform, false);
+            foreach (var type in types)
+            {
+                child.AddComponent(type);
+            }
+            return child;
+        }).ToArray();
+    }
+
+    static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     static void Spawn(params Type[] types)

@@ -55,6 +55,7 @@ public class BaseEnemy : MonoBehaviour
     protected virtual void Awake()
     {
         mytransform = transform;
+        health = new EnemyHealth();
 
         // Sits 1.5 units below Static.MinY so a floating enemy is fully past the bottom edge
         // before it is removed.

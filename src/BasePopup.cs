@@ -1,20 +1,22 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// A popup made by PopupManagerAbi; Show opens it, Hide closes it. Nothing is drawn, so overlay
+/// (the dark backdrop) changes nothing here.
+/// </summary>
 public class BasePopup : MonoBehaviour
 {
     public virtual void Awake()
     {
-        throw new NotImplementedException();
     }
 
     public void Show(object data = null, bool overlay = true)
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(true);
     }
 
     public void Hide()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(false);
     }
 }

@@ -2,13 +2,15 @@ using System.Collections.Generic;
 
 public class BoostConfig
 {
+    private InventBooster _inventBooster;
+
     public BoostConfig(InventBooster inventBooster)
     {
-        throw new System.NotImplementedException();
+        _inventBooster = inventBooster;
     }
 
     public List<BoosterConfig> GetListBooster()
     {
-        throw new System.NotImplementedException();
+        return _inventBooster.listBooster;
     }
 }

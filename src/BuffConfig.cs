@@ -1,12 +1,15 @@
 public class BuffConfig
 {
+    private InventBuff _inventBuff;
+
     public BuffConfig(InventBuff inventBuff)
     {
-        throw new System.NotImplementedException();
+        _inventBuff = inventBuff;
     }
 
+    // Null when the item is not a buff.
     public BuffItem GetConfig(ITEM_NAME itemName)
     {
-        throw new System.NotImplementedException();
+        return _inventBuff.listBuffItem.Find(b => b.itemName == itemName);
     }
 }

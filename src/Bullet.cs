@@ -1,39 +1,73 @@
 using UnityEngine;
 
+/// <summary>
+/// Pooled bullet that flies straight along its direction, back to the pool when it hits or leaves
+/// the screen.
+/// </summary>
 public class Bullet : MonoBehaviour
 {
     public float damage;
     public bool inPool;
     protected Vector3 direction;
-    protected string bullletExplodeName;
+    [SerializeField]
+    protected string bullletExplodeName = "BulletExplode";
+    protected float moveSpeed;
+    private bool floating;
+    private float floatSpeed;
 
     public Transform myTransform
     {
-        get { throw new System.NotImplementedException(); }
+        get { return transform; }
+    }
+
+    // Prefab setting: the collider is a trigger.
+    protected virtual void Awake()
+    {
+        Collider2D col = GetComponent<Collider2D>();
+        if (col != null)
+        {
+            col.isTrigger = true;
+        }
     }
 
     protected virtual void FixedUpdate()
     {
-        throw new System.NotImplementedException();
+        Vector3 tempPos = myTransform.position;
+        tempPos += direction * moveSpeed * Time.fixedDeltaTime;
+        // A floating bullet also drifts down with the wave it was shot from.
+        if (floating)
+        {
+            tempPos += Vector3.down * floatSpeed * Time.fixedDeltaTime;
+        }
+        myTransform.position = tempPos;
+        if (Mathf.Abs(tempPos.x) > Static.MaxX + 1f || Mathf.Abs(tempPos.y) > Static.MaxY + 1f)
+        {
+            Pooling.Instance.ReturnBullet(this, 0);
+        }
     }
 
     public virtual void Setup(Vector2 dir, float speed)
     {
-        throw new System.NotImplementedException();
+        direction = dir;
+        moveSpeed = speed;
+        floating = false;
     }
 
     public virtual void Setup(Vector2 dir, float speed, float damage, params object[] args)
     {
-        throw new System.NotImplementedException();
+        Setup(dir, speed);
+        this.damage = damage;
     }
 
     public virtual void HitEnemy(BaseEnemy enemy = null)
     {
-        throw new System.NotImplementedException();
+        Pooling.Instance.ReturnBulletExplode(Pooling.Instance.SpawnBulletExplode(bullletExplodeName, myTransform.position), 1);
+        Pooling.Instance.ReturnBullet(this, 0);
     }
 
     public void Floating(bool floating, float speed)
     {
-        throw new System.NotImplementedException();
+        this.floating = floating;
+        floatSpeed = speed;
     }
 }

@@ -1,24 +1,58 @@
 using UnityEngine;
 
+/// <summary>
+/// Shuriken orbiting a Corvus ship. The first enemy it touches takes its damage; it then hides
+/// until the ship's turret launches it again.
+/// </summary>
 public class CorvusShuriken : MonoBehaviour
 {
+    private float damage;
+    private ShipCorvus ship;
+
     public Transform myTransform
     {
-        get { throw new System.NotImplementedException(); }
+        get { return transform; }
+    }
+
+    // Prefab setting: the collider is a trigger.
+    void Awake()
+    {
+        Collider2D col = GetComponent<Collider2D>();
+        if (col != null)
+        {
+            col.isTrigger = true;
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.tag.Equals("Enemy"))
+        {
+            BaseEnemy enemy = collision.GetComponent<BaseEnemy>();
+            if (enemy != null && enemy.inScreen)
+            {
+                enemy.TakeDamage(damage);
+                HitEnemy(enemy);
+            }
+        }
     }
 
     public void Setup(Vector2 dir, float speed, float damage, bool flying)
     {
-        throw new System.NotImplementedException();
+        this.damage = damage;
     }
 
     public void Shoot(ShipCorvus ship)
     {
-        throw new System.NotImplementedException();
+        this.ship = ship;
     }
 
     public void HitEnemy(BaseEnemy enemy)
     {
-        throw new System.NotImplementedException();
+        gameObject.SetActive(false);
+        if (enemy != null)
+        {
+            ship.ShurikenHitEnemy();
+        }
     }
 }

@@ -1,9 +1,12 @@
-using System;
+using UnityEngine;
 
 public class CreateLoading : CreateInstance<CreateLoading>
 {
     public void Close()
     {
-        throw new NotImplementedException();
+        if (m_GameObject != null)
+        {
+            Object.Destroy(m_GameObject);
+        }
     }
 }

@@ -1849,6 +1849,11 @@ public class DataKeeper
 
         return trackingData.countSendGiftCode;
     }
+    public void CountSendGiftCode() {
+
+        trackingData.countSendGiftCode++;
+        SaveTrackingData();
+    }
     public string GetListGiftCodeReceved() {
 
         return trackingData.listGiftCodeReceved;

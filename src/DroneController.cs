@@ -62,8 +62,8 @@ public class DroneController : MonoBehaviour
     }
     
     /// <summary>
-    /// Reads each drone's saved evolve and level; a drone with no saved record falls back to evolve
-    /// 1, level 1.
+    /// Reads each drone's saved evolve (0-based, while drones count evolves from 1) and level; a drone
+    /// with no saved record falls back to evolve 1, level 1.
     /// </summary>
     public void SetupDrone()
     {
@@ -72,7 +72,7 @@ public class DroneController : MonoBehaviour
             DroneI drone = GameData.Instance.dataKeeper.GetDroneI(drones[i].DroneName);
             if (drone != null)
             {
-                drones[i].SetupDrone(drone.evolve, drone.level);
+                drones[i].SetupDrone(drone.evolve + 1, drone.level);
             }
             else
             {

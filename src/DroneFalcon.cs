@@ -17,6 +17,12 @@ public class DroneFalcon : BaseDrone
     /// </summary>
     private int normalShotCount = 3;
 
+    public DroneFalcon()
+    {
+        droneName = DRONE_NAME.Falcon;
+        bulletName = "FalconBullet";
+    }
+
     protected override void Start()
     {
         base.Start();

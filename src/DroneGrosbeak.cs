@@ -17,6 +17,12 @@ public class DroneGrosbeak : BaseDrone
 
     private float rotateSpeed = 180;
 
+    public DroneGrosbeak()
+    {
+        droneName = DRONE_NAME.Grosbeak;
+        bulletName = "GrosbeakMissile";
+    }
+
     protected override void Start()
     {
         base.Start();

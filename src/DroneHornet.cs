@@ -41,6 +41,12 @@ public class DroneHornet : BaseDrone
 
     private Transform target;
 
+    public DroneHornet()
+    {
+        droneName = DRONE_NAME.Hornet;
+        droneExplodeName = "HornetExplode";
+    }
+
     protected override void Start()
     {
         base.Start();

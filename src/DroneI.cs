@@ -11,6 +11,9 @@ public class DroneI
 
     public DroneI(DRONE_NAME droneName)
     {
-        throw new System.NotImplementedException();
+        this.droneName = droneName;
+        this.level = 1;
+        this.evolve = 0;
+        this.power = (int)Formula.GetDronePower(level, evolve, GameData.Instance.drones[droneName].rarityMod);
     }
 }

@@ -18,6 +18,10 @@ public class DroneKestrel : BaseDrone {
 	int normalShotCount = 3;
 	int laserShotCount = 1;
 
+	public DroneKestrel() {
+		droneName = DRONE_NAME.Kestrel;
+	}
+
 	protected override void Start() {
 		base.Start();
 		// Bounds sit 0.2 inside the play area and are mirrored, so InScreen accepts x in [minX,

@@ -16,6 +16,11 @@ public class DroneNighthawk : BaseDrone {
 	int normalShotCount = 3;
 	int hitableCount = 1;
 
+	public DroneNighthawk() {
+		droneName = DRONE_NAME.Nighthawk;
+		bulletName = "NighthawkRailGunBullet";
+	}
+
 	protected override void Start() {
 		base.Start();
 		// The pooled muzzle effect is parented to the gun so it follows the drone.

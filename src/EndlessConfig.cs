@@ -1,12 +1,14 @@
 public class EndlessConfig
 {
+    private InventEndlessReward _inventEndlessReward;
+
     public EndlessConfig(InventEndlessReward inventEndlessReward)
     {
-        throw new System.NotImplementedException();
+        _inventEndlessReward = inventEndlessReward;
     }
 
     public EndlessReward GetReward(int index)
     {
-        throw new System.NotImplementedException();
+        return _inventEndlessReward.listEndlessReward[index];
     }
 }

@@ -168,6 +168,7 @@ public class EndlessController : GameController
         }
         
         this.PlayerShip.CurrentShip.PlayFlyinAnimation();
+        this.PlayerShip.StartCoroutine(this.PlayerShip.FlyInDone(1f));
         InGameSound.Instance.PlayShipEngine(1, true);
         InGameSound.Instance.PlayAmbienceWind();
         InGameSound.Instance.PlaySoundTrack();
@@ -227,6 +228,7 @@ public class EndlessController : GameController
         }
 
         this.PlayerShip.CurrentShip.PlayFlyinAnimation();
+        this.PlayerShip.StartCoroutine(this.PlayerShip.FlyInDone(1f));
         InGameSound.Instance.PlayShipEngine(1, true);
         InGameSound.Instance.PlayAmbienceWind();
         InGameSound.Instance.PlaySoundTrack();
@@ -873,9 +875,7 @@ public class EndlessController : GameController
 
     public override void GameLose()
     {
-        float delayTime = 0.5f;
-
-        UINaviInGame.Instance.ShowPopupDieCownDown(delayTime);
+        UINaviInGame.Instance.ShowPopupDieCownDown(1f);
     }
 
     protected override IEnumerator WaveTimer()

@@ -1,9 +1,9 @@
 public class EndlessRewardTracking
 {
     /// <summary>
-    /// The rewards array is never allocated here, so it stays null until assigned.
+    /// One mark for each of the six endless milestones; a new save starts with none received.
     /// </summary>
-    public int[] rewards;
+    public int[] rewards = new int[6];
     public int receivedRewardTime;
 
     public EndlessRewardTracking()

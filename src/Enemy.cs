@@ -9,8 +9,16 @@ public class Enemy
     public List<BehaviorType> behaviors;
     public bool developing;
 
+    public Enemy()
+    {
+    }
+
     public Enemy(Enemy other)
     {
-        throw new System.NotImplementedException();
+        enemyName = other.enemyName;
+        enemyType = other.enemyType;
+        baseHP = other.baseHP;
+        behaviors = new List<BehaviorType>(other.behaviors);
+        developing = other.developing;
     }
 }

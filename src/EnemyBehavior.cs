@@ -6,21 +6,19 @@ public class EnemyBehavior : MonoBehaviour
 
     protected virtual void Start()
     {
-        throw new System.NotImplementedException();
     }
 
     protected virtual void OnEnable()
     {
-        throw new System.NotImplementedException();
+        baseEnemy = GetComponent<BaseEnemy>();
     }
 
     public virtual bool isFree()
     {
-        throw new System.NotImplementedException();
+        return true;
     }
 
     public virtual void Action(params object[] args)
     {
-        throw new System.NotImplementedException();
     }
 }

@@ -9,6 +9,6 @@ public class EnemySlot
 
     public void Copy(EnemySlot other)
     {
-        throw new System.NotImplementedException();
+        placeHolder = other.placeHolder;
     }
 }

@@ -5,11 +5,11 @@ public static class EventDispatcherExtension
 {
     public static void RegisterListener(this MonoBehaviour listener, EventID eventID, Action<object> callback)
     {
-        throw new NotImplementedException();
+        EventDispatcher.Instance.RegisterListener(eventID, callback);
     }
 
     public static void PostEvent(this MonoBehaviour sender, EventID eventID, object param = null)
     {
-        throw new NotImplementedException();
+        EventDispatcher.Instance.PostEvent(eventID, param);
     }
 }

@@ -1,19 +1,81 @@
+using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// Homing missile: turns toward its target at rotateSpeed degrees a second and passes through
+/// `piercing` enemies before it is spent.
+/// </summary>
 public class FizardMissile : Bullet
 {
+    private Transform target;
+    private float rotateSpeed = 180f;
+    private int piercing;
+    private bool flying;
+
+    protected override void FixedUpdate()
+    {
+        if (!flying)
+        {
+            return;
+        }
+        if (target != null && target.gameObject.activeInHierarchy)
+        {
+            direction = TurnToward(direction, target.position - myTransform.position, rotateSpeed * Time.fixedDeltaTime);
+        }
+        Static.LookAtDirection2DMinus90(myTransform, myTransform.position + direction);
+        base.FixedUpdate();
+    }
+
+    /// <summary>
+    /// Turns dir toward `to` by at most maxAngle degrees.
+    /// </summary>
+    public static Vector3 TurnToward(Vector3 dir, Vector3 to, float maxAngle)
+    {
+        to = ((Vector2)to).normalized;
+        if (Vector2.Angle(dir, to) <= maxAngle)
+        {
+            return to;
+        }
+        float a = maxAngle * Mathf.Deg2Rad * (dir.x * to.y - dir.y * to.x > 0 ? 1 : -1);
+        float cos = Mathf.Cos(a), sin = Mathf.Sin(a);
+        return new Vector3(dir.x * cos - dir.y * sin, dir.x * sin + dir.y * cos, 0f);
+    }
+
     public void SetRotateSpeed(float rotateSpeed)
     {
-        throw new System.NotImplementedException();
+        this.rotateSpeed = rotateSpeed;
     }
 
     public void SetPiercing(int piercing)
     {
-        throw new System.NotImplementedException();
+        this.piercing = piercing;
     }
 
     public void Shoot(Transform target, Vector3 direction, float delay, bool followShip)
     {
-        throw new System.NotImplementedException();
+        this.target = target;
+        this.direction = direction.normalized;
+        flying = false;
+        StartCoroutine(Launch(delay));
+    }
+
+    IEnumerator Launch(float delay)
+    {
+        if (delay > 0)
+        {
+            yield return new WaitForSeconds(delay);
+        }
+        flying = true;
+    }
+
+    public override void HitEnemy(BaseEnemy enemy = null)
+    {
+        if (enemy != null && piercing > 0)
+        {
+            piercing--;
+            return;
+        }
+        flying = false;
+        base.HitEnemy(enemy);
     }
 }

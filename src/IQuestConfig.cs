@@ -1,7 +1,9 @@
 public class IQuestConfig
 {
+    private InventoryQuest _inventoryQuest;
+
     public IQuestConfig(InventoryQuest inventoryQuest)
     {
-        throw new System.NotImplementedException();
+        _inventoryQuest = inventoryQuest;
     }
 }

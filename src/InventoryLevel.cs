@@ -2,4 +2,5 @@ using UnityEngine;
 
 public class InventoryLevel : ScriptableObject
 {
+    public int levelCount;
 }

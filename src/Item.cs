@@ -1,17 +1,51 @@
 using UnityEngine;
 
+/// <summary>
+/// Dropped power-up: drifts down the screen and takes effect when it touches the ship, then goes
+/// back to the pool.
+/// </summary>
 public class Item : MonoBehaviour
 {
     protected Transform myTransform;
     protected ShipController shipController;
+    [SerializeField]
+    private float fallSpeed = 1.5f;
+
+    // Prefab setting: the collider is a trigger.
+    void Awake()
+    {
+        Collider2D col = GetComponent<Collider2D>();
+        if (col != null)
+        {
+            col.isTrigger = true;
+        }
+    }
 
     protected virtual void Start()
     {
-        throw new System.NotImplementedException();
+        myTransform = transform;
+        shipController = GameController.Instance.PlayerShip;
+    }
+
+    void FixedUpdate()
+    {
+        myTransform.position += Vector3.down * fallSpeed * Time.fixedDeltaTime;
+        if (myTransform.position.y < Static.MinY - 1f)
+        {
+            Pooling.Instance.ReturnObject(gameObject.name, gameObject);
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.tag.Equals("Ship"))
+        {
+            ItemEffect();
+        }
     }
 
     protected virtual void ItemEffect()
     {
-        throw new System.NotImplementedException();
+        Pooling.Instance.ReturnObject(gameObject.name, gameObject);
     }
 }

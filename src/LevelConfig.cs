@@ -1,12 +1,14 @@
 public class LevelConfig
 {
+    private InventoryLevel _inventoryLevel;
+
     public LevelConfig(InventoryLevel inventoryLevel)
     {
-        throw new System.NotImplementedException();
+        _inventoryLevel = inventoryLevel;
     }
 
     public int GetLevelCount()
     {
-        throw new System.NotImplementedException();
+        return _inventoryLevel.levelCount;
     }
 }

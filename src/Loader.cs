@@ -9,6 +9,6 @@ public class Loader : TordeFen.SingletonPopup<Loader> {
 	{
 		// The text is set first, so the popup opens with the new message.
 		this.message.text = message;
-		Show(null,overlay);
+		base.Show(null,overlay);
 	}
 }

@@ -1,36 +1,37 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class LootBoxConfig
 {
+    private InventoryLootBox _inventoryLootBox;
+
     public LootBoxConfig(InventoryLootBox inventoryLootBox)
     {
-        throw new NotImplementedException();
+        _inventoryLootBox = inventoryLootBox;
     }
 
     public InventoryLootBox GetInventoryLootBox()
     {
-        throw new NotImplementedException();
+        return _inventoryLootBox;
     }
 
     public List<UIReward> GetLootBoxCommon()
     {
-        throw new NotImplementedException();
+        return _inventoryLootBox.listCommondReward;
     }
 
     public List<UIReward> GetLootBoxRare()
     {
-        throw new NotImplementedException();
+        return _inventoryLootBox.listRareReward;
     }
 
     public List<UIReward> GetLootBoxEpic()
     {
-        throw new NotImplementedException();
+        return _inventoryLootBox.listEpic;
     }
 
     public Sprite GetBGReward(ITEM_NAME itemName)
     {
-        throw new NotImplementedException();
+        return UIConfig.Instance.GetItemConfig().GetSpriteBgItem(itemName);
     }
 }

@@ -469,7 +469,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                     }
                 }
 
-                int indexProximo = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusRare * 100);
+                int indexProximo = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusEpic * 100);
                 if (curBoxType.Equals(BOX_TYPE.PROXIMO_BOX))
                 {
                     for (int index = 0; index < indexProximo; index++)
@@ -612,7 +612,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
             else
             {
                 // Recurses until a draw holds this box's focus piece, so it ends only if
-                // (int)(percentFocusRare * 100) is at least 1. The classic box has no focus piece,
+                // the box's focus percent times 100 is at least 1. The classic box has no focus piece,
                 // which is why callers pass must_exist only for other boxes. The retry passes
                 // isTest false, so a forced draw during a roll test is not tallied.
                 GenerateListRewardOpenBox(sumBox, false, true);

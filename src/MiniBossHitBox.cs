@@ -1,6 +1,3 @@
-using UnityEngine;
-
-public class MiniBossHitBox : MonoBehaviour
+public class MiniBossHitBox : BossHitBox
 {
-    public IHealth health;
 }

@@ -366,7 +366,7 @@ public class MobBehavior : MonoBehaviour
         }
     }
 
-    protected virtual void BossDie()
+    public virtual void BossDie()
     {
         foreach (UbhBaseShot gun in guns.Values)
         {

@@ -10,11 +10,13 @@ public class MobBehaviorDifficult
 
     public MobBehaviorDifficult(MobBehaviorDifficult other)
     {
-        throw new System.NotImplementedException();
+        difficulty = other.difficulty;
+        bulletSpeed = other.bulletSpeed;
     }
 
+    // Takes the stats between the two table entries around this difficulty.
     public void CalculateDifficult(MobBehaviorDifficult lower, MobBehaviorDifficult upper, int enemyCount)
     {
-        throw new System.NotImplementedException();
+        bulletSpeed = Static.DifficultStatCalculate(difficulty, lower.difficulty, upper.difficulty, lower.bulletSpeed, upper.bulletSpeed);
     }
 }

@@ -1,3 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The daily quests' progress, opened from the defeat and endless game-over popups.
+/// </summary>
 public class PopupQuestProgress : SingletonLayer<PopupQuestProgress>
 {
+    [SerializeField] private Text txtProgress;
+
+    void OnEnable()
+    {
+        txtProgress.text = string.Join("\n", GameData.Instance.questKeeper.listDailyQuest.ConvertAll(GameData.Instance.questKeeper.GetProgressText));
+    }
+
+    public void Close_OnClick()
+    {
+        LayerManager.instance.RemoveLayer<PopupQuestProgress>();
+    }
 }

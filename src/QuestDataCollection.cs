@@ -1,69 +1,86 @@
+/// <summary>
+/// Turns the game's events into progress of the quests of the same name in GameData.questKeeper.
+/// </summary>
 public class QuestDataCollection
 {
-    public static QuestDataCollection Instance;
+    public static QuestDataCollection Instance = new QuestDataCollection();
+
+    private QuestKeeper keeper
+    {
+        get { return GameData.Instance.questKeeper; }
+    }
 
     public void KilledEnemy(ENEMY_NAME enemyName)
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_KILLER.ANY_ENEMY.ToString(), 1);
+        keeper.AddProgress(QUEST_KILLER.ANY_ENEMY_ACHIEVEMENTS.ToString(), 1);
     }
 
     public void KillMiniBoss()
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_BOSS.KILLER_MINIBOSS.ToString(), 1);
     }
 
     public void PassWaveEndlessMode()
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_DIVERSITY.PASS_WAVE_X_ENDLESS.ToString(), 1);
     }
 
+    /// <summary>
+    /// The achievement keeps the best run's count of waves passed.
+    /// </summary>
     public void PassWaveXEndlessAchievements(int wavePassed)
     {
-        throw new System.NotImplementedException();
+        IQuest quest = keeper.GetQuest(QUEST_DIVERSITY.PASS_WAVE_X_ENDLESS_ACHIEVEMENTS.ToString());
+        if (quest != null && wavePassed > quest.progress)
+        {
+            keeper.SetProgress(quest, wavePassed);
+        }
     }
 
     public void CollectPowerUp()
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_ITEM.POWER_UP_COLLECTED.ToString(), 1);
     }
 
+    // No quest of the table counts shield time or revives.
     public void EnableShield()
     {
-        throw new System.NotImplementedException();
     }
 
     public void DisableShield()
     {
-        throw new System.NotImplementedException();
-    }
-
-    public void UseBoosterAchivements()
-    {
-        throw new System.NotImplementedException();
     }
 
     public void UseRevive()
     {
-        throw new System.NotImplementedException();
     }
 
+    public void UseBoosterAchivements()
+    {
+        keeper.AddProgress(QUEST_SPEND.USE_BOOSTER_ACHIEVEMENTS.ToString(), 1);
+    }
+
+    /// <summary>
+    /// An evolve counts as an upgrade, as a ship or drone level does.
+    /// </summary>
     public void EvolveShip()
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_SPEND.UPGRADE.ToString(), 1);
     }
 
     public void Upgrade2Times()
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_SPEND.UPGRADE.ToString(), 1);
     }
 
     public void SpendGold(float gold)
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_SPEND.SPEND_GOLD.ToString(), (int)gold);
     }
 
     public void SpendCrystal(float crystal)
     {
-        throw new System.NotImplementedException();
+        keeper.AddProgress(QUEST_SPEND.SPEND_CRYSTAL.ToString(), (int)crystal);
     }
 }

@@ -625,6 +625,7 @@ public class ShipController : MonoBehaviour {
         if (magnetUpgrading) {
             ItemUI.Instance.MagnetCoolDown(10f, true);
         } else {
+            magnetUpgrading = true;
             shipMagnetEffect.SetActive(true);
             Transform magnetEffect = shipMagnetEffect.transform;
             magnetEffect.localScale = Vector3.zero;
@@ -653,6 +654,7 @@ public class ShipController : MonoBehaviour {
     /// a 0.5 s shrink.
     /// </summary>
     public void CancelMagnet() {
+        magnetUpgrading = false;
         magnet.magnetRange = magnetDefaultRadius;
         InGameSound.Instance.StopMagnetLoop();
 		ItemUI.Instance.CancelMagnetCoolDown();
@@ -799,7 +801,7 @@ public class ShipController : MonoBehaviour {
 		}
 
         if (shielding) {
-            if (!shieldHit) {
+            if (shieldHit) {
                 ShieldRecover();
             }
             ItemUI.Instance.ShieldCoolDown(shieldCoolDown, true);

@@ -9,6 +9,15 @@ public class ShipCorsair : BaseShip
 	[SerializeField] private float rocketInitSpeed;
 	[SerializeField] private float rocketAcceleration;
 		
+	public ShipCorsair()
+	{
+		bulletName = "CorsairBullet";
+		superBulletName = "CorsairSuperBullet";
+		turretBulletName = "CorsairRocket";
+		rocketInitSpeed = 4f;
+		rocketAcceleration = 12f;
+	}
+
 	#region Overriden members
 	protected override void Start()
 	{

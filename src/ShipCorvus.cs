@@ -25,6 +25,9 @@ public class ShipCorvus : BaseShip {
     private string[] normalBullets;
 
     public ShipCorvus(){
+        bulletName = "CorvusBullet";
+        superBulletName = "CorvusSuperBullet";
+        turretBulletName = "CorvusShuriken";
     }
     protected override void Start () {
         base.Start ();

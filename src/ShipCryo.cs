@@ -25,6 +25,10 @@ public class ShipCryo : BaseShip {
     private int iceScatterCount = 6;
 
     public ShipCryo(){
+        bulletName = "CryoBullet";
+        superBulletName = "CryoSuperBullet";
+        turretBulletName = "CryoIce";
+        subTurretBulletName = "CryOHomingIce";
     }
     protected override void Start () {
         base.Start ();

@@ -18,6 +18,10 @@ public class ShipFizard : BaseShip {
     private float subMainGunDamage;
 
     public ShipFizard(){
+        bulletName = "FizardBullet";
+        specialBullet = "FizardSpecialBullet";
+        superBulletName = "FizardSuperBullet";
+        turretBulletName = "FizardMissile";
     }
     protected override void Start () {
         base.Start ();

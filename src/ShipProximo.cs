@@ -25,6 +25,10 @@ public class ShipProximo : BaseShip {
     private string turretImpactEffect = "BulletExp_ShieldBlue";
 
     public ShipProximo(){
+        bulletName = "ProximoBullet";
+        specialBullet = "ProximoSpecialBullet";
+        superBulletName = "ProximoSuperBullet";
+        turretBulletName = "ProximoEnergySphere";
     }
     protected override void Start () {
         base.Start ();

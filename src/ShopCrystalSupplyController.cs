@@ -1194,7 +1194,7 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
             mListViewSupply.GetComponent<UIFader>().FadeIn();
             transform.GetChild(0).GetChild(2).GetComponent<UIFader>().FadeIn();
 
-            GameData.Instance.dataKeeper.GetMaxResetSupplyShop(0);
+            btResetSupplyShop.SetActive(GameData.Instance.dataKeeper.GetMaxResetSupplyShop(0) < 3);
         }
         SetEnableTextRemoveAds();
         OutGameSound.Instance.PlaySoundClickButton();

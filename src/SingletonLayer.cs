@@ -1,32 +1,36 @@
-using System;
 using UnityEngine;
 
+/// <summary>
+/// Base of the screens and popups that LayerManager makes; instance is the live one.
+/// </summary>
 public class SingletonLayer<T> : MonoBehaviour where T : MonoBehaviour
 {
     protected static T instance;
 
     public static T GetInstance()
     {
-        throw new NotImplementedException();
+        if (instance == null)
+        {
+            instance = LayerManager.CreateLayer<T>();
+        }
+        return instance;
     }
 
     public virtual void Awake()
     {
-        throw new NotImplementedException();
+        instance = this as T;
     }
 
     protected virtual void OnDisable()
     {
-        throw new NotImplementedException();
     }
 
     public virtual void Update()
     {
-        throw new NotImplementedException();
     }
 
     public void Show(LAYER_TYPE layerType)
     {
-        throw new NotImplementedException();
+        LayerManager.instance.ShowLayer(gameObject, layerType);
     }
 }

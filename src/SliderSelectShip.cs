@@ -145,6 +145,7 @@ public class SliderSelectShip : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
     private void MoveItemWithTouch() {
         deltaX = Input.GetTouch(0).deltaPosition.x;
+        listItemSlider[0].transform.localPosition += new Vector3(deltaX, 0, 0);
     }
 
     private void UpdateQueueItem() {

@@ -1,12 +1,17 @@
-using System;
 using UnityEngine;
 
 public class TestController : MonoBehaviour
 {
     public static TestController Instance;
+    [SerializeField] GameObject testPanel;
+
+    void Awake()
+    {
+        Instance = this;
+    }
 
     public void ShowTestPanel()
     {
-        throw new NotImplementedException();
+        testPanel.SetActive(true);
     }
 }

@@ -192,15 +192,15 @@ public class UINavigatorController : MonoBehaviour
         switch (Static.indexShowPopupOnHome)
         {
             case 1:
-                // isShowPopupTraingLicense keeps the popup from being started on every frame. On
-                // the next frame the flag fails this test and the chain moves on to index 2.
+                // isShowPopupTraingLicense keeps the popup from being started on every frame. The
+                // chain then waits here until the popup's buttons move it on to index 2.
                 if (!isShowPopupTraingLicense && GameData.Instance.dataKeeper.NumberDayBonusSubscriptionPack() > 0)
                 {
                     Static.indexShowPopupOnHome = 1;
                     isShowPopupTraingLicense = true;
                     StartCoroutine(ShowPopupRecevedTradingLicense());
                 }
-                else
+                else if (!isShowPopupTraingLicense)
                 {
                     Static.indexShowPopupOnHome = 2;
                 }

@@ -10,6 +10,7 @@ public class UIReward
 
     public UIReward(ITEM_NAME itemReward, int sumReward)
     {
-        throw new System.NotImplementedException();
+        this.itemReward = itemReward;
+        this.sumReward = sumReward;
     }
 }

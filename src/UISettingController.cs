@@ -156,7 +156,7 @@ public class UISettingController : SingletonLayer<UISettingController> {
 		} else {
 			soundOn = 1;
 		}
-		PlayerPrefs.GetInt ("SoundOn", soundOn);
+		PlayerPrefs.SetInt ("SoundOn", soundOn);
 
 		if (soundOn == 1) {
 			btSound.transform.GetChild (0).gameObject.SetActive (true);

@@ -97,6 +97,7 @@ public class Voodoo : Elite
         base.StartSelfBehavior();
         isAttackSlow = true;
         StartCoroutine(Attack1());
+        StartCoroutine(AttackSlowZone());
     }
 
     

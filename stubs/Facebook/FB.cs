@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK's Facebook.Unity.FB: initialises; a login ends cancelled unless a test set a user, and Graph calls answer from that user.
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -9,6 +10,7 @@ namespace Facebook.Unity
     {
         static string userId;
         static string userName;
+        static string[] friendIds;
 
         public static bool IsInitialized { get; private set; }
 
@@ -17,11 +19,12 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
-        // Test hook, not in the SDK: later logins succeed as this user; a null id makes them end cancelled.
-        public static void SetTestUser(string id, string name)
+        // Test hook, not in the SDK: later logins succeed as this user, with these friends; a null id makes them end cancelled.
+        public static void SetTestUser(string id, string name, params string[] friends)
         {
             userId = id;
             userName = name;
+            friendIds = friends;
         }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
@@ -59,7 +62,7 @@ namespace Facebook.Unity
             else if (query.StartsWith("me/picture"))
                 r = new Result(new Dictionary<string, object>()) { Texture = new Texture2D(100, 100) };
             else
-                r = new Result(new Dictionary<string, object> { { "id", userId }, { "name", userName } });
+                r = new Result(new Dictionary<string, object> { { "id", userId }, { "name", userName }, { "friends", new { data = friendIds.Select(f => new { id = f }) } } });
             NextFrame.Run(() => callback?.Invoke(r));
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (not a Unity type): lifecycle messages, frames, coroutines, Invoke, Destroy,
-// scene loading, Fill of serialized fields and Instantiate.
+// scene loading, Fill of serialized fields (existing components first, else blank children) and Instantiate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -365,6 +365,7 @@ namespace UnityEngine
                     b.live = false;
                     Send(b, "OnDisable");
                 }
+            foreach (Component c in comps) if (c is Renderer r) r.Hide();
             foreach (Component c in comps)
                 if (c is MonoBehaviour b)
                 {
@@ -387,7 +388,7 @@ namespace UnityEngine
             defer++;
             try
             {
-                FillFields(go, 0);
+                foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) FillFields(t.gameObject, 0);
             }
             finally
             {
@@ -397,6 +398,8 @@ namespace UnityEngine
             Sync(go);
         }
 
+        // A null field of a component type (or an array or list of one) gets an existing component (see Existing), else,
+        // as a GameObject or Transform field always, a new blank child carrying that type.
         static void FillFields(GameObject go, int depth)
         {
             foreach (Component c in go.components.ToArray())
@@ -405,10 +408,16 @@ namespace UnityEngine
                     if (!Serialized(f) || f.GetValue(c) != null) continue;
                     Type t = f.FieldType, e = t.IsArray ? t.GetElementType()
                         : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : t;
-                    if (e != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(e) || e.IsAbstract)) continue;
-                    var child = new GameObject(f.Name);
-                    child.transform.SetParent(go.transform, false);
-                    object v = e == typeof(GameObject) ? child : typeof(Transform).IsAssignableFrom(e) ? child.transform : child.Add(e);
+                    if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
+                    object v = Existing(c, e);
+                    GameObject child = null;
+                    if (v == null)
+                    {
+                        if (e.IsAbstract) continue;
+                        child = new GameObject(f.Name);
+                        child.transform.SetParent(go.transform, false);
+                        v = e == typeof(GameObject) ? child : typeof(Transform).IsAssignableFrom(e) ? child.transform : child.Add(e);
+                    }
                     if (t.IsArray)
                     {
                         Array a = Array.CreateInstance(e, 1);
@@ -422,8 +431,19 @@ namespace UnityEngine
                         v = l;
                     }
                     f.SetValue(c, v);
-                    if (depth < 2) FillFields(child, depth + 1);
+                    if (child != null && depth < 2) FillFields(child, depth + 1);
                 }
+        }
+
+        // A component of type e for a field of c: on c's object, below it, then on each parent and below; for a game type
+        // then a live one in the scene. Never c itself or one that another field of c holds; none for a Transform.
+        static Component Existing(Component c, Type e)
+        {
+            if (!typeof(Component).IsAssignableFrom(e) || typeof(Transform).IsAssignableFrom(e)) return null;
+            Func<Object, bool> free = x => e.IsInstanceOfType(x) && x != c && !Fields(c.GetType()).Any(f => ReferenceEquals(f.GetValue(c), x));
+            for (Transform p = c.transform; p != null; p = p.parent)
+                if (p.gameObject.GetComponentsInChildren<Component>(true).FirstOrDefault(free) is Component found) return found;
+            return e.Assembly == typeof(Object).Assembly ? null : (Component)Object.FindObjectsOfType(e).FirstOrDefault(free);
         }
 
         // Instance fields of a type and its bases, less those of the engine's own Object/Component/... bases.

@@ -33,6 +33,7 @@ namespace UnityEngine
             if (active == value) return;
             active = value;
             Engine.Sync(this);
+            if (!value) foreach (Renderer r in GetComponentsInChildren<Renderer>(true)) r.Hide();
         }
 
         public bool CompareTag(string t) => tag == t;

@@ -1,8 +1,10 @@
 // Stand-in for Unity's 2D physics: Collider2D, BoxCollider2D, CircleCollider2D, Physics2D queries, RaycastHit2D and
-// LayerMask. Plain overlap of axis-aligned boxes and circles at their transforms; trigger messages each fixed step.
+// LayerMask. Plain overlap of axis-aligned boxes and circles at their transforms; trigger messages each fixed step, except
+// between the layer pairs that the project's settings (Resources/ProjectSettings/Physics2D.json) keep apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace UnityEngine
 {
@@ -63,6 +65,23 @@ namespace UnityEngine
     public static class Physics2D
     {
         internal static Dictionary<(int, int), (Collider2D, Collider2D)> contacts = new Dictionary<(int, int), (Collider2D, Collider2D)>();
+        static HashSet<(int, int)> ignored;
+
+        // The layer collision matrix as {"ignoreLayerCollisions": [["LayerA", "LayerB"], ...]}, read once; none: all collide.
+        static HashSet<(int, int)> Ignored()
+        {
+            if (ignored != null) return ignored;
+            ignored = new HashSet<(int, int)>();
+            TextAsset file = Resources.Load<TextAsset>("ProjectSettings/Physics2D");
+            if (file == null) return ignored;
+            foreach (string[] pair in JsonConvert.DeserializeObject<Dictionary<string, string[][]>>(file.text)["ignoreLayerCollisions"])
+            {
+                int a = LayerMask.NameToLayer(pair[0]), b = LayerMask.NameToLayer(pair[1]);
+                ignored.Add((a, b));
+                ignored.Add((b, a));
+            }
+            return ignored;
+        }
 
         static List<Collider2D> Colliders(int mask) => Engine.objects
             .Where(g => !g.dead && ((1 << g.layer) & mask) != 0 && g.activeInHierarchy)
@@ -132,17 +151,18 @@ namespace UnityEngine
             return lo;
         }
 
-        // One fixed step of trigger messages: a pair overlaps when at least one side is a trigger.
+        // One fixed step of trigger messages: a pair overlaps when at least one side is a trigger and their layers collide.
         internal static void Step()
         {
             List<Collider2D> all = Colliders(-1);
+            HashSet<(int, int)> apart = Ignored();
             var shapes = all.Select(c => (c: c.Center, h: c.Half, r: c.Radius)).ToArray();
             var now = new Dictionary<(int, int), (Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if ((a.isTrigger || b.isTrigger) && (object)a.go != b.go
+                    if ((a.isTrigger || b.isTrigger) && (object)a.go != b.go && !apart.Contains((a.go.layer, b.go.layer))
                         && Overlap(shapes[i].c, shapes[i].h, shapes[i].r, shapes[j].c, shapes[j].h, shapes[j].r))
                         now[(Math.Min(a.id, b.id), Math.Max(a.id, b.id))] = (a, b);
                 }

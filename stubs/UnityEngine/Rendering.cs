@@ -1,6 +1,6 @@
 // Stand-in for Unity's Camera, Renderer, SpriteRenderer, LineRenderer, TrailRenderer, ParticleSystem, Sprite, Texture,
 // Texture2D and ImageConversion: state holders, nothing is drawn. Renderers get OnBecameVisible/OnBecameInvisible
-// against the main camera's view rectangle.
+// against the main camera's view rectangle, and OnBecameInvisible at once when deactivated or destroyed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +57,14 @@ namespace UnityEngine
                     r.visible = now;
                     Engine.SendAll(g, now ? "OnBecameVisible" : "OnBecameInvisible");
                 }
+        }
+
+        // Deactivated or destroyed while visible: told even though inactive, and seen afresh when shown again.
+        internal void Hide()
+        {
+            if (!visible) return;
+            visible = false;
+            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b) Engine.Send(b, "OnBecameInvisible");
         }
     }
 

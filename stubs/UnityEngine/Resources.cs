@@ -2,6 +2,7 @@
 // running assembly, with Unity's field rules through Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -53,7 +54,9 @@ namespace UnityEngine
         }
 
         // A prefab is an inactive template kept out of the scene, carrying the component type named like the prefab and
-        // those listed one a line in <path>.prefab, where lines "tag=X" and "layer=X" set its tag and layer.
+        // those listed one a line in <path>.prefab as "Type" or "Type key=value ..." (values: see Set); "tag=X" and
+        // "layer=X" set the tag and layer; ">Child" (or ">Parent/Child") starts a child that the lines after it describe,
+        // up to the next ">" or a "<" that goes back to the root. Fill runs once all is made.
         static GameObject Prefab(string file, string name)
         {
             Type type = TypeByName(name);
@@ -61,18 +64,49 @@ namespace UnityEngine
             if (type == null && lines.Length == 0) return null;
             List<GameObject> saved = Engine.created;
             Engine.created = null;
-            var go = new GameObject(name) { template = true };
+            GameObject go = new GameObject(name) { template = true }, cur = go;
             Engine.created = saved;
             if (type != null) go.Add(type);
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l != ""))
             {
-                if (line.StartsWith("tag=")) go.tag = line.Substring(4);
-                else if (line.StartsWith("layer=")) go.layer = LayerMask.NameToLayer(line.Substring(6));
-                else if (TypeByName(line) is Type t) { if (go.GetComponent(t) == null) go.Add(t); }
-                else Debug.LogWarning("Prefab " + name + ": no component type " + line);
+                string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                int i = line.LastIndexOf('/');
+                if (line == "<") cur = go;
+                else if (line[0] == '>')
+                {
+                    cur = new GameObject(line.Substring(Math.Max(i, 0) + 1));
+                    cur.transform.SetParent(i < 0 ? go.transform : go.transform.Find(line.Substring(1, i - 1)), false);
+                }
+                else if (line.StartsWith("tag=")) cur.tag = line.Substring(4);
+                else if (line.StartsWith("layer=")) cur.layer = LayerMask.NameToLayer(line.Substring(6));
+                else if (TypeByName(words[0]) is Type t)
+                {
+                    Component c = cur.GetComponent(t) ?? cur.Add(t);
+                    foreach (string w in words.Skip(1)) Set(c, w.Split('=')[0], w.Substring(w.IndexOf('=') + 1));
+                }
+                else Debug.LogWarning("Prefab " + name + ": no component type " + words[0]);
             }
             Engine.Fill(go);
             return go;
+        }
+
+        // Sets a component's serialized field or public settable property from prefab text: a number, true/false, a
+        // string, an enum name or "x,y[,z]" (Vector2, Vector3, Color...).
+        static void Set(Component c, string key, string text)
+        {
+            FieldInfo f = Engine.Fields(c.GetType()).FirstOrDefault(x => x.Name == key && Engine.Serialized(x));
+            PropertyInfo p = f == null ? c.GetType().GetProperty(key) : null;
+            Type t = f?.FieldType ?? (p?.GetSetMethod() != null ? p.PropertyType : null);
+            if (t == null)
+            {
+                Debug.LogWarning("Prefab " + c.name + ": " + c.GetType().Name + " has no field " + key);
+                return;
+            }
+            object v = t.IsEnum ? Enum.Parse(t, text, true)
+                : t != typeof(string) && text.Contains(',') ? Activator.CreateInstance(t, text.Split(',').Select(n => (object)float.Parse(n, CultureInfo.InvariantCulture)).ToArray())
+                : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
+            if (f != null) f.SetValue(c, v);
+            else p.SetValue(c, v);
         }
 
         // Component types by short and full name, from the assemblies that build on the stand-in (reread when more load).

@@ -1,0 +1,481 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class EconomyTests
+{
+    // A booted game on the main menu, its shop unlocked.
+    static UINavigatorController Home()
+    {
+        TestWorld.Fresh();
+        SceneManager.LoadScene(Program.FirstScene);
+        Engine.Run(3f);
+        GameData.Instance.dataKeeper.SetCurrentLevelUnlock(UIConfig.Instance.GetUnlockConfig().GetLevelUnlockProgress(UNLOCK_PROGRESS.UNLOCK_SHOP));
+        SceneManager.LoadScene("SceneHome");
+        new GameObject("UICanvas");
+        Engine.Run(1f);
+        return UINavigatorController.instance;
+    }
+
+    static T Field<T>(object target, string name)
+    {
+        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                return (T)f.GetValue(target);
+            }
+        }
+        return default(T);
+    }
+
+    // What a scene or prefab file would hold: the child at this index path (made when missing), with these components.
+    static Transform At(object root, params int[] path)
+    {
+        Transform t = root is GameObject go ? go.transform : ((Component)root).transform;
+        foreach (int i in path)
+        {
+            while (t.childCount <= i)
+            {
+                new GameObject(t.name + "." + t.childCount).transform.SetParent(t, false);
+            }
+            t = t.GetChild(i);
+        }
+        return t;
+    }
+
+    static T With<T>(Transform t) where T : Component
+    {
+        T c = t.GetComponent<T>();
+        return c != null ? c : t.gameObject.AddComponent<T>();
+    }
+
+    static T Template<T>() where T : Component
+    {
+        return Resources.Load<GameObject>("Layers/" + typeof(T).Name).GetComponent<T>();
+    }
+
+    static T Live<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    static void Reopen(Component layer)
+    {
+        layer.gameObject.SetActive(false);
+        layer.gameObject.SetActive(true);
+    }
+
+    static void SetCrystal(int value)
+    {
+        UIPlayerInfor.Instance.AddCrystal(value - GameData.Instance.dataKeeper.Crystal);
+    }
+
+    // AdsManager's own fallback: its stand-in video runs 30 s, then the player closes it.
+    static void WatchAd()
+    {
+        Engine.Run(31f);
+        Object.FindObjectsOfType<AdsSceneController>().First(a => a.gameObject.activeInHierarchy).CloseAds();
+    }
+
+    static LootBoxController Gacha(UINavigatorController nav)
+    {
+        var box = Template<LootBoxController>();
+        At(Field<ScrollSnapRect>(box, "swipeBox"), 0, 8);
+        var focus = Field<Transform>(box, "itemFocus");
+        With<Image>(focus);
+        With<Image>(At(focus, 1));
+        With<Image>(At(focus, 2));
+        At(Field<Button>(box, "btnWatchAds"), 2);
+        Field<GameObject>(box, "popupDetail").SetActive(false);
+        var detail = With<PopupDetailBoxController>(Field<GameObject>(box, "popupDetail").transform);
+        Engine.Fill(detail.gameObject);
+        With<Image>(Field<Transform>(detail, "itemFocus"));
+        With<Image>(At(Field<Transform>(detail, "itemFocus"), 0));
+        With<Text>(At(Field<Transform>(detail, "itemFocus"), 1));
+        var config = UIConfig.Instance.GetLootBoxConfig();
+        var lists = new[] { ("listCommonItem", config.GetLootBoxCommon().Count), ("listRareItem", config.GetLootBoxRare().Count), ("listEpictItem", config.GetLootBoxEpic().Count) };
+        foreach (var (name, count) in lists)
+        {
+            var rows = Enumerable.Range(0, count).Select(i => At(detail, 10, i)).ToList();
+            rows.ForEach(r => { With<Image>(r); With<Image>(At(r, 0)); With<Text>(At(r, 1)); });
+            typeof(PopupDetailBoxController).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(detail, rows);
+        }
+        var open = Template<PopupOpenBox>();
+        for (int i = 0; i < 3; i++)
+        {
+            Transform slot = At(Field<GameObject>(open, "loot"), i);
+            With<Image>(At(slot, 0));
+            With<Image>(At(slot, 0, 0));
+            At(slot, 0, 2);
+            With<Text>(At(slot, 2));
+            At(slot, 7);
+            With<BuffTooltip>(At(Field<GameObject>(open, "tmpLoot"), i));
+        }
+        With<Button>(At(Field<GameObject>(open, "g_button"), 2));
+        At(Field<GameObject>(open, "objBtnOpenBox"), 1);
+        var open5 = Template<PopupOpen5Box>();
+        for (int i = 0; i < 15; i++)
+        {
+            Transform slot = At(Field<GameObject>(open5, "loot"), i);
+            With<Image>(slot);
+            With<Image>(At(slot, 0));
+            With<Text>(At(slot, 1));
+        }
+        With<Text>(At(Field<Button>(Template<PopupNotEnought>(), "btnCenter"), 0));
+        GameData.Instance.dataKeeper.AddFreeSupplyBox(-GameData.Instance.dataKeeper.GetNumberSupplyBox());
+        nav.QuickOpenGacha();
+        Engine.Step();
+        return Live<LootBoxController>();
+    }
+
+    // The crystal packs and supply items of the shop tab, as its scene holds them.
+    static ShopCrystalSupplyController Shop(UINavigatorController nav, ItemCrystalsPacksData pack)
+    {
+        With<Button>(new GameObject("btn_tab_crystals_packs").transform);
+        With<Button>(new GameObject("btn_tab_supplyshop").transform);
+        var shop = Template<ShopCrystalSupplyController>();
+        foreach (FieldInfo f in typeof(ShopCrystalSupplyController).GetFields().Where(f => f.FieldType == typeof(Transform)))
+        {
+            With<UIFader>(With<CanvasGroup>((Transform)f.GetValue(shop)).transform);
+        }
+        With<UIFader>(With<CanvasGroup>(At(shop, 0, 2)).transform);
+        With<Text>(At(shop, 0, 2, 1));
+        Transform poor = shop.mPopupConfirmSupplyItemDontEnoughMoney;
+        With<Button>(At(poor, 0, 1));
+        With<Text>(At(poor, 0, 0, 2));
+        At(shop.mListViewCrystalsPacks, 0, 0);
+        for (int i = 0; i < 6; i++)
+        {
+            Transform item = At(shop.mListViewSupply, 0, i);
+            With<Button>(item);
+            With<UIButtonPressedTooltip>(item);
+            With<Text>(At(item, 1, 0));
+            At(item, 1, 3);
+            With<Image>(At(item, 2));
+            With<Image>(At(item, 2, 0));
+            At(item, 2, 1);
+            With<Text>(At(item, 3, 0));
+            With<Text>(At(item, 4));
+            With<Text>(At(item, 5, 0));
+            With<Text>(At(item, 5, 1));
+            At(item, 6);
+        }
+        var sub = Field<Transform>(shop, "mTrSubscriptionPack");
+        With<Button>(sub);
+        With<ItemCrystalsPacksData>(sub);
+        With<Image>(At(sub, 1));
+        With<Text>(At(sub, 1, 0));
+        With<Image>(At(sub, 1, 3));
+        With<Image>(At(sub, 1, 4));
+        With<Text>(At(shop.mPopupConfirmResetSupplyShop, 0, 1));
+        Transform confirm = shop.mPopupConfirmSupplyItem;
+        foreach (int[] path in new[] { new[] { 0, 5, 0 }, new[] { 0, 9, 0 }, new[] { 0, 2, 0 }, new[] { 0, 2, 1 }, new[] { 0, 7 }, new[] { 0, 8 }, new[] { 0, 3 }, new[] { 0, 4 } })
+        {
+            With<Text>(At(confirm, path));
+        }
+        At(confirm, 0, 5, 2);
+        With<Image>(At(confirm, 0, 1));
+        With<ItemNameClickTooltip>(At(confirm, 0, 1));
+        With<Image>(At(confirm, 0, 1, 0));
+        At(confirm, 0, 1, 1);
+        Transform received = shop.mPopupRewardsReceivedSupplyShop;
+        With<Image>(At(received, 0, 1));
+        With<Image>(At(received, 0, 1, 0));
+        With<Text>(At(received, 0, 1, 1));
+        At(received, 0, 1, 2);
+        With<Text>(At(shop.mPopupConfirmCrystalItem, 0, 2, 1));
+        With<Text>(At(shop.mPopupConfirmCrystalItem, 0, 4));
+        With<Text>(At(shop.mPopupConfirmCrystalItem, 0, 5, 0));
+        With<Text>(At(shop.mPopupConfirmSubscriptionPack, 0, 1, 0));
+        Field<List<ItemCrystalsPacksData>>(shop, "mListCrylstalPack").Add(pack);
+        nav.SwitchTab(TAB_TYPE.TAB_SHOP);
+        Engine.Step();
+        return Live<ShopCrystalSupplyController>();
+    }
+
+    static ItemCrystalsPacksData Pack(string productId, TypeCrystalsPacks type)
+    {
+        var pack = new GameObject(productId).AddComponent<ItemCrystalsPacksData>();
+        pack.mProductId = productId;
+        pack.typeCrystalsPacks = type;
+        foreach (UIReward reward in UIConfig.Instance.GetIAPConfig().GetListRewardItem(productId))
+        {
+            pack.mListItemReward.Add(new ItemCystalsPacksValue { itemName = reward.itemReward, sumItem = reward.sumReward });
+        }
+        return pack;
+    }
+
+    static TabPilotTraining PilotTab()
+    {
+        var go = new GameObject("TabPilotTraining");
+        go.SetActive(false);
+        var tab = go.AddComponent<TabPilotTraining>();
+        Engine.Fill(go);
+        With<BuffTooltip>(Field<GameObject>(tab, "areaToolTip").transform);
+        foreach (TRANING_TYPE type in new[] { TRANING_TYPE.PILOT_GUN, TRANING_TYPE.PILOT_SHIELD })
+        {
+            for (int level = 1; level <= 2; level++)
+            {
+                Transform item = At(go, go.transform.childCount);
+                With<Image>(item);
+                With<Button>(item);
+                With<Image>(At(item, 0));
+                At(item, 3);
+                var pilot = With<ItemPilotTraining>(item);
+                pilot.tranining_type = type;
+                pilot.LevelTraining = level;
+            }
+        }
+        go.SetActive(true);
+        Engine.Step();
+        return tab;
+    }
+
+    [Fact]
+    public void PilotTrainingLearnsTheNextLevelWithCardsOnly()
+    {
+        Home();
+        var keeper = GameData.Instance.dataKeeper;
+        var tab = PilotTab();
+        var learn = Field<Button>(tab, "btnLearn");
+        var cost = UIConfig.Instance.GetPilotTrainingConfig().GetTrainingConfig(TRANING_TYPE.PILOT_GUN, 1).cardRequire;
+        UIPlayerInfor.Instance.AddReward(ITEM_NAME.TRAINING_CARD, cost - 1 - keeper.TrainingCardAmount);
+        Reopen(tab);
+        Assert.True(learn.gameObject.activeSelf);
+        Assert.False(learn.interactable);
+
+        UIPlayerInfor.Instance.AddReward(ITEM_NAME.TRAINING_CARD, 1);
+        Reopen(tab);
+        Assert.True(learn.interactable);
+        tab.Learn_OnClick();
+
+        Assert.Equal(1, keeper.GetGunUpgradeLevel());
+        Assert.Equal(0, keeper.TrainingCardAmount);
+        Assert.False(learn.gameObject.activeSelf);
+    }
+    // Crystal and gold rewards of the last draw, which AddReward grants.
+    static (int gold, int crystal) Drawn(LootBoxController box)
+    {
+        var list = Field<List<UIReward>>(box, "listRewardBox");
+        return (list.Where(r => r.itemReward == ITEM_NAME.GOLD_SMALL_AMOUNT).Sum(r => r.sumReward),
+            list.Where(r => r.itemReward == ITEM_NAME.CRYSTAL_SMALL_AMOUNT || r.itemReward == ITEM_NAME.CRYSTAL_MEDIUM_AMOUNT).Sum(r => r.sumReward));
+    }
+
+    [Fact]
+    public void LootBoxesOpenForCrystalsOrFreeBoxesAndRefuseWhenShort()
+    {
+        var nav = Home();
+        var keeper = GameData.Instance.dataKeeper;
+        var box = Gacha(nav);
+        SetCrystal(4);
+        Reopen(box);
+        box.Open1Box_OnClick();
+        Assert.NotNull(Live<PopupNotEnought>());
+        Assert.Equal(4, keeper.Crystal);
+
+        SetCrystal(22);
+        Reopen(box);
+        int gold = keeper.Gold;
+        box.Open5Box_OnClick();
+        Engine.Step();
+        var drawn = Drawn(box);
+        Assert.Equal(15, Field<List<UIReward>>(box, "listRewardBox").Count);
+        Assert.Equal(drawn.crystal, keeper.Crystal);
+        Assert.Equal(gold + drawn.gold, keeper.Gold);
+        Assert.NotNull(Live<PopupOpen5Box>());
+
+        keeper.AddFreeSupplyBox(5 - keeper.GetNumberSupplyBox());
+        SetCrystal(0);
+        Reopen(box);
+        box.Open5Box_OnClick();
+        Assert.Equal(0, keeper.GetNumberSupplyBox());
+        Assert.Equal(Drawn(box).crystal, keeper.Crystal);
+    }
+
+    [Fact]
+    public void RewardedAdGivesAFreeClassicBoxAtMostEveryEightHours()
+    {
+        var nav = Home();
+        var keeper = GameData.Instance.dataKeeper;
+        var box = Gacha(nav);
+        var watch = Field<Button>(box, "btnWatchAds");
+        Assert.True(watch.gameObject.activeSelf);
+        box.OpenBoxWatchAds_OnClick();
+        WatchAd();
+
+        Assert.Equal(1, keeper.GetNumberSupplyBox());
+        box.Open1Box_OnClick();
+        Assert.Equal(0, keeper.GetNumberSupplyBox());
+        Assert.False(watch.gameObject.activeSelf);
+        Assert.True(Field<Text>(box, "txt_remain_free_time").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EpicBoxDrawsItsFocusPieceAtTheRateItsDetailShows()
+    {
+        var nav = Home();
+        var box = Gacha(nav);
+        box.SelectBox_OnClick(7);
+        box.ShowDetail_OnClick();
+        var inventory = UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox();
+        var corvus = UIConfig.Instance.GetLootBoxConfig().GetLootBoxEpic().Last(r => r.itemReward == ITEM_NAME.CORVUS_PIECES);
+        var detail = Field<GameObject>(box, "popupDetail").GetComponent<PopupDetailBoxController>();
+        Assert.Equal(inventory.percentFocusEpic + corvus.pEpicBox + " %", At(Field<Transform>(detail, "itemFocus"), 1).GetComponent<Text>().text);
+
+        // The proximo piece is no epic reward of its own, so only the focus copies can draw it.
+        box.SelectBox_OnClick(5);
+        inventory.percentFocusRare = 0;
+        inventory.percentFocusEpic = 1000;
+        SetCrystal(5);
+        Reopen(box);
+        box.Open1Box_OnClick();
+        Assert.Contains(Field<List<UIReward>>(box, "listRewardBox"), r => r.itemReward == ITEM_NAME.PROXIMO_PIECES);
+    }
+
+    [Fact]
+    public void CrystalPackGoesToTheStoreAndOnlyAPaidPurchaseGrantsIt()
+    {
+        var nav = Home();
+        var keeper = GameData.Instance.dataKeeper;
+        var pack = Pack("crystal_small_1", TypeCrystalsPacks.Crystal);
+        var shop = Shop(nav, pack);
+        var label = new GameObject("price").AddComponent<Text>();
+        var priceLabel = label.gameObject.AddComponent<UpdatePriceStringIap>();
+        typeof(UpdatePriceStringIap).GetField("it", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(priceLabel, pack);
+        Engine.Step();
+        Assert.Equal(Static.__IAP_PRICE_STRING__["crystal_small_1"], label.text);
+        int crystal = keeper.Crystal;
+        shop.ItemCrystalsPacksOnClick(pack.gameObject);
+        shop.OkConfirmItemInPopup();
+        Assert.Equal(crystal, keeper.Crystal);
+        Assert.Equal(0f, keeper.GetTotalPayment());
+
+        UnityPurchasing.PayNextPurchase();
+        shop.ItemCrystalsPacksOnClick(pack.gameObject);
+        shop.OkConfirmItemInPopup();
+        Assert.Equal(crystal + pack.mListItemReward.Sum(r => r.sumItem), keeper.Crystal);
+        Assert.Equal(UIConfig.Instance.GetIAPConfig().GetProductConfig("crystal_small_1").price, keeper.GetTotalPayment());
+        Assert.Equal(1, keeper.GetProductPurchaseTimes("crystal_small_1"));
+    }
+
+    [Fact]
+    public void SupplyShopSellsForGoldOrCrystalsRefusesWhenShortAndResetsThriceADay()
+    {
+        var nav = Home();
+        var keeper = GameData.Instance.dataKeeper;
+        var shop = Shop(nav, Pack("crystal_small_1", TypeCrystalsPacks.Crystal));
+        shop.SetActiveTab(1);
+        var stock = SupplyKeeper.Instance.mListItemSupplyProperties;
+        int index = stock.FindIndex(i => i.TypeCurrency == ItemSupplyTypeCurrency.Gold && i.IsActive);
+        var item = stock[index];
+        int cost = item.Cost - item.CostDiscount;
+        UIPlayerInfor.Instance.AddGold(cost - 1 - keeper.Gold);
+        shop.UpdateUI();
+        GameObject button = At(shop.mListViewSupply, 0, index).gameObject;
+        shop.ItemSupplyOnClick(button);
+        Assert.True(shop.mPopupConfirmSupplyItemDontEnoughMoney.gameObject.activeSelf);
+        Assert.False(shop.mPopupConfirmSupplyItem.gameObject.activeSelf);
+
+        UIPlayerInfor.Instance.AddGold(1);
+        shop.ItemSupplyOnClick(button);
+        Assert.True(shop.mPopupConfirmSupplyItem.gameObject.activeSelf);
+        shop.ConfirmItemSupply();
+        Assert.Equal(item.itemName == ITEM_NAME.GOLD_SMALL_AMOUNT ? item.sumItem : 0, keeper.Gold);
+        Assert.False(stock[index].IsActive);
+
+        var reset = Field<GameObject>(shop, "btResetSupplyShop");
+        Assert.True(reset.activeSelf);
+        SetCrystal(6);
+        for (int i = 0; i < 3; i++)
+        {
+            shop.ResetSupplyShopByCrystal();
+        }
+        Assert.Equal(0, keeper.Crystal);
+        Assert.False(reset.activeSelf);
+        shop.SetActiveTab(0);
+        shop.SetActiveTab(1);
+        Assert.False(reset.activeSelf);
+    }
+
+    [Fact]
+    public void SupplyItemOfferedForAnAdIsGrantedAfterTheAd()
+    {
+        var nav = Home();
+        var shop = Shop(nav, Pack("crystal_small_1", TypeCrystalsPacks.Crystal));
+        shop.SetActiveTab(1);
+        var stock = SupplyKeeper.Instance.mListItemSupplyProperties;
+        Engine.Run(1f);
+        int index = stock.FindIndex(i => i.TypeCurrency == ItemSupplyTypeCurrency.GoldAds);
+        int gold = GameData.Instance.dataKeeper.Gold;
+        shop.ItemSupplyOnClick(At(shop.mListViewSupply, 0, index).gameObject);
+        shop.ConfirmItemSupplyAds();
+        WatchAd();
+        Assert.Equal(gold + stock[index].sumItem, GameData.Instance.dataKeeper.Gold);
+        Assert.False(stock[index].IsActive);
+    }
+
+    [Fact]
+    public void DailyGiftIsClaimedOncePerDayAndKept()
+    {
+        Home();
+        var keeper = GameData.Instance.dataKeeper;
+        var popup = Template<PopupDailyGift>();
+        for (int i = 0; i < 15; i++)
+        {
+            With<Image>(At(Field<Transform>(popup, "listDay"), i, 0));
+            With<Text>(At(Field<Transform>(popup, "listDay"), i, 1));
+            At(Field<Transform>(popup, "listDay"), i, 2);
+        }
+        var gift = UIConfig.Instance.GetDailyGiftConfig().GetGiftConfig(0);
+        LayerManager.CreateLayer<PopupDailyGift>().Show(LAYER_TYPE.POPUP);
+        int gold = keeper.Gold;
+        Live<PopupDailyGift>().Claim_OnClick();
+        Engine.Step();
+        Assert.Equal(1, keeper.GetCurDayDailyGift());
+        Assert.Equal(gold + (int)gift.sumReward, keeper.Gold);
+
+        LayerManager.CreateLayer<PopupDailyGift>().Show(LAYER_TYPE.POPUP);
+        Engine.Step();
+        Assert.False(Field<Button>(Live<PopupDailyGift>(), "btnClaim").interactable);
+        Live<PopupDailyGift>().Claim_OnClick();
+        Assert.Equal(1, keeper.GetCurDayDailyGift());
+        Assert.Equal(gold + (int)gift.sumReward, keeper.Gold);
+    }
+
+    [Fact]
+    public void TradingLicenceGrantsOwedDaysOnlyWhilePaidWindowIsOpen()
+    {
+        var nav = Home();
+        var keeper = GameData.Instance.dataKeeper;
+        int boxes = keeper.GetNumberSupplyBox();
+        LayerManager.CreateLayer<TradingLicensePopup>().Show(LAYER_TYPE.POPUP);
+        Engine.Step();
+        Live<TradingLicensePopup>().Claim_OnClick();
+        Assert.Equal(boxes, keeper.GetNumberSupplyBox());
+        LayerManager.instance.RemoveLayer<TradingLicensePopup>();
+
+        var pack = Pack("trading_license_7", TypeCrystalsPacks.SubscriptionPack);
+        var shop = Shop(nav, pack);
+        UnityPurchasing.PayNextPurchase();
+        shop.ItemCrystalsPacksOnClick(pack.gameObject);
+        shop.OkConfirmItemInPopup();
+        // Two days of the window go by.
+        var tracking = Field<TrackingData>(keeper, "trackingData");
+        tracking.subscriptionStartTime -= 2 * 86400;
+        Assert.Equal(2, keeper.NumberDayBonusSubscriptionPack());
+        LayerManager.CreateLayer<TradingLicensePopup>().Show(LAYER_TYPE.POPUP);
+        Engine.Step();
+        int gold = keeper.Gold;
+        Live<TradingLicensePopup>().Claim_OnClick();
+        Assert.Equal(boxes + 2, keeper.GetNumberSupplyBox());
+        Assert.Equal(gold + 2000, keeper.Gold);
+        Assert.Equal(0, keeper.NumberDayBonusSubscriptionPack());
+    }
+}

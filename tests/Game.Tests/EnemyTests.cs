@@ -1,0 +1,238 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class EnemyTests
+{
+    // The first level with its ship flown in, the wave's own enemies cleared and the ship's guns stopped.
+    static ShipController Play(bool vulnerable = true)
+    {
+        TestWorld.Fresh();
+        SceneManager.LoadScene(Program.FirstScene);
+        Engine.Run(3f);
+        SceneManager.LoadScene("SceneIngame");
+        Engine.Run(4f);
+        ShipController ship = GameController.Instance.PlayerShip;
+        ship.ShipStopShooting();
+        ship.invulnerable = true;
+        Engine.Run(1f);
+        GameController.Instance.ClearAllEnemy();
+        ship.invulnerable = !vulnerable;
+        return ship;
+    }
+
+    // What a scene file would hold and the prefab list cannot say: a list of phases, arrays of several entries.
+    static void Wire(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    static T Enemy<T>(string name, float hp, Vector3 at) where T : BaseEnemy
+    {
+        T enemy = Pooling.Instance.SpawnEnemy(name).GetComponent<T>();
+        enemy.enemyName = name;
+        enemy.SetMiniProp(hp);
+        enemy.transform.position = at;
+        GameController.Instance.AddEnemy(enemy);
+        return enemy;
+    }
+
+    static Bullet Shoot(Vector3 at, float damage)
+    {
+        var go = new GameObject("Bullet") { tag = "Bullet" };
+        go.AddComponent<BoxCollider2D>();
+        Bullet bullet = go.AddComponent<Bullet>();
+        bullet.Setup(Vector2.zero, 0f, damage);
+        go.transform.position = at;
+        return bullet;
+    }
+
+    static Bullet[] Live(string bulletName)
+    {
+        return Object.FindObjectsOfType<Bullet>().Where(b => b.name == bulletName && !b.inPool).ToArray();
+    }
+
+    [Fact]
+    public void CreepIsHitOnlyOnScreenThenExplodesLeavesTheControllerAndCountsForQuests()
+    {
+        Play();
+        IQuest kills = GameData.Instance.questKeeper.GetQuest(QUEST_KILLER.ANY_ENEMY_ACHIEVEMENTS.ToString());
+        int killed = kills.progress;
+        Worker worker = Enemy<Worker>("Worker1", 10, new Vector3(0, 2));
+        worker.InitMinion();
+        Engine.Step();
+        Camera.main.transform.position = new Vector3(100, 100, -10);
+        Engine.Step();
+        Shoot(worker.transform.position, 4);
+        Engine.Run(0.1f);
+        Assert.Equal(10, worker.health.CurrentHealth);
+
+        Camera.main.transform.position = new Vector3(0, 0, -10);
+        Engine.Run(0.1f);
+        Shoot(worker.transform.position, 4);
+        Engine.Run(0.1f);
+        Assert.Equal(6, worker.health.CurrentHealth);
+        int explosions = Pooling.Instance.ObjectCount("EnemyExplode");
+        Shoot(worker.transform.position, 8);
+        Engine.Run(0.1f);
+        Assert.DoesNotContain(worker, GameController.Instance.enemies);
+        Assert.Equal(killed + 1, kills.progress);
+        Assert.Equal(explosions - 1, Pooling.Instance.ObjectCount("EnemyExplode"));
+        Engine.Run(1.5f);
+        Assert.Equal(explosions, Pooling.Instance.ObjectCount("EnemyExplode"));
+    }
+
+    [Fact]
+    public void CreepShootsDivesPastTheShipBackToItsSlotAndStalksTheShip()
+    {
+        ShipController ship = Play(false);
+        Worker worker = Enemy<Worker>("Worker1", 10, new Vector3(2, 3));
+        worker.InitMinion();
+        worker.behaviors.Add(BehaviorType.Stalk, worker.gameObject.AddComponent<Stalk>());
+        Engine.Step();
+        bool diveEnded = false;
+        EventDispatcher.Instance.RegisterListener(EventID.DIVE_END, p => diveEnded = true);
+
+        worker.behaviors[BehaviorType.Shoot].Action(ActionType.Shoot);
+        Engine.Run(0.4f);
+        Assert.Empty(Live("EnemyBullet"));
+        Engine.Run(0.3f);
+        Bullet bullet = Assert.Single(Live("EnemyBullet"));
+        Assert.True(bullet.transform.position.y < 3);
+
+        worker.behaviors[BehaviorType.Dive].Action(ActionType.Dive);
+        Engine.Run(1f);
+        Assert.False(worker.isFree);
+        Assert.True(worker.transform.position.y < 3);
+        Engine.Run(2.2f);
+        Assert.True(diveEnded);
+        Assert.Equal(new Vector3(2, 3), worker.transform.position);
+
+        worker.behaviors[BehaviorType.Stalk].Action(ActionType.Stalk);
+        Engine.Run(3.1f);
+        Assert.Equal(ship.transform.position.x, worker.transform.position.x, 2);
+        Assert.True(worker.behaviors[BehaviorType.Stalk].isFree());
+    }
+
+    [Fact]
+    public void TankerTurnsItsLaserOntoTheShip()
+    {
+        ShipController ship = Play();
+        Tanker tanker = Enemy<Tanker>("Tanker", 40, ship.transform.position + new Vector3(3, 5));
+        tanker.StartSelfBehavior();
+        Engine.Run(4.8f);
+        Assert.False(ship.isDead);
+        Engine.Run(1.2f);
+        Assert.True(tanker.transform.eulerAngles.z > 180);
+        Assert.True(ship.isDead);
+    }
+
+    [Fact]
+    public void VampireFiresAVolleyThenSweepsItsLanesAndComesBack()
+    {
+        // The ship out of the volley's way: an enemy bullet that reaches it ends there.
+        Play(false).transform.position = new Vector3(0, -4);
+        Vampire vampire = Enemy<Vampire>("Vampire", 40, new Vector3(0, 3));
+        vampire.StartSelfBehavior();
+        Engine.Run(0.5f);
+        Bullet[] volley = Live("BossBullet/EnemyBullet");
+        Assert.Equal(3, volley.Length);
+        Assert.All(volley, b => Assert.True(b.transform.position.y < 3));
+        Assert.True(volley.Min(b => b.transform.position.x) < -0.1f && volley.Max(b => b.transform.position.x) > 0.1f);
+
+        Assert.True(vampire.transform.position.x > 2);
+        Engine.Run(0.7f);
+        Assert.Equal(Static.MinX - 3, vampire.transform.position.x, 2);
+        Assert.Equal(3 - Mathf.Abs(Static.MinY) / 3, vampire.transform.position.y, 2);
+        Engine.Run(1f);
+        Assert.True(vampire.transform.position.x > Static.MinX);
+        Engine.Run(5f);
+        Assert.Equal(new Vector3(0, 3), vampire.transform.position);
+    }
+
+    [Fact]
+    public void VoodooFiresIceShotsAndItsZoneSlowsTheShipUntilItLeaves()
+    {
+        ShipController ship = Play(false);
+        Voodoo voodoo = Enemy<Voodoo>("Voodoo", 50, new Vector3(0, 4));
+        voodoo.StartSelfBehavior();
+        Engine.Run(1f);
+        Assert.Equal(4, Object.FindObjectsOfType<VoodooBullet2>().Length);
+        Assert.Equal(0.1f, ship.SlowModifier);
+
+        ship.transform.position += new Vector3(5, 0);
+        Engine.Run(1.5f);
+        Assert.Equal(1f, ship.SlowModifier, 1);
+    }
+
+    [Fact]
+    public void MiniBossHitBoxTakesDamageThroughItsPhaseToDeathAndGold()
+    {
+        Play(false);
+        Coral coral = Enemy<Coral>("Coral", 100, new Vector3(0, 3));
+        coral.goldCarry = 30;
+        var behavior = coral.GetComponent<CoralBehavior>();
+        var hitBox = coral.GetComponentInChildren<MiniBossHitBox>();
+        Wire(behavior, "pointShooting", new[] { coral.transform, coral.transform, coral.transform, coral.transform });
+        ParticleSystem fx = coral.GetComponentInChildren<ParticleSystem>();
+        Wire(behavior, "fx_shooting", new[] { fx, fx, fx, fx });
+        Wire(behavior, "phases", new List<MobPhase> { new MobPhase { hitBoxNames = { "Body" }, phaseHealthPercento = 100 } });
+        Engine.Step();
+        behavior.SpawnBoss();
+        behavior.StartBehavior();
+        Engine.Step();
+
+        Shoot(hitBox.transform.position, 50);
+        Engine.Run(2.5f);
+        Assert.Equal(50, hitBox.health.CurrentHealth);
+        Shoot(hitBox.transform.position, 50);
+        Engine.Run(0.1f);
+        Assert.True(behavior.Dead);
+        Assert.True(hitBox.invulnerable);
+        int gold = GameController.Instance.collectedGold;
+        Engine.Run(3f);
+        Assert.DoesNotContain((BaseEnemy)coral, GameController.Instance.enemies);
+        Assert.Equal(gold + 30, GameController.Instance.collectedGold);
+    }
+
+    [Fact]
+    public void ObstacleFallsItsLaserHurtsTheShipAndANodeTakesItsLaserDown()
+    {
+        ShipController ship = Play();
+        var obstacle = new GameObject("Obstacle").AddComponent<Obstacle>();
+        var data = new ObstacleObject { localPosition = new Vector3(0, 2), floatSpeed = 1f, pairNodes = { "1.2" } };
+        data.obstacleNodes.Add(new ObstacleNode { nodeId = 1, obstacleName = "Barrier", localPosition = new Vector3(-2, 0) });
+        data.obstacleNodes.Add(new ObstacleNode { nodeId = 2, obstacleName = "Barrier", localPosition = new Vector3(2, 0) });
+        obstacle.Init(data, new Difficult { mobHP = 1 });
+        obstacle.FallingDown(true);
+        Engine.Run(1f);
+        Assert.Equal(1f, obstacle.transform.position.y, 1);
+        BarrierLaser laser = obstacle.GetComponentInChildren<BarrierLaser>();
+        Assert.True(laser.gameObject.activeSelf);
+
+        ship.transform.position = laser.transform.position;
+        Engine.Run(0.1f);
+        Assert.True(ship.isDead);
+
+        Barrier node = obstacle.GetComponentInChildren<Barrier>();
+        Shoot(node.transform.position, node.health.CurrentHealth);
+        Engine.Run(0.1f);
+        Assert.False(laser.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void MineArmsWhenTheShipComesNearAndExplodes()
+    {
+        ShipController ship = Play();
+        CreepMine mine = Enemy<CreepMine>("CreepMine", 10, ship.transform.position + new Vector3(0, 1));
+        Engine.Run(0.5f);
+        Assert.Contains(mine, GameController.Instance.enemies);
+        Assert.False(ship.isDead);
+        Engine.Run(1f);
+        Assert.DoesNotContain(mine, GameController.Instance.enemies);
+        Assert.True(ship.isDead);
+    }
+}
