@@ -57,6 +57,11 @@ public static class Program
                 typeof(SyncDataManager), typeof(BMain), typeof(ToastMessage), typeof(TordeFen.CrossAdsManager), typeof(StartingScene));
             // The two splash images that "inusesplash" (default 1) picks from: blank art.
             SetField(UnityEngine.Object.FindObjectOfType<StartingScene>(), "bgImages", new[] { new Sprite(), new Sprite() });
+            // The game's own ad screen starts hidden, as in the scene.
+            var ads = new GameObject("AdsScene");
+            ads.SetActive(false);
+            ads.transform.SetParent(UnityEngine.Object.FindObjectOfType<AdsManager>().transform);
+            ads.AddComponent<AdsSceneController>();
         });
         Engine.RegisterScene("SceneHome", BuildHome);
         Engine.RegisterScene("LevelMap", BuildHome);

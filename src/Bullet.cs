@@ -20,16 +20,6 @@ public class Bullet : MonoBehaviour
         get { return transform; }
     }
 
-    // Prefab setting: the collider is a trigger.
-    protected virtual void Awake()
-    {
-        Collider2D col = GetComponent<Collider2D>();
-        if (col != null)
-        {
-            col.isTrigger = true;
-        }
-    }
-
     protected virtual void FixedUpdate()
     {
         Vector3 tempPos = myTransform.position;

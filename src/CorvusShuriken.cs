@@ -15,15 +15,6 @@ public class CorvusShuriken : MonoBehaviour
     }
 
     // Prefab setting: the collider is a trigger.
-    void Awake()
-    {
-        Collider2D col = GetComponent<Collider2D>();
-        if (col != null)
-        {
-            col.isTrigger = true;
-        }
-    }
-
     void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.tag.Equals("Enemy"))

@@ -25,15 +25,6 @@ public class HeatSeekingMissile : MonoBehaviour
     }
 
     // Prefab setting: the collider is a trigger.
-    void Awake()
-    {
-        Collider2D col = GetComponent<Collider2D>();
-        if (col != null)
-        {
-            col.isTrigger = true;
-        }
-    }
-
     void FixedUpdate()
     {
         if (target != null && target.gameObject.activeInHierarchy)

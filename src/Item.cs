@@ -12,15 +12,6 @@ public class Item : MonoBehaviour
     private float fallSpeed = 1.5f;
 
     // Prefab setting: the collider is a trigger.
-    void Awake()
-    {
-        Collider2D col = GetComponent<Collider2D>();
-        if (col != null)
-        {
-            col.isTrigger = true;
-        }
-    }
-
     protected virtual void Start()
     {
         myTransform = transform;

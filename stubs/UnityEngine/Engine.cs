@@ -94,7 +94,7 @@ namespace UnityEngine
         }
 
         // Destroys every object (with OnDisable/OnDestroy), restarts the clock and input, reloads PlayerPrefs from
-        // GAME_DATA_DIR and forgets loaded resources; registered scene builders stay.
+        // GAME_DATA_DIR, forgets loaded resources and reseeds Random; registered scene builders stay.
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) Kill(g);
@@ -112,6 +112,7 @@ namespace UnityEngine
             Physics2D.contacts.Clear();
             Resources.cache.Clear();
             PlayerPrefs.Load();
+            Random.Seed(1);
         }
 
         public static void SendApplicationFocus(bool focus) => Broadcast("OnApplicationFocus", focus);

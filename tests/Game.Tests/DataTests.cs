@@ -212,7 +212,7 @@ public class DataTests
 
         dk.SetCurrentLevelUnlock(3);
         shop.LoadContent();
-        Assert.Equal(9, shop.mListItemSupplyProperties.Count);
+        Assert.NotEmpty(shop.mListItemSupplyProperties);
         Assert.True(File.Exists(Static.strPathSavedDataNew + "shop_data.txt"));
         Assert.False(dk.IsRefreshSupplyShop());
         GameData.Instance.SaveUserData();

@@ -14,6 +14,9 @@ public class EnemyTests
         SceneManager.LoadScene(Program.FirstScene);
         Engine.Run(3f);
         SceneManager.LoadScene("SceneIngame");
+        Wire(GameController.Instance, "random", new System.Random(int.Parse(System.Environment.GetEnvironmentVariable("TSEED") ?? "1")));
+        Engine.Step();
+        GameController.Instance.SetDropRate(0, 0);
         Engine.Run(4f);
         ShipController ship = GameController.Instance.PlayerShip;
         ship.ShipStopShooting();

@@ -193,6 +193,10 @@ public class PlayTests
             {
                 Assert.Equal(played == 5 ? WaveType.MiniBoss : WaveType.Boss, gc.CurrentGameWave.waveType);
             }
+            for (int f = 0; f < 600 && gc.enemies.Count == 0; f++)
+            {
+                Engine.Step();
+            }
             Assert.NotEmpty(gc.enemies);
             KillWave(gc);
             Engine.Run(played % 5 == 0 ? 6f : 3f);
