@@ -6,6 +6,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestWorld;
 
 public class EconomyTests
 {
@@ -22,18 +23,6 @@ public class EconomyTests
         return UINavigatorController.instance;
     }
 
-    static T Field<T>(object target, string name)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return (T)f.GetValue(target);
-            }
-        }
-        return default(T);
-    }
 
     // What a scene or prefab file would hold: the child at this index path (made when missing), with these components.
     static Transform At(object root, params int[] path)

@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestWorld;
 
 public class OnlineTests : IDisposable
 {
@@ -49,18 +50,6 @@ public class OnlineTests : IDisposable
         return Boot();
     }
 
-    static T Field<T>(object target, string name)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return (T)f.GetValue(target);
-            }
-        }
-        return default(T);
-    }
 
     // What a prefab file would hold: children found by index, with their components.
     static Transform[] Kids(Component parent, int count, params Type[] types)

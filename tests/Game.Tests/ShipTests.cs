@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestWorld;
 
 public class ShipTests
 {
@@ -233,8 +234,4 @@ public class ShipTests
         Assert.NotNull(Object.FindObjectOfType<PopupDieCountDown>());
     }
 
-    static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-    }
 }
