@@ -3,6 +3,13 @@
 /// </summary>
 public class MiniBoss : BaseEnemy
 {
+    public override void StartSelfBehavior()
+    {
+        MobBehavior behavior = GetComponent<MobBehavior>();
+        behavior.SpawnBoss();
+        behavior.StartBehavior();
+    }
+
     public override void TakeDamage(float damage)
     {
         MobBehavior behavior = GetComponent<MobBehavior>();

@@ -131,6 +131,7 @@ public class MobBehavior : MonoBehaviour
 
     public virtual void StartNewPhase()
     {
+        StartPhase();
     }
 
     public virtual void StartPhase()

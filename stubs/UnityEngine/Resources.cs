@@ -91,7 +91,7 @@ namespace UnityEngine
         }
 
         // Sets a component's serialized field or public settable property from prefab text: a number, true/false, a
-        // string, an enum name or "x,y[,z]" (Vector2, Vector3, Color...).
+        // string, an enum name, "x,y[,z]" (Vector2, Vector3, Color...) or a JSON list without spaces (a list of phases).
         static void Set(Component c, string key, string text)
         {
             FieldInfo f = Engine.Fields(c.GetType()).FirstOrDefault(x => x.Name == key && Engine.Serialized(x));
@@ -102,7 +102,8 @@ namespace UnityEngine
                 Debug.LogWarning("Prefab " + c.name + ": " + c.GetType().Name + " has no field " + key);
                 return;
             }
-            object v = t.IsEnum ? Enum.Parse(t, text, true)
+            object v = text[0] == '[' ? JsonConvert.DeserializeObject(text, t, JsonUtility.settings)
+                : t.IsEnum ? Enum.Parse(t, text, true)
                 : t != typeof(string) && text.Contains(',') ? Activator.CreateInstance(t, text.Split(',').Select(n => (object)float.Parse(n, CultureInfo.InvariantCulture)).ToArray())
                 : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
             if (f != null) f.SetValue(c, v);

@@ -467,4 +467,68 @@ public class EconomyTests
         Assert.Equal(gold + 2000, keeper.Gold);
         Assert.Equal(0, keeper.NumberDayBonusSubscriptionPack());
     }
+
+    [Fact]
+    public void PurchaseBonusDamageStackBuffsTheShipAndDrainsInPlay()
+    {
+        TestWorld.Fresh();
+        PlayerPrefs.SetInt("enble_buff_damage_purchase", 1);
+        SceneManager.LoadScene(Program.FirstScene);
+        for (int i = 0; i < 30 && SceneManager.GetActiveScene().name != "SceneIngame"; i++)
+        {
+            Engine.Run(1f);
+        }
+        var keeper = GameData.Instance.dataKeeper;
+        PurchaseBonusDamage.Instance.AddStackByPurchase(5);
+        Assert.Equal(20f, keeper.GetStackPurchaseBonusDamage());
+        Engine.Run(3f);
+        float stack = keeper.GetStackPurchaseBonusDamage();
+        Assert.InRange(stack, 19.9f, 19.999f);
+        Assert.Equal(1 + stack / 100, Field<float>(Live<BaseShip>(), "damageBuff"), 3);
+    }
+
+    [Fact]
+    public void CustomOfferIsShownWhileAllowedAndOnlyAPaidPurchaseGrantsIt()
+    {
+        var nav = Home();
+        var keeper = GameData.Instance.dataKeeper;
+        var pack = Pack("starterpack_3", TypeCrystalsPacks.StarterPack);
+        pack.level_max = 100;
+        pack.transform.SetParent(Template<PopupCustomOfferController>().transform, false);
+        Field<List<ItemCrystalsPacksData>>(Template<PopupCustomOfferController>(), "listPack").Add(pack);
+        Static.canShowPopupCustomOfferBackToMain = true;
+        Engine.Step();
+        var offer = Live<PopupCustomOfferController>();
+        Assert.Equal(1, keeper.CheckCanOfferStarterPack());
+        Assert.True(keeper.GetStarterPackTime() > 0);
+        var reward = pack.mListItemReward.First(r => r.itemName == ITEM_NAME.GOLD_SMALL_AMOUNT);
+        int gold = keeper.Gold;
+        offer.Buy_OnClick();
+        Assert.Equal(gold, keeper.Gold);
+
+        UnityPurchasing.PayNextPurchase();
+        offer.Buy_OnClick();
+        Assert.Equal(gold + reward.sumItem, keeper.Gold);
+        Assert.Equal(2, keeper.CheckCanOfferStarterPack());
+        Assert.Empty(LayerManager.CreateLayer<PopupCustomOfferController>().GetListItemCanOffer(ScreenOffer.START));
+    }
+
+    [Fact]
+    public void TradingLicencePriceLabelShowsThePriceOnlyUntilBought()
+    {
+        var nav = Home();
+        var pack = Pack("trading_license_7", TypeCrystalsPacks.SubscriptionPack);
+        var shop = Shop(nav, pack);
+        var label = At(Field<Transform>(shop, "mTrSubscriptionPack"), 1, 0).GetComponent<Text>();
+        var priceLabel = label.gameObject.AddComponent<UpdatePriceStringIapTradeLicense>();
+        typeof(UpdatePriceStringIapTradeLicense).GetField("it", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(priceLabel, pack);
+        Engine.Step();
+        Assert.Equal(Static.__IAP_PRICE_STRING__["trading_license_7"], label.text);
+
+        UnityPurchasing.PayNextPurchase();
+        shop.ItemCrystalsPacksOnClick(pack.gameObject);
+        shop.OkConfirmItemInPopup();
+        Engine.Step();
+        Assert.Equal(GameData.Instance.dataKeeper.GetTimeBonusSubscriptionRemain(), label.text);
+    }
 }

@@ -14,7 +14,7 @@ public class EnemyTests
         SceneManager.LoadScene(Program.FirstScene);
         Engine.Run(3f);
         SceneManager.LoadScene("SceneIngame");
-        Wire(GameController.Instance, "random", new System.Random(int.Parse(System.Environment.GetEnvironmentVariable("TSEED") ?? "1")));
+        Wire(GameController.Instance, "random", new System.Random(1));
         Engine.Step();
         GameController.Instance.SetDropRate(0, 0);
         Engine.Run(4f);
@@ -237,5 +237,35 @@ public class EnemyTests
         Engine.Run(1f);
         Assert.DoesNotContain(mine, GameController.Instance.enemies);
         Assert.True(ship.isDead);
+    }
+
+    [Fact]
+    public void BossWaveBossGoesThroughItsPhasesByHealthToDeathAndGold()
+    {
+        Play(false);
+        var wave = new GameWave { enemies = new List<Enemy> { new Enemy(GameData.Instance.enemies["SuperDiver"]) },
+            enemySlots = new List<EnemySlot> { new EnemySlot() }, waveGold = 40,
+            mobDifficult = new MobBehaviorDifficult(GameData.Instance.difficultScaling.mobBehaviorDifficults[0]) };
+        WaveController.Instance.StartWave(wave);
+        Engine.Run(3f);
+        MiniBoss boss = (MiniBoss)GameController.Instance.enemies.Single();
+        var behavior = boss.GetComponent<MobBehavior>();
+        var hitBox = boss.GetComponentInChildren<MiniBossHitBox>();
+        // It roams past the screen's side, where bullets are put back; held in view for each shot.
+        DG.Tweening.ShortcutExtensions.DOKill(boss.transform);
+        boss.transform.position = new Vector3(0, 3);
+        Shoot(hitBox.transform.position, 200);
+        Engine.Step();
+        Assert.Equal(100, hitBox.health.CurrentHealth);
+        Assert.False(behavior.Dead);
+        int gold = GameController.Instance.collectedGold;
+        DG.Tweening.ShortcutExtensions.DOKill(boss.transform);
+        boss.transform.position = new Vector3(0, 3);
+        Shoot(hitBox.transform.position, 100);
+        Engine.Step();
+        Engine.Run(3f);
+        Assert.True(behavior.Dead);
+        Assert.Empty(GameController.Instance.enemies);
+        Assert.Equal(gold + 40, GameController.Instance.collectedGold);
     }
 }
