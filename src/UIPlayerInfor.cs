@@ -248,6 +248,7 @@ public class UIPlayerInfor : MonoBehaviour
             }
         }
         GameData.Instance.dataKeeper.Purchase(id, rewardCrystalTotal,productConfig.price,productConfig.sumDayExceed);
+        PurchaseBonusDamage.Instance.AddStackByPurchase((int)productConfig.price);
         if(OutGameSound.Instance!=null)
         	OutGameSound.Instance.PurchaseSuccessful();
 

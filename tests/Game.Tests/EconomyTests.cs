@@ -479,11 +479,13 @@ public class EconomyTests
             Engine.Run(1f);
         }
         var keeper = GameData.Instance.dataKeeper;
-        PurchaseBonusDamage.Instance.AddStackByPurchase(5);
-        Assert.Equal(20f, keeper.GetStackPurchaseBonusDamage());
+        // A paid purchase adds 10 plus twice its price to the stack.
+        UIPlayerInfor.Instance.AddTotalPayment(new Product(new ProductDefinition("trading_license_7", ProductType.Consumable)));
+        float bought = keeper.GetStackPurchaseBonusDamage();
+        Assert.Equal(10 + 2 * (int)UIConfig.Instance.GetIAPConfig().GetProductConfig("trading_license_7").price, bought);
         Engine.Run(3f);
         float stack = keeper.GetStackPurchaseBonusDamage();
-        Assert.InRange(stack, 19.9f, 19.999f);
+        Assert.InRange(stack, bought - 0.1f, bought - 0.001f);
         Assert.Equal(1 + stack / 100, Field<float>(Live<BaseShip>(), "damageBuff"), 3);
     }
 
