@@ -7,7 +7,8 @@ using Xunit;
 
 public class EnemyTests
 {
-    // The first level with its ship flown in, the wave's own enemies cleared and the ship's guns stopped.
+    // The first level with its ship flown in, the wave's own enemies cleared and the ship's guns stopped. The level's
+    // dice are seeded and its power-up drops off: a shield caught from a kill would absorb the hits the tests await.
     static ShipController Play(bool vulnerable = true)
     {
         TestWorld.Fresh();
