@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class VoodooBullet2 : MonoBehaviour
 {
-    private float speed = 5f;
-    private Vector3 direction;
+    protected float speed = 5f;
+    protected Vector3 direction;
     private float delay;
 
     public Transform myTransform
@@ -20,13 +20,18 @@ public class VoodooBullet2 : MonoBehaviour
         this.delay = delay;
     }
 
-    void Update()
+    protected virtual void Update()
     {
         delay -= Time.deltaTime;
         if (delay > 0)
         {
             return;
         }
+        Fly();
+    }
+
+    protected void Fly()
+    {
         Vector3 pos = myTransform.position + direction * speed * Time.deltaTime;
         myTransform.position = pos;
         if (Mathf.Abs(pos.x) > Static.MaxX + 1f || Mathf.Abs(pos.y) > Static.MaxY + 1f)
