@@ -383,6 +383,17 @@ public class MobBehavior : MonoBehaviour
         }
         UIInGame.Instance.HideBossHealthBar();
         dead = true;
+        // A boss with no death sequence of its own drops its gold and leaves the wave after the
+        // hit box explosions; the mini-bosses stop this with their other loops and run their own.
+        StartCoroutine(LeaveWave());
+    }
+
+    private IEnumerator LeaveWave()
+    {
+        yield return new WaitForSeconds(2.5f);
+        Pooling.Instance.ReturnObject(bossExplodeDie2, Pooling.Instance.SpawnObject(bossExplodeDie2, myTransform.position, true, "Effects/"), 1.5f);
+        GameController.Instance.DropGold(baseEnemy, myTransform.position);
+        GameController.Instance.RemoveEnemy(baseEnemy, false);
     }
 
     public virtual void TakeDamage(float damage)

@@ -82,7 +82,7 @@ namespace UnityEngine
                 else if (TypeByName(words[0]) is Type t)
                 {
                     Component c = cur.GetComponent(t) ?? cur.Add(t);
-                    foreach (string w in words.Skip(1)) Set(c, w.Split('=')[0], w.Substring(w.IndexOf('=') + 1));
+                    foreach (string w in words.Skip(1)) Set(go, c, w.Split('=')[0], w.Substring(w.IndexOf('=') + 1));
                 }
                 else Debug.LogWarning("Prefab " + name + ": no component type " + words[0]);
             }
@@ -91,8 +91,9 @@ namespace UnityEngine
         }
 
         // Sets a component's serialized field or public settable property from prefab text: a number, true/false, a
-        // string, an enum name, "x,y[,z]" (Vector2, Vector3, Color...) or a JSON list without spaces (a list of phases).
-        static void Set(Component c, string key, string text)
+        // string, an enum name, "x,y[,z]" (Vector2, Vector3, Color...), a JSON list without spaces (a list of phases), or
+        // for an object of the prefab itself (or an array of them) its path from the root, "Child/Part[,Path...]".
+        static void Set(GameObject root, Component c, string key, string text)
         {
             FieldInfo f = Engine.Fields(c.GetType()).FirstOrDefault(x => x.Name == key && Engine.Serialized(x));
             PropertyInfo p = f == null ? c.GetType().GetProperty(key) : null;
@@ -102,12 +103,25 @@ namespace UnityEngine
                 Debug.LogWarning("Prefab " + c.name + ": " + c.GetType().Name + " has no field " + key);
                 return;
             }
-            object v = text[0] == '[' ? JsonConvert.DeserializeObject(text, t, JsonUtility.settings)
+            Type e = t.IsArray ? t.GetElementType() : t;
+            object v = typeof(Component).IsAssignableFrom(e) || e == typeof(GameObject) ? Refs(root, e, text.Split(','), t.IsArray)
+                : text[0] == '[' ? JsonConvert.DeserializeObject(text, t, JsonUtility.settings)
                 : t.IsEnum ? Enum.Parse(t, text, true)
                 : t != typeof(string) && text.Contains(',') ? Activator.CreateInstance(t, text.Split(',').Select(n => (object)float.Parse(n, CultureInfo.InvariantCulture)).ToArray())
                 : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
             if (f != null) f.SetValue(c, v);
             else p.SetValue(c, v);
+        }
+
+        static object Refs(GameObject root, Type e, string[] paths, bool array)
+        {
+            Array found = Array.CreateInstance(e, paths.Length);
+            for (int i = 0; i < paths.Length; i++)
+            {
+                Transform part = root.transform.Find(paths[i]);
+                found.SetValue(e == typeof(GameObject) ? part.gameObject : part.GetComponent(e), i);
+            }
+            return array ? found : found.GetValue(0);
         }
 
         // Component types by short and full name, from the assemblies that build on the stand-in (reread when more load).

@@ -28,7 +28,7 @@ public class EnemyTests
         return ship;
     }
 
-    // What a scene file would hold and the prefab list cannot say: a list of phases, arrays of several entries.
+    // Sets a private field, as the level's seeded dice.
     static void Wire(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
@@ -180,17 +180,15 @@ public class EnemyTests
         coral.goldCarry = 30;
         var behavior = coral.GetComponent<CoralBehavior>();
         var hitBox = coral.GetComponentInChildren<MiniBossHitBox>();
-        Wire(behavior, "pointShooting", new[] { coral.transform, coral.transform, coral.transform, coral.transform });
-        ParticleSystem fx = coral.GetComponentInChildren<ParticleSystem>();
-        Wire(behavior, "fx_shooting", new[] { fx, fx, fx, fx });
-        Wire(behavior, "phases", new List<MobPhase> { new MobPhase { hitBoxNames = { "Body" }, phaseHealthPercento = 100 } });
         Engine.Step();
         behavior.SpawnBoss();
         behavior.StartBehavior();
         Engine.Step();
 
         Shoot(hitBox.transform.position, 50);
-        Engine.Run(2.5f);
+        Engine.Run(1.2f);
+        Assert.NotEmpty(Live("BossBullet/CoralBullet"));
+        Engine.Run(1.3f);
         Assert.Equal(50, hitBox.health.CurrentHealth);
         Shoot(hitBox.transform.position, 50);
         Engine.Run(0.1f);
@@ -241,15 +239,10 @@ public class EnemyTests
     }
 
     [Fact]
-    public void BossWaveBossGoesThroughItsPhasesByHealthToDeathAndGold()
+    public void MiniBossWaveBossGoesThroughItsPhaseByHealthToDeathAndGold()
     {
         Play(false);
-        var wave = new GameWave { enemies = new List<Enemy> { new Enemy(GameData.Instance.enemies["SuperDiver"]) },
-            enemySlots = new List<EnemySlot> { new EnemySlot() }, waveGold = 40,
-            mobDifficult = new MobBehaviorDifficult(GameData.Instance.difficultScaling.mobBehaviorDifficults[0]) };
-        WaveController.Instance.StartWave(wave);
-        Engine.Run(3f);
-        MiniBoss boss = (MiniBoss)GameController.Instance.enemies.Single();
+        MiniBoss boss = BossWave("SuperDiver");
         var behavior = boss.GetComponent<MobBehavior>();
         var hitBox = boss.GetComponentInChildren<MiniBossHitBox>();
         // It roams past the screen's side, where bullets are put back; held in view for each shot.
@@ -268,5 +261,38 @@ public class EnemyTests
         Assert.True(behavior.Dead);
         Assert.Empty(GameController.Instance.enemies);
         Assert.Equal(gold + 40, GameController.Instance.collectedGold);
+    }
+
+    [Fact]
+    public void BossGoesThroughItsTwoPhasesByHealthThenDropsItsGoldAndEndsTheWave()
+    {
+        Play(false);
+        MiniBoss boss = BossWave("SuperShooter");
+        var behavior = boss.GetComponent<MobBehavior>();
+        var hitBox = boss.GetComponentInChildren<BossHitBox>();
+        Shoot(hitBox.transform.position, 400);
+        Engine.Step();
+        Assert.Equal(1, behavior.CurrentPhaseIndex);
+        Assert.Equal(400, hitBox.health.CurrentHealth);
+        Assert.True(hitBox.invulnerable);
+        Engine.Step();
+        int gold = GameController.Instance.collectedGold;
+        Shoot(hitBox.transform.position, 400);
+        Engine.Step();
+        Assert.True(behavior.Dead);
+        Assert.Contains((BaseEnemy)boss, GameController.Instance.enemies);
+        Engine.Run(3f);
+        Assert.Empty(GameController.Instance.enemies);
+        Assert.Equal(gold + 40, GameController.Instance.collectedGold);
+    }
+
+    static MiniBoss BossWave(string name)
+    {
+        var wave = new GameWave { enemies = new List<Enemy> { new Enemy(GameData.Instance.enemies[name]) },
+            enemySlots = new List<EnemySlot> { new EnemySlot() }, waveGold = 40,
+            mobDifficult = new MobBehaviorDifficult(GameData.Instance.difficultScaling.mobBehaviorDifficults[0]) };
+        WaveController.Instance.StartWave(wave);
+        Engine.Run(3f);
+        return (MiniBoss)GameController.Instance.enemies.Single();
     }
 }
