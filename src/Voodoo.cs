@@ -98,6 +98,7 @@ public class Voodoo : Elite
         isAttackSlow = true;
         StartCoroutine(Attack1());
         StartCoroutine(AttackSlowZone());
+        StartCoroutine(ShootHomingMissile());
     }
 
     

@@ -170,6 +170,8 @@ public class EnemyTests
         ship.transform.position += new Vector3(5, 0);
         Engine.Run(1.5f);
         Assert.Equal(1f, ship.SlowModifier, 1);
+        // Once the zone is down, homing missiles follow the ship to its new side.
+        Assert.True(Object.FindObjectsOfType<VoodooMissile>().First().transform.position.x > 0.5f);
     }
 
     [Fact]
