@@ -15,10 +15,6 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DATA_DIR")))
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".spaceshooter-data"));
-        }
         GameServer.Server.Start();
         RegisterScenes();
         SceneManager.LoadScene(FirstScene);
@@ -63,18 +59,18 @@ public static class Program
             ads.transform.SetParent(UnityEngine.Object.FindObjectOfType<AdsManager>().transform);
             ads.AddComponent<AdsSceneController>();
         });
-        Engine.RegisterScene("SceneHome", BuildHome);
-        Engine.RegisterScene("LevelMap", BuildHome);
-        foreach (var play in new[] { "SceneIngame", "SceneHardMode", "SceneTestShip" })
+        Engine.RegisterScene(LoadingController.GetSceneName(SCREEN_NAME.HOME), BuildHome);
+        Engine.RegisterScene(LoadingController.GetSceneName(SCREEN_NAME.LEVELMAP), BuildHome);
+        foreach (var play in new[] { SCREEN_NAME.PLAY, SCREEN_NAME.HARDMODEPLAY, SCREEN_NAME.TESTSHIP })
         {
-            string scene = play;
-            Engine.RegisterScene(play, () =>
+            SCREEN_NAME screen = play;
+            Engine.RegisterScene(LoadingController.GetSceneName(play), () =>
             {
                 BuildPlay(typeof(GameController));
-                BuildPlayFlow(scene == "SceneHardMode", scene == "SceneTestShip");
+                BuildPlayFlow(screen == SCREEN_NAME.HARDMODEPLAY, screen == SCREEN_NAME.TESTSHIP);
             });
         }
-        Engine.RegisterScene("SceneEndless", () =>
+        Engine.RegisterScene(LoadingController.GetSceneName(SCREEN_NAME.ENDLESSPLAY), () =>
         {
             BuildPlay(typeof(EndlessController));
             BuildPlayFlow(false, false);
@@ -84,17 +80,12 @@ public static class Program
     // A play scene: its controller, UI and sound, the main camera over the play area (whose half-extents are Static's
     // bounds), the dummy target of homing shots, and the player's ship as ShipController finds it: effects under
     // child 0, one ship model a SHIP_NAME under child 1 (named as the ship data names it, its guns above the hit box),
-    // the shield with its animation and three parts. The drone prefab gets its five drones and the power-up effect
-    // its three parts.
+    // the shield with its animation and three parts.
     static void BuildPlay(Type controller)
     {
         Spawn(controller, typeof(UINaviInGame), typeof(InGameSound), typeof(DummyTarget));
         var cam = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         cam.transform.position = new Vector3(0, 0, -10);
-        Static.MaxX = cam.orthographicSize * cam.aspect;
-        Static.MaxY = cam.orthographicSize;
-        Static.MinX = -Static.MaxX;
-        Static.MinY = -Static.MaxY;
         UnityEngine.Object.FindObjectOfType<DummyTarget>().transform.position = new Vector3(0, 15);
         var ship = new GameObject("PlayerShip") { tag = "Ship", layer = LayerMask.NameToLayer("Ship") };
         ship.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
@@ -103,9 +94,7 @@ public static class Program
         var ships = new System.Collections.Generic.List<BaseShip>();
         foreach (SHIP_NAME name in Enum.GetValues(typeof(SHIP_NAME)))
         {
-            Type kind = name == SHIP_NAME.FIZARD ? typeof(ShipFizard) : name == SHIP_NAME.PROXIMO ? typeof(ShipProximo)
-                : name == SHIP_NAME.CORVUS ? typeof(ShipCorvus) : name == SHIP_NAME.CRYO ? typeof(ShipCryo) : typeof(ShipCorsair);
-            GameObject model = Kids(models, 1, kind)[0];
+            GameObject model = Kids(models, 1, ShipKind(name))[0];
             model.name = GameData.Instance.ships["Ship" + ((int)name + 1).ToString("00")].shipName;
             GameObject[] guns = Kids(model, 2);
             guns[0].transform.localPosition = new Vector3(0, 1.2f);
@@ -124,24 +113,6 @@ public static class Program
         var shipController = ship.AddComponent<ShipController>();
         SetField(shipController, "listShips", ships);
         SetField(shipController, "shipShield", shield);
-        SetField(UnityEngine.Object.FindObjectsOfType(controller)[0], "playerShip", shipController);
-
-        GameObject drones = Resources.Load<GameObject>("Prefabs/Drones/PlayerDrone");
-        if (Field<BaseDrone[]>(drones.GetComponent<DroneController>(), "drones").Length < 5)
-        {
-            GameObject[] kids = new[] { typeof(DroneFalcon), typeof(DroneGrosbeak), typeof(DroneKestrel), typeof(DroneNighthawk), typeof(DroneHornet) }
-                .Select(t => Kids(drones, 1, t)[0]).ToArray();
-            foreach (GameObject kid in kids)
-            {
-                Engine.Fill(kid);
-            }
-            SetField(drones.GetComponent<DroneController>(), "drones", kids.Select(k => k.GetComponent<BaseDrone>()).ToArray());
-        }
-        GameObject powerUp = Resources.Load<GameObject>("Prefabs/Effects/Fx_powerUp_Damage");
-        if (powerUp.transform.childCount == 0)
-        {
-            Kids(powerUp, 3, typeof(TrailRenderer));
-        }
     }
 
     // A play scene's flow and HUD: the scene's mode flags, the endless behaviour weights, WaveController, UIInGame,
@@ -172,7 +143,6 @@ public static class Program
         var over = Popup<PopupGameOverEndless>(ui, "popupGameOverEndless");
         var victory = Popup<PopupVictory>(ui, "popupVictory");
         Popup<QuestInGame>(ui, "popupQuestInGame");
-        SetField(die, "popupMenu", menu);
         Engine.Fill(ui.gameObject);
         Kids(Field<GameObject>(ui, "bar_power"), 5, typeof(Image), typeof(Animation));
         foreach (string toggle in new[] { "tog_sound", "tog_music", "tog_control" })
@@ -200,12 +170,15 @@ public static class Program
         Field<Button>(over, "btnUpgrade").gameObject.AddComponent<BuffTooltip>();
         Kids(Kids(Field<Button>(over, "btnDoubleGold").gameObject, 1)[0], 2);
         GameObject reward = Resources.Load<GameObject>("Prefabs/UI/RewardVictory");
-        if (reward.transform.childCount < 3)
-        {
-            Kids(reward, 2, typeof(Image));
-        }
         SetField(over, "prefabReward", reward);
         SetField(victory, "prefabReward", reward);
+    }
+
+    // The ship class that flies a SHIP_NAME.
+    public static Type ShipKind(SHIP_NAME name)
+    {
+        return name == SHIP_NAME.FIZARD ? typeof(ShipFizard) : name == SHIP_NAME.PROXIMO ? typeof(ShipProximo)
+            : name == SHIP_NAME.CORVUS ? typeof(ShipCorvus) : name == SHIP_NAME.CRYO ? typeof(ShipCryo) : typeof(ShipCorsair);
     }
 
     // A popup as a root object of its own, set into the owner's field (a GameObject or the popup) and filled.
@@ -276,16 +249,23 @@ public static class Program
         var ships = Field<Transform>(Resources.Load<GameObject>("Layers/PopupUserInfor").GetComponent<PopupUserInfor>(), "listShips");
         for (int id = 0; id < UIConfig.Instance.GetUpgradeConfig().GetSumShip(); id++)
         {
-            GameObject card = Kids(Kids(ships.gameObject, 1)[0], 2, typeof(Image))[0];
-            Kids(card, 1, typeof(Text));
-            foreach (GameObject slot in Kids(Kids(card, 1)[0], UIConfig.Instance.GetUpgradeConfig().GetShipConfig(id).max_evolve + 1))
-            {
-                Kids(slot, 1);
-            }
+            ShipCard(ships, id);
         }
     }
 
-    static GameObject[] Kids(GameObject parent, int count, params Type[] types)
+    // A profile's ship card under its list: icon with level text and the ship's evolve slots.
+    public static void ShipCard(Transform ships, int id)
+    {
+        GameObject card = Kids(Kids(ships.gameObject, 1)[0], 2, typeof(Image))[0];
+        Kids(card, 1, typeof(Text));
+        foreach (GameObject slot in Kids(Kids(card, 1)[0], UIConfig.Instance.GetUpgradeConfig().GetShipConfig(id).max_evolve + 1))
+        {
+            Kids(slot, 1);
+        }
+    }
+
+    // What a prefab file would hold: children found by index, with their components.
+    public static GameObject[] Kids(GameObject parent, int count, params Type[] types)
     {
         return Enumerable.Range(0, count).Select(i =>
         {
@@ -304,7 +284,7 @@ public static class Program
         return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
     }
 
-    static void SetField(object target, string name, object value)
+    public static void SetField(object target, string name, object value)
     {
         target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
@@ -317,7 +297,7 @@ public static class Program
         }
     }
 
-    public static bool Execute(string line)
+    static bool Execute(string line)
     {
         var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0)
@@ -357,7 +337,7 @@ public static class Program
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
         var component = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
-            .FirstOrDefault(c => c.GetType().Name == typeName && c.gameObject.activeInHierarchy);
+            .FirstOrDefault(c => c.GetType().Name == typeName);
         if (component == null)
         {
             Console.WriteLine("no live " + typeName);
@@ -374,12 +354,12 @@ public static class Program
     {
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
         foreach (var go in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
-            .Select(t => t.gameObject).Where(g => g.activeInHierarchy && g.transform.parent == null))
+            .Select(t => t.gameObject).Where(g => g.transform.parent == null))
         {
             Console.WriteLine("object: " + go.name);
         }
         foreach (var text in UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>()
-            .Where(t => t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text)))
+            .Where(t => !string.IsNullOrEmpty(t.text)))
         {
             Console.WriteLine("text: " + text.name + " = " + text.text);
         }

@@ -100,7 +100,7 @@ public class AnalyticDataCollector : MonoBehaviour
         {
             Add(PARAM_EVENT.view_videos_gacha);
         }
-        Add("boxes_opened", count);
+        Add(PARAM_EVENT.lootbox_opened, count);
     }
 
     public void GachaGetItem(int common, int rare, int epic, int gold, int crystal)

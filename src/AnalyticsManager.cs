@@ -30,7 +30,7 @@ public class AnalyticsManager : MonoBehaviour
     }
 
     public void SessionStart() => Log(ANA_EVENT_NAME.start_session);
-    public void SessionEnd(JSONNode data) => Log(ANA_EVENT_NAME.end_session, P(PARAM_EVENT.data, data.ToString()));
+    public void SessionEnd(JSONNode data) => Log(ANA_EVENT_NAME.end_session, P(PARAM_EVENT.data, data.Value));
     public void Retent(int day) => Log("retention", P("day", day));
     public void SetCheckPoint(int point) => Log("check_point", P(PARAM_EVENT.step, point));
     public void EnterHome() => Log(ANA_EVENT_NAME.home_enter);

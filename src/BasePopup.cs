@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A popup made by PopupManagerAbi; Show opens it, Hide closes it. Nothing is drawn, so overlay
-/// (the dark backdrop) changes nothing here.
+/// A popup made by PopupManagerAbi; Show opens it, Hide closes it. Show's overlay (the dark
+/// backdrop) is not used.
 /// </summary>
 public class BasePopup : MonoBehaviour
 {

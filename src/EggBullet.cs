@@ -13,6 +13,12 @@ public class EggBullet : Bullet
         Invoke("Hatch", 1f);
     }
 
+    public override void HitEnemy(BaseEnemy enemy = null)
+    {
+        CancelInvoke("Hatch");
+        base.HitEnemy(enemy);
+    }
+
     void Hatch()
     {
         Vector2 dir = Vector2.down;

@@ -29,7 +29,6 @@ public class EventDispatcher : MonoBehaviour
             return;
         }
         instance = this;
-        DontDestroyOnLoad(gameObject);
     }
 
     public void RegisterListener(EventID eventID, Action<object> callback)

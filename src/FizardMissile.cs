@@ -36,9 +36,7 @@ public class FizardMissile : Bullet
         {
             return to;
         }
-        float a = maxAngle * Mathf.Deg2Rad * (dir.x * to.y - dir.y * to.x > 0 ? 1 : -1);
-        float cos = Mathf.Cos(a), sin = Mathf.Sin(a);
-        return new Vector3(dir.x * cos - dir.y * sin, dir.x * sin + dir.y * cos, 0f);
+        return Static.VectorByRotateAngle(Static.AngleDir(dir, to) < 0 ? maxAngle : -maxAngle, dir);
     }
 
     public void SetRotateSpeed(float rotateSpeed)

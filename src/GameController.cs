@@ -186,7 +186,6 @@ public class GameController : MonoBehaviour
             enemy.baseHP *= Mathf.Max(1f, difficult.mobHP);
             enemyList.Add(enemy);
         }
-        SetEnemyByWaveDiffcult(ref slots, ref enemyList, formation, difficult);
         wave.enemySlots = slots;
         wave.enemies = enemyList;
         levelWave = wave;

@@ -24,7 +24,6 @@ public class HeatSeekingMissile : MonoBehaviour
         get { return transform; }
     }
 
-    // Prefab setting: the collider is a trigger.
     void FixedUpdate()
     {
         if (target != null && target.gameObject.activeInHierarchy)

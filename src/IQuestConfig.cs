@@ -1,9 +1,6 @@
 public class IQuestConfig
 {
-    private InventoryQuest _inventoryQuest;
-
     public IQuestConfig(InventoryQuest inventoryQuest)
     {
-        _inventoryQuest = inventoryQuest;
     }
 }

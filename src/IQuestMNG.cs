@@ -24,7 +24,7 @@ public class IQuestMNG : SingletonLayer<IQuestMNG>, QuestMNG
 
     private void ShowList()
     {
-        txtQuests.text = string.Join("\n", CurrentList().ConvertAll(GameData.Instance.questKeeper.GetProgressText));
+        txtQuests.text = GameData.Instance.questKeeper.GetProgressText(CurrentList());
     }
 
     public void SwitchQuestTab(int tab)

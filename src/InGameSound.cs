@@ -7,6 +7,7 @@ using UnityEngine;
 public class InGameSound : MonoBehaviour
 {
     public static InGameSound Instance;
+    AudioClip track;
 
     void Awake()
     {
@@ -34,8 +35,6 @@ public class InGameSound : MonoBehaviour
             SoundManager.Instance.StopSound(Clip(name));
         }
     }
-
-    AudioClip track;
 
     void PlayTrack(string name)
     {

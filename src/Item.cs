@@ -11,7 +11,6 @@ public class Item : MonoBehaviour
     [SerializeField]
     private float fallSpeed = 1.5f;
 
-    // Prefab setting: the collider is a trigger.
     protected virtual void Start()
     {
         myTransform = transform;

@@ -414,7 +414,7 @@ public class MobBehavior : MonoBehaviour
             }
 
             // The index advances before the bounds check. Past the last phase the boss dies;
-            // otherwise the override of StartNewPhase begins the next phase.
+            // otherwise StartNewPhase begins the next phase.
             currentPhaseIndex++;
             PhaseEnd();
             if (currentPhaseIndex >= phases.Count)

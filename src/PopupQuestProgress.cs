@@ -10,7 +10,7 @@ public class PopupQuestProgress : SingletonLayer<PopupQuestProgress>
 
     void OnEnable()
     {
-        txtProgress.text = string.Join("\n", GameData.Instance.questKeeper.listDailyQuest.ConvertAll(GameData.Instance.questKeeper.GetProgressText));
+        txtProgress.text = GameData.Instance.questKeeper.GetProgressText(GameData.Instance.questKeeper.listDailyQuest);
     }
 
     public void Close_OnClick()

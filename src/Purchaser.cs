@@ -65,7 +65,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         }
         if (listener != null)
         {
-            listener.onInitSuccess();
+            listener.onInitSuccess?.Invoke();
         }
     }
 
@@ -74,7 +74,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         Debug.Log("OnInitializeFailed: " + error);
         if (listener != null)
         {
-            listener.onInitFailed();
+            listener.onInitFailed?.Invoke();
         }
     }
 

@@ -1,10 +1,8 @@
 /// <summary>
 /// Turns the game's events into progress of the quests of the same name in GameData.questKeeper.
 /// </summary>
-public class QuestDataCollection
+public class QuestDataCollection : CreateSingleton<QuestDataCollection>
 {
-    public static QuestDataCollection Instance = new QuestDataCollection();
-
     private QuestKeeper keeper
     {
         get { return GameData.Instance.questKeeper; }

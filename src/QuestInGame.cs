@@ -27,7 +27,7 @@ public class QuestInGame : MonoBehaviour
     {
         List<IQuest> list = CheckLiveTime.Instance.GetFinishDailyQuestInGame();
         list.AddRange(CheckLiveTime.Instance.GetFinishAchivementsQuestInGame());
-        txtQuest.text = string.Join("\n", list.ConvertAll(GameData.Instance.questKeeper.GetProgressText));
+        txtQuest.text = GameData.Instance.questKeeper.GetProgressText(list);
         return list.Count > 0;
     }
 }

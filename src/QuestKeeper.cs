@@ -57,8 +57,7 @@ public class QuestKeeper
     /// </summary>
     public IQuest GetQuest(string questType)
     {
-        IQuest quest = listDailyQuest.Find(q => q.quest == questType);
-        return quest != null ? quest : listAchievementsQuest.Find(q => q.quest == questType);
+        return listDailyQuest.Find(q => q.quest == questType) ?? listAchievementsQuest.Find(q => q.quest == questType);
     }
 
     /// <summary>
@@ -100,6 +99,14 @@ public class QuestKeeper
         return quest.quest + " " + quest.progress + "/" + GetReward(quest).sumValQuest;
     }
 
+    /// <summary>
+    /// One progress line a quest.
+    /// </summary>
+    public string GetProgressText(List<IQuest> quests)
+    {
+        return string.Join("\n", quests.ConvertAll(GetProgressText));
+    }
+
     public void AddProgress(string questType, int amount)
     {
         IQuest quest = GetQuest(questType);
@@ -137,13 +144,15 @@ public class QuestKeeper
         }
         QuestReward reward = GetReward(quest);
         UIPlayerInfor.Instance.AddReward(reward.itemReward, reward.sumReward);
-        quest.questFinishViewed = true;
         if (quest.level + 1 < dicReward[quest.quest].Count)
         {
             quest.level++;
             quest.isFinish = false;
-            quest.questFinishViewed = false;
             SetProgress(quest, quest.progress);
+        }
+        else
+        {
+            quest.questFinishViewed = true;
         }
         SaveQuest();
         return true;

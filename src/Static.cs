@@ -145,7 +145,7 @@ public static class Static
 
     public static float DegreeToRadian(float angle)
     {
-        return Mathf.PI * angle / 180f;
+        return angle * Mathf.Deg2Rad;
     }
 
     // Negative when b is to the left of a, positive when to the right.

@@ -47,7 +47,7 @@ public enum ITEM_NAME
 	NIGHTHAWK_PART 		    = 38,
 	HORNET_PART			    = 39,
 	NONE_ITEM				= 40,
-	NONE = 41,
+	NONE					= 41,
 }
 
 

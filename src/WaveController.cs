@@ -67,7 +67,7 @@ public class WaveController : MonoBehaviour
         BehaviorType type = wave.behaviorTypes[Random.Range(0, wave.behaviorTypes.Count)];
         BehaviorType component = type.Equals(BehaviorType.AimShooting) ? BehaviorType.Shoot : type;
         BaseEnemy enemy = GameController.Instance.enemies
-            .Where(e => e.inScreen && e.behaviors.ContainsKey(component) && e.behaviors[component].isFree() && e.isFree)
+            .Where(e => e.inScreen && e.behaviors.ContainsKey(component) && e.isFree)
             .OrderBy(e => Random.value).FirstOrDefault();
         if (enemy != null)
         {

@@ -19,8 +19,6 @@ namespace Facebook.Unity
     {
         IDictionary<string, object> ResultDictionary { get; }
         string RawResult { get; }
-        string Error { get; }
-        bool Cancelled { get; }
     }
 
     public interface ILoginResult : IResult

@@ -45,7 +45,7 @@ namespace Facebook.Unity
             NextFrame.Run(() =>
             {
                 AccessToken.CurrentAccessToken = userId == null ? null : new AccessToken { UserId = userId };
-                callback?.Invoke(new Result(new Dictionary<string, object>()) { Cancelled = userId == null });
+                callback?.Invoke(new Result(new Dictionary<string, object>()));
             });
         }
 
@@ -58,7 +58,7 @@ namespace Facebook.Unity
         {
             Result r;
             if (!IsLoggedIn)
-                r = new Result(new Dictionary<string, object> { { "error", "not logged in" } }) { Error = "not logged in" };
+                r = new Result(new Dictionary<string, object> { { "error", "not logged in" } });
             else if (query.StartsWith("me/picture"))
                 r = new Result(new Dictionary<string, object>()) { Texture = new Texture2D(100, 100) };
             else
@@ -76,8 +76,6 @@ namespace Facebook.Unity
 
             public IDictionary<string, object> ResultDictionary { get; }
             public string RawResult { get; }
-            public string Error { get; set; }
-            public bool Cancelled { get; set; }
             public Texture2D Texture { get; set; }
         }
     }

@@ -33,11 +33,5 @@ namespace Firebase.Analytics
             name = parameterName;
             value = parameterValue;
         }
-
-        public Parameter(string parameterName, double parameterValue)
-        {
-            name = parameterName;
-            value = parameterValue;
-        }
     }
 }

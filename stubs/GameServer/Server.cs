@@ -11,8 +11,7 @@ namespace GameServer
 {
     public static class Server
     {
-        public const string DefaultUrl = "http://127.0.0.1:47850/";
-        static readonly object gate = new object();
+        const string DefaultUrl = "http://127.0.0.1:47850/";
         static HttpListener listener;
 
         // code -> type (0 one player only, 1 once for each player) and the rewards, item name -> count.
@@ -21,7 +20,7 @@ namespace GameServer
             'FIRSTPILOT': { type: 0, reward: '{""CRYSTAL_MEDIUM_AMOUNT"":100}' }
         }");
 
-        public static string Url
+        static string Url
         {
             get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? DefaultUrl; }
         }
@@ -38,8 +37,7 @@ namespace GameServer
                 {
                     HttpListenerContext context = listener.GetContext();
                     string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                    string reply;
-                    lock (gate) reply = Answer(context.Request.Url.AbsolutePath.Trim('/'), JObject.Parse(body)).ToString();
+                    string reply = Answer(context.Request.Url.AbsolutePath.Trim('/'), JObject.Parse(body)).ToString();
                     byte[] bytes = Encoding.UTF8.GetBytes(reply);
                     context.Response.ContentType = "application/json";
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -50,7 +48,7 @@ namespace GameServer
 
         static JObject Answer(string path, JObject request)
         {
-            string file = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? ".", "gameserver.json");
+            string file = Path.Combine(UnityEngine.Application.persistentDataPath, "gameserver.json");
             JObject db = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject { ["saves"] = new JObject(), ["used"] = new JObject(), ["board"] = new JObject() };
             JObject reply = new JObject { ["status"] = 0 };
             string id = (string)request["id"];

@@ -119,7 +119,7 @@ namespace SimpleJSON
             }
         }
 
-        public double AsDouble
+        double AsDouble
         {
             get
             {

@@ -10,7 +10,8 @@ public class UbhBaseShot : MonoBehaviour
     public float _BulletSpeed = 2f;
     public float _BetweenAngle = 15f;
 
-    public bool IsShooting { get; private set; }
+    // The volley is fired whole inside Shot, so a shot is never still going.
+    public bool IsShooting { get; }
 
     public void SetShotCtrl(UbhShotCtrl shotCtrl)
     {
@@ -18,7 +19,6 @@ public class UbhBaseShot : MonoBehaviour
 
     public void Shot()
     {
-        IsShooting = true;
         // The game's own classes are not visible from here, so Pooling and Bullet are reached at run time
         dynamic pooling = Type.GetType("Pooling, Game").GetProperty("Instance").GetValue(null);
         Vector3 aim = Aim();
@@ -28,7 +28,6 @@ public class UbhBaseShot : MonoBehaviour
             ((Component)bullet).transform.position = transform.position;
             bullet.Setup((Vector2)(Quaternion.Euler(0, 0, (i - (_BulletNum - 1) / 2f) * _BetweenAngle) * aim), _BulletSpeed);
         }
-        IsShooting = false;
     }
 
     protected virtual Vector3 Aim()

@@ -14,15 +14,10 @@ public class EconomyTests
     static UINavigatorController Home()
     {
         TestWorld.Fresh();
-        SceneManager.LoadScene(Program.FirstScene);
-        Engine.Run(3f);
+        Boot();
         GameData.Instance.dataKeeper.SetCurrentLevelUnlock(UIConfig.Instance.GetUnlockConfig().GetLevelUnlockProgress(UNLOCK_PROGRESS.UNLOCK_SHOP));
-        SceneManager.LoadScene("SceneHome");
-        new GameObject("UICanvas");
-        Engine.Run(1f);
-        return UINavigatorController.instance;
+        return Menu();
     }
-
 
     // What a scene or prefab file would hold: the child at this index path (made when missing), with these components.
     static Transform At(object root, params int[] path)
@@ -48,11 +43,6 @@ public class EconomyTests
     static T Template<T>() where T : Component
     {
         return Resources.Load<GameObject>("Layers/" + typeof(T).Name).GetComponent<T>();
-    }
-
-    static T Live<T>() where T : Object
-    {
-        return Object.FindObjectOfType<T>();
     }
 
     static void Reopen(Component layer)
@@ -94,7 +84,7 @@ public class EconomyTests
         {
             var rows = Enumerable.Range(0, count).Select(i => At(detail, 10, i)).ToList();
             rows.ForEach(r => { With<Image>(r); With<Image>(At(r, 0)); With<Text>(At(r, 1)); });
-            typeof(PopupDetailBoxController).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(detail, rows);
+            Program.SetField(detail, name, rows);
         }
         var open = Template<PopupOpenBox>();
         for (int i = 0; i < 3; i++)
@@ -337,7 +327,7 @@ public class EconomyTests
         var shop = Shop(nav, pack);
         var label = new GameObject("price").AddComponent<Text>();
         var priceLabel = label.gameObject.AddComponent<UpdatePriceStringIap>();
-        typeof(UpdatePriceStringIap).GetField("it", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(priceLabel, pack);
+        Program.SetField(priceLabel, "it", pack);
         Engine.Step();
         Assert.Equal(Static.__IAP_PRICE_STRING__["crystal_small_1"], label.text);
         int crystal = keeper.Crystal;
@@ -523,7 +513,7 @@ public class EconomyTests
         var shop = Shop(nav, pack);
         var label = At(Field<Transform>(shop, "mTrSubscriptionPack"), 1, 0).GetComponent<Text>();
         var priceLabel = label.gameObject.AddComponent<UpdatePriceStringIapTradeLicense>();
-        typeof(UpdatePriceStringIapTradeLicense).GetField("it", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(priceLabel, pack);
+        Program.SetField(priceLabel, "it", pack);
         Engine.Step();
         Assert.Equal(Static.__IAP_PRICE_STRING__["trading_license_7"], label.text);
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,10 +11,9 @@ public class EnemyTests
     static ShipController Play(bool vulnerable = true)
     {
         TestWorld.Fresh();
-        SceneManager.LoadScene(Program.FirstScene);
-        Engine.Run(3f);
+        TestWorld.Boot();
         SceneManager.LoadScene("SceneIngame");
-        Wire(GameController.Instance, "random", new System.Random(1));
+        Program.SetField(GameController.Instance, "random", new System.Random(1));
         Engine.Step();
         GameController.Instance.SetDropRate(0, 0);
         Engine.Run(4f);
@@ -26,12 +24,6 @@ public class EnemyTests
         GameController.Instance.ClearAllEnemy();
         ship.invulnerable = !vulnerable;
         return ship;
-    }
-
-    // Sets a private field, as the level's seeded dice.
-    static void Wire(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     static T Enemy<T>(string name, float hp, Vector3 at) where T : BaseEnemy

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -15,26 +14,6 @@ public class HomeTests
         TestWorld.Fresh();
         Boot();
         return Menu();
-    }
-
-    static void Boot()
-    {
-        SceneManager.LoadScene(Program.FirstScene);
-        Engine.Run(3f);
-    }
-
-    // The main menu as the host builds it.
-    static UINavigatorController Menu()
-    {
-        SceneManager.LoadScene("SceneHome");
-        Engine.Run(1f);
-        return UINavigatorController.instance;
-    }
-
-
-    static T Live<T>() where T : Object
-    {
-        return Object.FindObjectOfType<T>();
     }
 
     static ButtonPressed Tab(UINavigatorController nav, TAB_TYPE type)

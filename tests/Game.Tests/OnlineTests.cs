@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,12 +32,8 @@ public class OnlineTests : IDisposable
     // A booted game on the main menu, with the canvas that popups go under.
     static UINavigatorController Boot()
     {
-        SceneManager.LoadScene(Program.FirstScene);
-        Engine.Run(3f);
-        SceneManager.LoadScene("SceneHome");
-        new GameObject("UICanvas");
-        Engine.Run(1f);
-        return UINavigatorController.instance;
+        TestWorld.Boot();
+        return Menu();
     }
 
     // Another phone on the same server: this data folder less its PlayerPrefs.
@@ -48,27 +43,6 @@ public class OnlineTests : IDisposable
         File.Delete(System.IO.Path.Combine(dir, "playerprefs.json"));
         Engine.Reset();
         return Boot();
-    }
-
-
-    // What a prefab file would hold: children found by index, with their components.
-    static Transform[] Kids(Component parent, int count, params Type[] types)
-    {
-        return Enumerable.Range(0, count).Select(i =>
-        {
-            var child = new GameObject(parent.name + i);
-            child.transform.SetParent(parent.transform, false);
-            foreach (var type in types)
-            {
-                child.AddComponent(type);
-            }
-            return child.transform;
-        }).ToArray();
-    }
-
-    static T Live<T>() where T : UnityEngine.Object
-    {
-        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(o => !(o is Component c) || c.gameObject.activeInHierarchy);
     }
 
     static void Login(string id, string name, params string[] friends)
@@ -149,9 +123,9 @@ public class OnlineTests : IDisposable
         Field<GameObject>(received, "contentView").AddComponent<GridLayoutGroup>();
         GameObject slot = Field<GameObject>(received, "slotItem");
         slot.AddComponent<Image>();
-        Kids(slot.transform, 1, typeof(Image));
-        Kids(slot.transform, 1, typeof(Text));
-        Kids(slot.transform, 1);
+        Program.Kids(slot, 1, typeof(Image));
+        Program.Kids(slot, 1, typeof(Text));
+        Program.Kids(slot, 1);
         DataKeeper data = GameData.Instance.dataKeeper;
         int gold = data.Gold, crystal = data.Crystal;
 
@@ -193,12 +167,7 @@ public class OnlineTests : IDisposable
 
         // The profile prefab's first ship card: icon with level text and evolve slots.
         var template = Resources.Load<GameObject>("UI/UserInfoOther/UserInfoOther").GetComponent<UserInfoOtherController>();
-        Transform card = Kids(Kids(Field<Transform>(template, "listShips"), 1)[0], 2, typeof(Image))[0];
-        Kids(card, 1, typeof(Text));
-        foreach (Transform star in Kids(Kids(card, 1)[0], UIConfig.Instance.GetUpgradeConfig().GetShipConfig(0).max_evolve + 1))
-        {
-            Kids(star, 1);
-        }
+        Program.ShipCard(Field<Transform>(template, "listShips"), 0);
         first.GetComponent<FbFriendController>().AvatarOnclick();
         Engine.Step();
         var profile = Live<UserInfoOtherController>();

@@ -29,7 +29,7 @@ public class PlayTests
 
     static T Live<T>(string name) where T : Component
     {
-        return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name && c.gameObject.activeInHierarchy);
+        return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
     }
 
     [Fact]

@@ -1,8 +1,8 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestWorld;
 
 public class QuestTests
 {
@@ -17,17 +17,9 @@ public class QuestTests
         {
             Engine.Reset();
         }
-        SceneManager.LoadScene(Program.FirstScene);
-        Engine.Run(3f);
-        SceneManager.LoadScene("SceneHome");
-        new GameObject("UICanvas");
-        Engine.Run(1f);
+        TestWorld.Boot();
+        Menu();
         return GameData.Instance.questKeeper;
-    }
-
-    static FieldInfo Field(object target, string name)
-    {
-        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
     }
 
     static IQuestMNG QuestTab()
@@ -92,8 +84,7 @@ public class QuestTests
         Assert.NotEqual(0, keeper.GetQuest(QUEST_KILLER.ANY_ENEMY.ToString()).progress);
         int kills = keeper.GetQuest(QUEST_KILLER.ANY_ENEMY_ACHIEVEMENTS.ToString()).progress;
 
-        object tracking = Field(GameData.Instance.dataKeeper, "trackingData").GetValue(GameData.Instance.dataKeeper);
-        ((TrackingData)tracking).dailyQuestCreateTime -= 24 * 60 * 60;
+        Field<TrackingData>(GameData.Instance.dataKeeper, "trackingData").dailyQuestCreateTime -= 24 * 60 * 60;
         keeper.isHasDailyGift = false;
         Engine.Run(1.1f);
 
@@ -107,7 +98,7 @@ public class QuestTests
     {
         QuestKeeper keeper = Boot();
         UINavigatorController nav = UINavigatorController.instance;
-        GameObject badge = ((Image)Field(nav, "img_noti_quest").GetValue(nav)).gameObject;
+        GameObject badge = Field<Image>(nav, "img_noti_quest").gameObject;
         Assert.True(badge.activeSelf);
         Assert.True(nav.g_tabs_quest.transform.GetChild(0).GetChild(1).gameObject.activeSelf);
 
@@ -129,18 +120,18 @@ public class QuestTests
         QuestKeeper keeper = Boot();
         SceneManager.LoadScene("SceneIngame");
         Engine.Run(6f);
-        GameObject popup = (GameObject)Field(UINaviInGame.Instance, "popupQuestInGame").GetValue(UINaviInGame.Instance);
+        GameObject popup = Field<GameObject>(UINaviInGame.Instance, "popupQuestInGame");
         QuestInGame questInGame = popup.GetComponent<QuestInGame>();
         QuestDataCollection.Instance.KillMiniBoss();
         Assert.True(popup.activeSelf);
-        Assert.Contains("KILLER_MINIBOSS 1/1", ((Text)Field(questInGame, "txtQuest").GetValue(questInGame)).text);
+        Assert.Contains("KILLER_MINIBOSS 1/1", Field<Text>(questInGame, "txtQuest").text);
         Engine.Run(3.1f);
         Assert.False(popup.activeSelf);
 
-        ((PopupDefeat)Field(UINaviInGame.Instance, "popupLose").GetValue(UINaviInGame.Instance)).ShowQuestProgress();
+        Field<PopupDefeat>(UINaviInGame.Instance, "popupLose").ShowQuestProgress();
         Engine.Step();
         PopupQuestProgress popupProgress = Object.FindObjectOfType<PopupQuestProgress>();
-        string progress = ((Text)Field(popupProgress, "txtProgress").GetValue(popupProgress)).text;
+        string progress = Field<Text>(popupProgress, "txtProgress").text;
         Assert.Contains("KILLER_MINIBOSS 1/1", progress);
         Assert.Equal(keeper.listDailyQuest.Count, progress.Split('\n').Length);
     }

@@ -11,8 +11,7 @@ public class ShipTests
     static ShipController Play(System.Action before = null)
     {
         TestWorld.Fresh();
-        SceneManager.LoadScene(Program.FirstScene);
-        Engine.Run(3f);
+        Boot();
         if (before != null)
         {
             before();
@@ -25,8 +24,7 @@ public class ShipTests
     static BaseEnemy Enemy(Vector3 at, float hp = 100000)
     {
         BaseEnemy enemy = Pooling.Instance.SpawnEnemy("Worker1").GetComponent<BaseEnemy>();
-        enemy.health.SetMaxHealth(hp);
-        enemy.health.SetHealth(hp);
+        enemy.SetMiniProp(hp);
         enemy.transform.position = at;
         enemy.inScreen = true;
         GameController.Instance.AddEnemy(enemy);
@@ -95,18 +93,12 @@ public class ShipTests
                 Engine.Step();
                 fired |= Object.FindObjectsOfType(kind.weapon).Length > 0;
             }
-            Assert.IsType(ShipKind(kind.ship), ship.CurrentShip);
+            Assert.IsType(Program.ShipKind(kind.ship), ship.CurrentShip);
             Assert.True(enemy.health.CurrentHealth < enemy.health.MaxHealth, kind.ship + " hit nothing");
             Assert.True(fired, kind.ship + " fired no " + kind.weapon.Name);
             GameController.Instance.enemies.Remove(enemy);
             enemy.gameObject.SetActive(false);
         }
-    }
-
-    static System.Type ShipKind(SHIP_NAME name)
-    {
-        return name == SHIP_NAME.FIZARD ? typeof(ShipFizard) : name == SHIP_NAME.PROXIMO ? typeof(ShipProximo)
-            : name == SHIP_NAME.CORVUS ? typeof(ShipCorvus) : name == SHIP_NAME.CRYO ? typeof(ShipCryo) : typeof(ShipCorsair);
     }
 
     [Fact]
@@ -233,5 +225,4 @@ public class ShipTests
         Assert.True(GameController.Instance.FailConditionTwo);
         Assert.NotNull(Object.FindObjectOfType<PopupDieCountDown>());
     }
-
 }
