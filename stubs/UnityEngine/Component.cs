@@ -36,7 +36,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, (IEnumerator)Engine.CallMethod(this, methodName), methodName);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.root == routine);
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.method == methodName);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.m_Time + time, frame = Time.frameCount });

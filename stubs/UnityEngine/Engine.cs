@@ -26,7 +26,7 @@ namespace UnityEngine
         internal static string activeScene = "";
         static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
         static readonly object Skip = new object();
         static int defer;
@@ -94,7 +94,8 @@ namespace UnityEngine
         }
 
         // Destroys every object (with OnDisable/OnDestroy), restarts the clock and input, reloads PlayerPrefs from
-        // GAME_DATA_DIR, forgets loaded resources and reseeds Random; registered scene builders stay.
+        // GAME_DATA_DIR, forgets loaded resources, reseeds Random and drops a purchase marked to be paid; registered scene
+        // builders stay.
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) Kill(g);
@@ -107,12 +108,14 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.m_Time = Time.m_Unscaled = Time.m_FixedTime = 0;
             Time.timeScale = 1f;
+            Time.m_Delta = 0f;
             Time.fixedDeltaTime = Time.frameLength;
             Input.Reset();
             Physics2D.contacts.Clear();
             Resources.cache.Clear();
             PlayerPrefs.Load();
             Random.Seed(1);
+            Purchasing.UnityPurchasing.payNext = false;
         }
 
         public static void SendApplicationFocus(bool focus) => Broadcast("OnApplicationFocus", focus);
@@ -155,7 +158,7 @@ namespace UnityEngine
             }
             List<GameObject> made = created;
             created = null;
-            foreach (GameObject g in made) if (!g.dead && !g.transform.root.gameObject.template) FillFields(g, 0);
+            foreach (GameObject g in made) if (!g.dead) FillFields(g, 0);
             defer--;
             try
             {
@@ -225,11 +228,11 @@ namespace UnityEngine
 
         static MethodInfo Method(Type type, string name, int argc)
         {
-            if (methods.TryGetValue((type, name), out MethodInfo m)) return m;
+            if (methods.TryGetValue((type, name, argc), out MethodInfo m)) return m;
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; m == null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 m = t.GetMethods(all).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == argc && !x.IsGenericMethod);
-            return methods[(type, name)] = m;
+            return methods[(type, name, argc)] = m;
         }
 
         static object Call(MethodInfo m, object target, object[] args)
@@ -274,7 +277,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = b, root = routine, method = method };
+            var c = new Coroutine { owner = b, method = method };
             c.stack.Push(routine);
             routines.Add(c);
             Advance(c);

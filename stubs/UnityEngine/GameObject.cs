@@ -12,7 +12,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -36,7 +35,6 @@ namespace UnityEngine
             if (!value) foreach (Renderer r in GetComponentsInChildren<Renderer>(true)) r.Hide();
         }
 
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -76,19 +74,7 @@ namespace UnityEngine
             foreach (Transform child in transform.children) child.gameObject.Collect(found, all);
         }
 
-        public static GameObject Find(string name)
-        {
-            string[] path = name.Split('/');
-            foreach (GameObject go in Engine.objects)
-            {
-                if (!go.activeInHierarchy || go.dead) continue;
-                Transform t = go.transform;
-                int i = path.Length - 1;
-                while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
-                if (i < 0 || (i == 0 && path[0] == "" && t == null)) return go;
-            }
-            return null;
-        }
+        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.dead && g.activeInHierarchy && g.name == name);
 
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy && !g.dead).ToArray();

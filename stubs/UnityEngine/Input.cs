@@ -15,7 +15,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetMouseButton(int button) => button == 0 && mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouse && !mouseBefore;
-        public static bool GetMouseButtonUp(int button) => button == 0 && !mouse && mouseBefore;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
 
         // The left button is held (down) or released at a screen position until the next call; Down and Up hold
@@ -49,7 +48,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;

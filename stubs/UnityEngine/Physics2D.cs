@@ -11,9 +11,8 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
-        internal Vector2 Center => transform.TransformPoint(offset);
+        internal Vector2 Center => transform.position;
         internal virtual Vector2 Half => Abs(transform.lossyScale) * 0.5f;
         internal virtual float Radius => 0f;
         internal static Vector2 Abs(Vector2 v) => new Vector2(Math.Abs(v.x), Math.Abs(v.y));
@@ -37,7 +36,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
         public Transform transform => collider != null ? collider.transform : null;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
@@ -112,7 +110,7 @@ namespace UnityEngine
             foreach (Collider2D c in Colliders(layerMask))
             {
                 float t = Cast(c, origin, d, distance);
-                if (t >= 0f) hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + d * t });
+                if (t >= 0f) hits.Add(new RaycastHit2D { collider = c, distance = t });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }

@@ -26,26 +26,18 @@ namespace UnityEngine
             prefs = new Dictionary<string, object>();
             if (!File.Exists(FilePath)) return;
             foreach (JProperty p in JObject.Parse(File.ReadAllText(FilePath)).Properties())
-                prefs[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value : p.Value.Type == JTokenType.Float ? (float)p.Value : (object)(string)p.Value;
+                prefs[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value : (object)(string)p.Value;
         }
 
         public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
 
         public static void DeleteKey(string key)
         {
             Prefs.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
             Save();
         }
 

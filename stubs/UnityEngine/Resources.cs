@@ -65,7 +65,6 @@ namespace UnityEngine
             List<GameObject> saved = Engine.created;
             Engine.created = null;
             GameObject go = new GameObject(name) { template = true }, cur = go;
-            Engine.created = saved;
             if (type != null) go.Add(type);
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l != ""))
             {
@@ -87,30 +86,27 @@ namespace UnityEngine
                 else Debug.LogWarning("Prefab " + name + ": no component type " + words[0]);
             }
             Engine.Fill(go);
+            Engine.created = saved;
             return go;
         }
 
-        // Sets a component's serialized field or public settable property from prefab text: a number, true/false, a
-        // string, an enum name, "x,y[,z]" (Vector2, Vector3, Color...), a JSON list without spaces (a list of phases), or
-        // for an object of the prefab itself (or an array of them) its path from the root, "Child/Part[,Path...]".
+        // Sets a component's serialized field from prefab text: a number, true/false, a string, a JSON list without spaces
+        // (a list of phases), a LayerMask's layer names "A[,B...]", or for an object of the prefab itself (or an array of
+        // them) its path from the root, "Child/Part[,Path...]".
         static void Set(GameObject root, Component c, string key, string text)
         {
             FieldInfo f = Engine.Fields(c.GetType()).FirstOrDefault(x => x.Name == key && Engine.Serialized(x));
-            PropertyInfo p = f == null ? c.GetType().GetProperty(key) : null;
-            Type t = f?.FieldType ?? (p?.GetSetMethod() != null ? p.PropertyType : null);
-            if (t == null)
+            if (f == null)
             {
                 Debug.LogWarning("Prefab " + c.name + ": " + c.GetType().Name + " has no field " + key);
                 return;
             }
-            Type e = t.IsArray ? t.GetElementType() : t;
+            Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t;
             object v = typeof(Component).IsAssignableFrom(e) || e == typeof(GameObject) ? Refs(root, e, text.Split(','), t.IsArray)
+                : t == typeof(LayerMask) ? (LayerMask)text.Split(',').Sum(n => 1 << LayerMask.NameToLayer(n))
                 : text[0] == '[' ? JsonConvert.DeserializeObject(text, t, JsonUtility.settings)
-                : t.IsEnum ? Enum.Parse(t, text, true)
-                : t != typeof(string) && text.Contains(',') ? Activator.CreateInstance(t, text.Split(',').Select(n => (object)float.Parse(n, CultureInfo.InvariantCulture)).ToArray())
                 : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
-            if (f != null) f.SetValue(c, v);
-            else p.SetValue(c, v);
+            f.SetValue(c, v);
         }
 
         static object Refs(GameObject root, Type e, string[] paths, bool array)
@@ -146,7 +142,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public TextAsset(string text) { this.text = text; }
     }
 

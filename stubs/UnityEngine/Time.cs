@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime => frameLength;
         public static float fixedUnscaledDeltaTime => frameLength;
         public static float time => (float)m_Time;
-        public static float unscaledTime => (float)m_Unscaled;
         public static float realtimeSinceStartup => (float)m_Unscaled;
     }
 }

@@ -55,13 +55,11 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get => m_Position; set => m_Position = value; }
-        public Quaternion localRotation { get => m_Rotation; set => m_Rotation = value; }
         public Vector3 localScale { get => m_Scale; set => m_Scale = value; }
         public Vector3 localEulerAngles { get => m_Rotation.eulerAngles; set => m_Rotation = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => m_Parent == null ? m_Scale : Mul(m_Parent.lossyScale, m_Scale);
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 position
         {

@@ -18,9 +18,6 @@ namespace UnityEngine
 
         public string url => request.url;
         public string text => request.downloadHandler.text ?? "";
-        public byte[] bytes => request.downloadHandler.data;
-        public string error => request.error;
-        public bool isDone => true;
         public override bool keepWaiting => false;
 
         // The image is not decoded: the texture keeps its size and content.

@@ -102,6 +102,23 @@ public class ShipTests
     }
 
     [Fact]
+    public void ProximoSphereBurstsOverTheEnemyItTouches()
+    {
+        ShipController ship = Play();
+        ship.invulnerable = true;
+        ship.CurrentShipIndex = (int)SHIP_NAME.PROXIMO - 1;
+        ship.ChangeShip();
+        ship.transform.position = new Vector3(0, -3);
+        Engine.Step();
+        ship.ShipStopShooting();
+        Engine.Run(1f);
+        BaseEnemy enemy = Enemy(new Vector3(0, 0));
+        ship.CurrentShip.TurretGun();
+        Engine.Run(1.5f);
+        Assert.True(enemy.health.CurrentHealth < enemy.health.MaxHealth);
+    }
+
+    [Fact]
     public void PilotTrainingAndBoughtBoostersApplyAtLevelStart()
     {
         ShipController ship = Play(() =>

@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        // Engine.Reset seeds it, so test runs repeat.
+        // Engine.Reset seeds it with 1.
         internal static void Seed(int seed) => rng = new System.Random(seed);
 
         public static float value => (float)rng.NextDouble();

@@ -84,7 +84,7 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        static bool payNext;
+        internal static bool payNext;
 
         // Test hook: the next purchase is paid.
         public static void PayNextPurchase() => payNext = true;

@@ -12,7 +12,7 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
 
-        // The load happens at the end of the current frame (see Engine.LoadScene).
+        // See Engine.LoadScene for when the load happens.
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.LoadScene(sceneName);
     }
 }
