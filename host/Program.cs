@@ -1,11 +1,13 @@
 // The host: does Unity's part for the game in src/ on the stand-in engine (stubs/UnityEngine).
-// It registers the scene builders, loads the first scene, runs frames and reads commands:
-//   wait SECONDS | press Type.Method [args] | show | quit
+// It registers the scene builders, loads the first scene, runs frames, sends the phone's focus and pause, and reads
+// commands: wait SECONDS | press Type.Method [args] | mouse down X Y | mouse up | key KEY | click NAME | type NAME TEXT
+// | show | quit
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -18,6 +20,8 @@ public static class Program
         GameServer.Server.Start();
         RegisterScenes();
         SceneManager.LoadScene(FirstScene);
+        Engine.Step();
+        Engine.SendApplicationFocus(true);
         Engine.Run(1f);
         var commands = args.Length > 0 ? string.Join(" ", args).Split(';') : ReadLines(Console.In);
         foreach (var line in commands)
@@ -27,6 +31,9 @@ public static class Program
                 break;
             }
         }
+        // The phone closing the game: paused, then focus lost, then quit.
+        Engine.SendApplicationPause(true);
+        Engine.SendApplicationFocus(false);
         Engine.SendApplicationQuit();
         return 0;
     }
@@ -53,11 +60,12 @@ public static class Program
                 typeof(SyncDataManager), typeof(BMain), typeof(ToastMessage), typeof(TordeFen.CrossAdsManager), typeof(StartingScene));
             // The two splash images that "inusesplash" (default 1) picks from: blank art.
             SetField(UnityEngine.Object.FindObjectOfType<StartingScene>(), "bgImages", new[] { new Sprite(), new Sprite() });
-            // The game's own ad screen starts hidden, as in the scene.
+            // The game's own ad screen starts hidden, as in the scene, with its own camera.
             var ads = new GameObject("AdsScene");
             ads.SetActive(false);
             ads.transform.SetParent(UnityEngine.Object.FindObjectOfType<AdsManager>().transform);
             ads.AddComponent<AdsSceneController>();
+            Kids(ads, 1, typeof(Camera));
         });
         Engine.RegisterScene(LoadingController.GetSceneName(SCREEN_NAME.HOME), BuildHome);
         Engine.RegisterScene(LoadingController.GetSceneName(SCREEN_NAME.LEVELMAP), BuildHome);
@@ -78,16 +86,17 @@ public static class Program
     }
 
     // A play scene: its controller, UI and sound, the main camera over the play area (whose half-extents are Static's
-    // bounds), the dummy target of homing shots, and the player's ship as ShipController finds it: effects under
+    // bounds), the dummy target of homing shots, and the player's ship as ShipController finds it, at its place in the
+    // screen, entering from below it on revive: effects under
     // child 0, one ship model a SHIP_NAME under child 1 (named as the ship data names it, its guns above the hit box),
     // the shield with its animation and three parts.
     static void BuildPlay(Type controller)
     {
         Spawn(controller, typeof(UINaviInGame), typeof(InGameSound), typeof(DummyTarget));
-        var cam = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-        cam.transform.position = new Vector3(0, 0, -10);
+        MainCamera();
         UnityEngine.Object.FindObjectOfType<DummyTarget>().transform.position = new Vector3(0, 15);
         var ship = new GameObject("PlayerShip") { tag = "Ship", layer = LayerMask.NameToLayer("Ship") };
+        ship.transform.position = new Vector3(0, -3);
         ship.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         ship.AddComponent<Magnet>();
         GameObject models = Kids(ship, 2)[1];
@@ -113,10 +122,20 @@ public static class Program
         var shipController = ship.AddComponent<ShipController>();
         SetField(shipController, "listShips", ships);
         SetField(shipController, "shipShield", shield);
+        SetField(shipController, "inScreenPosition", ship.transform.position);
+        SetField(shipController, "startPosition", new Vector3(0, -7));
+    }
+
+    // The scene's camera, over the screen's centre.
+    static void MainCamera()
+    {
+        var cam = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        cam.transform.position = new Vector3(0, 0, -10);
     }
 
     // A play scene's flow and HUD: the scene's mode flags, the endless behaviour weights, WaveController, UIInGame,
-    // ItemUI, BGInGame, and UINaviInGame's popups with the children that their code reads by index.
+    // ItemUI, BGInGame, and UINaviInGame's popups with the children that their code reads by index; the pause menu's
+    // toggles call its Toogle_OnCLick.
     static void BuildPlayFlow(bool hardMode, bool testShip)
     {
         Spawn(typeof(WaveController), typeof(UIInGame), typeof(ItemUI), typeof(BGInGame));
@@ -137,6 +156,7 @@ public static class Program
         // The popups are roots of their own, filled before their parts are added, so that no field takes a part of
         // another popup; their reward row is a prefab.
         var ui = UnityEngine.Object.FindObjectOfType<UINaviInGame>();
+        Popup<PopupEndTestShip>(ui, "popupEndTestShip").gameObject.SetActive(false);
         var menu = Popup<PopupMenuInGame>(ui, "popupMenu");
         var die = Popup<PopupDieCountDown>(ui, "popupDieCountDown");
         var lose = Popup<PopupDefeat>(ui, "popupLose");
@@ -145,9 +165,11 @@ public static class Program
         Popup<QuestInGame>(ui, "popupQuestInGame");
         Engine.Fill(ui.gameObject);
         Kids(Field<GameObject>(ui, "bar_power"), 5, typeof(Image), typeof(Animation));
-        foreach (string toggle in new[] { "tog_sound", "tog_music", "tog_control" })
+        foreach (string name in new[] { "tog_sound", "tog_music", "tog_control" })
         {
-            Kids(Field<Toggle>(menu, toggle).gameObject, 3)[2].AddComponent<Text>();
+            Toggle toggle = Field<Toggle>(menu, name);
+            Kids(toggle.gameObject, 3)[2].AddComponent<Text>();
+            toggle.onValueChanged.AddListener(on => menu.Toogle_OnCLick(toggle));
         }
         Kids(Field<GameObject>(menu, "oneStar"), 3);
         Kids(Field<GameObject>(menu, "twoStar"), 3);
@@ -191,10 +213,12 @@ public static class Program
         return popup;
     }
 
-    // The main menu: UINavigatorController with the parts of its scene that its code finds by child index, and its
-    // tab bar (one tab a TAB_TYPE: icon, selection mark, lock overlay... as children, and a twin in listTab2Tut).
+    // The main menu: its camera, UINavigatorController with the parts of its scene that its code finds by child index,
+    // and its tab bar (one tab a TAB_TYPE, named after it: icon, selection mark, lock overlay... as children, and a
+    // twin in listTab2Tut).
     static void BuildHome()
     {
+        MainCamera();
         var nav = new GameObject("UINavigatorController").AddComponent<UINavigatorController>();
         Engine.Fill(nav.gameObject);
         nav.transform.GetChild(0).gameObject.AddComponent<BuffTooltip>();
@@ -216,6 +240,7 @@ public static class Program
         {
             Kids(tabs[i].gameObject, 4, typeof(Image));
             tabs[i].GetComponent<ButtonPressed>().tabType = types[i];
+            tabs[i].name = types[i].ToString();
         }
         SetField(nav, "listTabs", tabs);
         SetField(nav, "btnTabShop", tabs[0]);
@@ -223,14 +248,15 @@ public static class Program
         BuildHomeScreens(nav);
     }
 
-    // What the home's screens hold besides their filled fields: the canvas that popups go under, the tooltip prefab,
-    // the coin effects' own animations; in the layer prefabs (cached, so done once) the endless button's hold area,
-    // the settings' on/off children and the profile's ship cards (icon with level text and evolve slots).
+    // What the home's screens hold besides their filled fields: the canvas that popups go under, the tooltip prefab with
+    // its text, the coin effects' own animations; in the layer prefabs (cached, so done once) the endless button's hold
+    // area, the settings' on/off children and the profile's ship cards (icon with level text and evolve slots).
     static void BuildHomeScreens(UINavigatorController nav)
     {
         new GameObject("UICanvas");
         nav.prefabToolTip.SetActive(false);
         nav.prefabToolTip.AddComponent<Tooltip>();
+        Kids(nav.prefabToolTip, 1, typeof(Text));
         Engine.Fill(nav.prefabToolTip);
         Field<GameObject>(nav, "effectGold2").AddComponent<Animation>();
         Field<GameObject>(nav, "effectCrystal2").AddComponent<Animation>();
@@ -311,13 +337,32 @@ public static class Program
                 case "quit":
                     return false;
                 case "wait":
-                    Engine.Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
+                    Engine.Run(Number(parts[1]));
                     break;
                 case "show":
                     Show();
                     break;
                 case "press":
                     Press(parts[1], parts.Skip(2).ToArray());
+                    Engine.Step();
+                    break;
+                case "mouse":
+                    bool down = parts[1] == "down";
+                    Input.SetMouse(down, down ? new Vector3(Number(parts[2]), Number(parts[3])) : Input.mousePosition);
+                    Engine.Step();
+                    break;
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1]));
+                    Engine.Step();
+                    break;
+                case "click":
+                    Click(Active(parts[1]));
+                    Engine.Step();
+                    break;
+                case "type":
+                    var input = Active(parts[1]).GetComponent<InputField>();
+                    input.text = string.Join(" ", parts.Skip(2));
+                    input.onEndEdit.Invoke(input.text);
                     Engine.Step();
                     break;
                 default:
@@ -344,10 +389,66 @@ public static class Program
             return;
         }
         var method = component.GetType().GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
-        var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum
-            ? Enum.Parse(p.ParameterType, args[i])
-            : Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+        var values = method.GetParameters().Select((p, i) => Argument(p.ParameterType, args[i])).ToArray();
         method.Invoke(component, values);
+    }
+
+    // A pressed method's argument: null, an active object by name (or its component of the parameter's type), an enum
+    // value's name, or a plain value.
+    static object Argument(Type type, string text)
+    {
+        if (text == "null")
+        {
+            return null;
+        }
+        if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+        {
+            GameObject go = Active(text);
+            return type == typeof(GameObject) ? go : go.GetComponent(type);
+        }
+        return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    static float Number(string text)
+    {
+        return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    // The active object of that name, or of that path "Parent/Child" where a name repeats; the newest where several are.
+    static GameObject Active(string path)
+    {
+        string[] names = path.Split('/');
+        return UnityEngine.Object.FindObjectsOfType<GameObject>().LastOrDefault(g => Named(g.transform, names, names.Length - 1))
+            ?? throw new ArgumentException("no active " + path);
+    }
+
+    static bool Named(Transform t, string[] names, int i)
+    {
+        return t != null && t.name == names[i] && (i == 0 || Named(t.parent, names, i - 1));
+    }
+
+    // A finger's tap: pointer down and up on the object's handlers, then its Button's click or its Toggle's flip.
+    static void Click(GameObject go)
+    {
+        var data = new PointerEventData(EventSystem.current);
+        foreach (var handler in go.GetComponents<IPointerDownHandler>())
+        {
+            handler.OnPointerDown(data);
+        }
+        foreach (var handler in go.GetComponents<IPointerUpHandler>())
+        {
+            handler.OnPointerUp(data);
+        }
+        var button = go.GetComponent<Button>();
+        if (button != null && button.enabled && button.interactable)
+        {
+            button.onClick.Invoke();
+        }
+        var toggle = go.GetComponent<Toggle>();
+        if (toggle != null && toggle.interactable)
+        {
+            toggle.isOn = !toggle.isOn;
+        }
     }
 
     static void Show()
@@ -357,6 +458,18 @@ public static class Program
             .Select(t => t.gameObject).Where(g => g.transform.parent == null))
         {
             Console.WriteLine("object: " + go.name);
+        }
+        // The open screens and popups: the active children of the layer holder and of the canvas.
+        GameObject layers = LayerManager.instance != null ? LayerManager.instance.gameObject : null;
+        foreach (GameObject holder in new[] { layers, GameObject.Find("UICanvas") }.Where(h => h != null))
+        {
+            foreach (Transform screen in holder.transform)
+            {
+                if (screen.gameObject.activeSelf)
+                {
+                    Console.WriteLine("screen: " + screen.name);
+                }
+            }
         }
         foreach (var text in UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>()
             .Where(t => !string.IsNullOrEmpty(t.text)))

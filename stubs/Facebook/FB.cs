@@ -1,4 +1,6 @@
-// Stand-in for the Facebook SDK's Facebook.Unity.FB: initialises; a login ends cancelled unless a test set a user, and Graph calls answer from that user.
+// Stand-in for the Facebook SDK's Facebook.Unity.FB: initialises; a login ends cancelled unless a test or the settings
+// FB_USER ("id name") and FB_FRIENDS ("id id...") set a user, and Graph calls answer from that user.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
@@ -8,9 +10,10 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        static string userId;
-        static string userName;
-        static string[] friendIds;
+        static string[] user = (Environment.GetEnvironmentVariable("FB_USER") ?? "").Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        static string userId = user.FirstOrDefault();
+        static string userName = user.LastOrDefault();
+        static string[] friendIds = (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
 
         public static bool IsInitialized { get; private set; }
 

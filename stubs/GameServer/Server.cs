@@ -1,4 +1,4 @@
-// Stand-in for the game's server: an HttpListener on this machine (GAME_SERVER_URL, default below) that keeps cloud saves by id, gift code uses and leaderboard entries in gameserver.json in the data folder, and checks codes against its own small table.
+// Stand-in for the game's server: an HttpListener on this machine (GAME_SERVER_URL, default below) that keeps cloud saves by id, gift code uses and leaderboard entries in the file GAME_SERVER_DATA (default gameserver.json in the data folder), and checks codes against its own small table.
 using System;
 using System.IO;
 using System.Linq;
@@ -48,7 +48,7 @@ namespace GameServer
 
         static JObject Answer(string path, JObject request)
         {
-            string file = Path.Combine(UnityEngine.Application.persistentDataPath, "gameserver.json");
+            string file = Environment.GetEnvironmentVariable("GAME_SERVER_DATA") ?? Path.Combine(UnityEngine.Application.persistentDataPath, "gameserver.json");
             JObject db = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject { ["saves"] = new JObject(), ["used"] = new JObject(), ["board"] = new JObject() };
             JObject reply = new JObject { ["status"] = 0 };
             string id = (string)request["id"];

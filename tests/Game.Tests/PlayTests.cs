@@ -58,11 +58,15 @@ public class PlayTests
         Assert.True(GameData.Instance.dataKeeper.GetStarRatingByLevel(1) >= 1);
     }
 
-    // The ship dies (a picked-up shield taken down first) and, 2 s later, the revive offer shows.
+    // The ship dies (a picked-up shield taken down first), unless an enemy has just killed it, and, 2 s later, the
+    // revive offer shows.
     static PopupDieCountDown Die(GameController gc)
     {
         gc.PlayerShip.TurnOffShield();
-        gc.PlayerShip.ShipGetHit();
+        if (!gc.PlayerShip.isDead)
+        {
+            gc.PlayerShip.ShipGetHit();
+        }
         Engine.Run(2.5f);
         return Live<PopupDieCountDown>("popupDieCountDown");
     }
