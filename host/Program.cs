@@ -50,9 +50,22 @@ public static class Program
                 typeof(GameData), typeof(EventDispatcher), typeof(AssetLoader), typeof(UIPlayerInfor), typeof(CheckLiveTime),
                 typeof(AnalyticsManager), typeof(AnalyticDataCollector), typeof(PopupManager), typeof(PopupManagerAbi),
                 typeof(NotificationManager), typeof(FaderScene), typeof(AdsManager), typeof(FBManager), typeof(Purchaser),
-                typeof(SyncDataManager), typeof(BMain), typeof(ToastMessage), typeof(TordeFen.CrossAdsManager), typeof(StartingScene));
+                typeof(SyncDataManager), typeof(BMain), typeof(ToastMessage), typeof(TordeFen.CrossAdsManager), typeof(FindAll), typeof(StartingScene));
+            UnityEngine.Object.FindObjectOfType<FindAll>().AllInventoryItem = Resources.Load<InventoryItem>("Data/Configs/ListItem");
             // The two splash images that "inusesplash" (default 1) picks from: blank art.
-            SetField(UnityEngine.Object.FindObjectOfType<StartingScene>(), "bgImages", new[] { new Sprite(), new Sprite() });
+            var start = UnityEngine.Object.FindObjectOfType<StartingScene>();
+            SetField(start, "bgImages", new[] { new Sprite(), new Sprite() });
+            // The testers' build (GAME_TESTERS=1) opens the config panel at start; it starts hidden with its three buttons.
+            Static.inTesting = Environment.GetEnvironmentVariable("GAME_TESTERS") == "1";
+            Engine.Fill(start.gameObject);
+            var panel = Field<ConfigTestPanel>(start, "configTestPanel");
+            panel.gameObject.SetActive(false);
+            foreach (var call in new UnityEngine.Events.UnityAction[] { panel.ClearButton, panel.ApplyButton, panel.LoadButton })
+            {
+                var button = new GameObject(call.Method.Name).AddComponent<Button>();
+                button.transform.SetParent(panel.transform, false);
+                button.onClick.AddListener(call);
+            }
             // The game's own ad screen starts hidden, as in the scene.
             var ads = new GameObject("AdsScene");
             ads.SetActive(false);
@@ -338,12 +351,15 @@ public static class Program
         string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
         var component = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
             .FirstOrDefault(c => c.GetType().Name == typeName);
-        if (component == null)
+        // With none live, a public static method of the game's own MonoBehaviour type, as the editor's menu calls it.
+        Type type = component?.GetType() ?? typeof(StartingScene).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName
+            && t.IsSubclassOf(typeof(MonoBehaviour)) && t.GetMethods(BindingFlags.Public | BindingFlags.Static).Any(m => m.Name == methodName));
+        if (type == null)
         {
             Console.WriteLine("no live " + typeName);
             return;
         }
-        var method = component.GetType().GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+        var method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
         var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum
             ? Enum.Parse(p.ParameterType, args[i])
             : Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class BossHitBox : MonoBehaviour
 {
-    public bool invulnerable;
+    public bool invulnerable = true;
     public IHealth health;
     private MobBehavior mobBehavior;
 

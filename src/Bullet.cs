@@ -30,7 +30,11 @@ public class Bullet : MonoBehaviour
             tempPos += Vector3.down * floatSpeed * Time.fixedDeltaTime;
         }
         myTransform.position = tempPos;
-        if (Mathf.Abs(tempPos.x) > Static.MaxX + 1f || Mathf.Abs(tempPos.y) > Static.MaxY + 1f)
+    }
+
+    void LateUpdate()
+    {
+        if (Mathf.Abs(myTransform.position.x) > Static.MaxX + 1f || Mathf.Abs(myTransform.position.y) > Static.MaxY + 1f)
         {
             Pooling.Instance.ReturnBullet(this, 0);
         }

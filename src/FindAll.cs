@@ -4,4 +4,9 @@ public class FindAll : MonoBehaviour
 {
     public static FindAll Instance;
     public InventoryItem AllInventoryItem;
+
+    void Awake()
+    {
+        Instance = this;
+    }
 }

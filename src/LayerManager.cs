@@ -65,6 +65,7 @@ public class LayerManager : MonoBehaviour
         T layer = GetComponentInChildren<T>(true);
         if (layer != null)
         {
+            layer.transform.SetParent(null);
             Destroy(layer.gameObject);
         }
     }

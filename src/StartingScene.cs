@@ -22,6 +22,7 @@ public class StartingScene : MonoBehaviour
         Instance = this;
         Static.testMode = PlayerPrefs.GetInt("testmode", 0) == 1;
         Static.useCheatData = PlayerPrefs.GetInt("cheatdata", 0) == 1;
+        Static.canShowPopupCustomOfferSessionStart = true;
     }
 
     void Start()

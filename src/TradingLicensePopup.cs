@@ -47,13 +47,13 @@ public class TradingLicensePopup : SingletonLayer<TradingLicensePopup>
     public void Close_OnClick()
     {
         Static.indexShowPopupOnHome = 2;
+        LayerManager.instance.RemoveLayer<TradingLicensePopup>();
         OutGameSound.Instance.PlaySoundClickButton();
     }
 
     public void Claim_OnClick()
     {
-        Static.indexShowPopupOnHome = 2;
-        OutGameSound.Instance.PlaySoundClickButton();
+        Close_OnClick();
         
         GameData.Instance.dataKeeper.AddFreeSupplyBox(dayBonusSubscription);
         UIPlayerInfor.Instance.AddReward(ITEM_NAME.GOLD_SMALL_AMOUNT, 1000 * dayBonusSubscription);

@@ -271,6 +271,7 @@ public class UINavigatorController : MonoBehaviour
 
         // When returning from a match to the level map, the play map is reopened instead of the
         // saved tab.
+        UIPlayerInfor.Instance.IsAtlevelMap = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == LoadingController.GetSceneName(SCREEN_NAME.LEVELMAP);
         if (UIPlayerInfor.Instance.IsAtlevelMap)
         {
             this.SwitchToPlay(UIPlayerInfor.Instance.CurModePlay, isFromInGame: true);

@@ -279,6 +279,19 @@ public class EconomyTests
     }
 
     [Fact]
+    public void OpenAnotherBoxShowsTheOpenedBoxAgain()
+    {
+        var box = Gacha(Home());
+        SetCrystal(100);
+        Reopen(box);
+        box.Open1Box_OnClick();
+        Engine.Step();
+        Live<PopupOpenBox>().OpenAnother_OnClick();
+        Engine.Step();
+        Assert.NotNull(Live<PopupOpenBox>());
+    }
+
+    [Fact]
     public void RewardedAdGivesAFreeClassicBoxAtMostEveryEightHours()
     {
         var nav = Home();
@@ -456,6 +469,8 @@ public class EconomyTests
         Assert.Equal(boxes + 2, keeper.GetNumberSupplyBox());
         Assert.Equal(gold + 2000, keeper.Gold);
         Assert.Equal(0, keeper.NumberDayBonusSubscriptionPack());
+        Engine.Step();
+        Assert.Null(Live<TradingLicensePopup>());
     }
 
     [Fact]

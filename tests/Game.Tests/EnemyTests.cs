@@ -195,6 +195,21 @@ public class EnemyTests
     }
 
     [Fact]
+    public void BossHitBoxTakesNoHitBeforeItsBossIsSpawned()
+    {
+        Play(false);
+        Coral coral = Enemy<Coral>("Coral", 100, new Vector3(0, 3));
+        Shoot(coral.GetComponentInChildren<MiniBossHitBox>().transform.position, 50);
+        var errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = System.Console.Error;
+        System.Console.SetError(errors);
+        Engine.Step();
+        System.Console.SetError(stderr);
+        Assert.Equal("", errors.ToString());
+        Assert.Equal(100, coral.health.CurrentHealth);
+    }
+
+    [Fact]
     public void ObstacleFallsItsLaserHurtsTheShipAndANodeTakesItsLaserDown()
     {
         ShipController ship = Play();

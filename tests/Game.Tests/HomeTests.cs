@@ -72,7 +72,6 @@ public class HomeTests
     {
         TestWorld.Fresh();
         Boot();
-        Static.canShowPopupCustomOfferSessionStart = true;
         Menu();
         Assert.NotNull(Live<PopupDailyGift>());
         Assert.True(Static.canShowPopupCustomOfferSessionStart);

@@ -112,6 +112,7 @@ public class QuestTests
         tab.GoQuest(keeper.listDailyQuest.FindIndex(q => q.quest == QUEST_KILLER.ANY_ENEMY.ToString()));
         Engine.Run(2f);
         Assert.Equal("LevelMap", SceneManager.GetActiveScene().name);
+        Assert.NotNull(Object.FindObjectOfType<TabPlayMode>());
     }
 
     [Fact]

@@ -102,6 +102,18 @@ public class ShipTests
     }
 
     [Fact]
+    public void MissedRocketsGoBackToThePoolOffScreen()
+    {
+        // A new player flies VALIANT, whose turret fires rockets.
+        ShipController ship = Play();
+        ship.invulnerable = true;
+        Engine.Run(2f);
+        ship.ShipStopShooting();
+        Engine.Run(3f);
+        Assert.Empty(Object.FindObjectsOfType<CorsairRocket>());
+    }
+
+    [Fact]
     public void ProximoSphereBurstsOverTheEnemyItTouches()
     {
         ShipController ship = Play();

@@ -58,4 +58,37 @@ public class StartTests
 
         Assert.Equal("SceneHardMode", SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void TestersBuildWaitsOnTheConfigPanelWhoseValuesGoIntoTheGame()
+    {
+        TestWorld.Fresh();
+        System.Environment.SetEnvironmentVariable("GAME_TESTERS", "1");
+        SceneManager.LoadScene(Program.FirstScene);
+        System.Environment.SetEnvironmentVariable("GAME_TESTERS", null);
+        Engine.Run(4f);
+        Assert.Equal("SceneStart", SceneManager.GetActiveScene().name);
+        var panel = Object.FindObjectOfType<ConfigTestPanel>();
+        TestWorld.Field<InputField>(panel, "goldIF").text = "5000";
+        TestWorld.Field<InputField>(panel, "shipUnlockIF").text = "3";
+        panel.ApplyButton();
+        panel.LoadButton();
+        Engine.Run(1f);
+
+        Assert.Equal("SceneIngame", SceneManager.GetActiveScene().name);
+        Assert.Equal(5000, GameData.Instance.dataKeeper.Gold);
+        Assert.NotNull(GameData.Instance.dataKeeper.GetShipInfo(3));
+    }
+
+    [Fact]
+    public void InventoryAssetToolWritesTheGameItemListIntoTheDataFolder()
+    {
+        string dir = TestWorld.Fresh();
+        SceneManager.LoadScene(Program.FirstScene);
+        Engine.Step();
+        MakeInventoryItem.CreateMyAsset();
+
+        var written = JsonUtility.FromJson<InventoryItem>(System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "InventoryItem.json")));
+        Assert.Equal(Resources.Load<InventoryItem>("Data/Configs/ListItem").listItemShipPiece.Select(i => i.itemName), written.listItemShipPiece.Select(i => i.itemName));
+    }
 }
