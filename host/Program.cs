@@ -192,9 +192,11 @@ public static class Program
     }
 
     // The main menu: UINavigatorController with the parts of its scene that its code finds by child index, and its
-    // tab bar (one tab a TAB_TYPE: icon, selection mark, lock overlay... as children, and a twin in listTab2Tut).
+    // tab bar (one tab a TAB_TYPE: icon, selection mark, lock overlay... as children, and a twin in listTab2Tut), and the
+    // background that follows the play mode.
     static void BuildHome()
     {
+        Spawn(typeof(BackgroundMainController));
         var nav = new GameObject("UINavigatorController").AddComponent<UINavigatorController>();
         Engine.Fill(nav.gameObject);
         nav.transform.GetChild(0).gameObject.AddComponent<BuffTooltip>();

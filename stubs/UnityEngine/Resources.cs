@@ -56,7 +56,7 @@ namespace UnityEngine
         // A prefab is an inactive template kept out of the scene, carrying the component type named like the prefab and
         // those listed one a line in <path>.prefab as "Type" or "Type key=value ..." (values: see Set); "tag=X" and
         // "layer=X" set the tag and layer; ">Child" (or ">Parent/Child") starts a child that the lines after it describe,
-        // up to the next ">" or a "<" that goes back to the root. Fill runs once all is made.
+        // up to the next ">" or a "<" that goes back to the root ("<Path" to that part). Fill runs once all is made.
         static GameObject Prefab(string file, string name)
         {
             Type type = TypeByName(name);
@@ -70,7 +70,7 @@ namespace UnityEngine
             {
                 string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 int i = line.LastIndexOf('/');
-                if (line == "<") cur = go;
+                if (line[0] == '<') cur = line == "<" ? go : go.transform.Find(line.Substring(1)).gameObject;
                 else if (line[0] == '>')
                 {
                     cur = new GameObject(line.Substring(Math.Max(i, 0) + 1));
@@ -90,9 +90,9 @@ namespace UnityEngine
             return go;
         }
 
-        // Sets a component's serialized field from prefab text: a number, true/false, a string, a JSON list without spaces
-        // (a list of phases), a LayerMask's layer names "A[,B...]", or for an object of the prefab itself (or an array of
-        // them) its path from the root, "Child/Part[,Path...]".
+        // Sets a component's serialized field from prefab text: a number, true/false, a string, an enum's name, a JSON list
+        // without spaces (a list of phases), a LayerMask's layer names "A[,B...]", or for an object of the prefab itself (or
+        // an array or list of them) its path from the root, "Child/Part[,Path...]".
         static void Set(GameObject root, Component c, string key, string text)
         {
             FieldInfo f = Engine.Fields(c.GetType()).FirstOrDefault(x => x.Name == key && Engine.Serialized(x));
@@ -101,15 +101,16 @@ namespace UnityEngine
                 Debug.LogWarning("Prefab " + c.name + ": " + c.GetType().Name + " has no field " + key);
                 return;
             }
-            Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t;
-            object v = typeof(Component).IsAssignableFrom(e) || e == typeof(GameObject) ? Refs(root, e, text.Split(','), t.IsArray)
+            Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : t;
+            object v = typeof(Component).IsAssignableFrom(e) || e == typeof(GameObject) ? Refs(root, e, text.Split(','), t)
                 : t == typeof(LayerMask) ? (LayerMask)text.Split(',').Sum(n => 1 << LayerMask.NameToLayer(n))
                 : text[0] == '[' ? JsonConvert.DeserializeObject(text, t, JsonUtility.settings)
+                : t.IsEnum ? Enum.Parse(t, text)
                 : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
             f.SetValue(c, v);
         }
 
-        static object Refs(GameObject root, Type e, string[] paths, bool array)
+        static object Refs(GameObject root, Type e, string[] paths, Type t)
         {
             Array found = Array.CreateInstance(e, paths.Length);
             for (int i = 0; i < paths.Length; i++)
@@ -117,7 +118,7 @@ namespace UnityEngine
                 Transform part = root.transform.Find(paths[i]);
                 found.SetValue(e == typeof(GameObject) ? part.gameObject : part.GetComponent(e), i);
             }
-            return array ? found : found.GetValue(0);
+            return t.IsArray ? found : t != e ? Activator.CreateInstance(t, new object[] { found }) : found.GetValue(0);
         }
 
         // Component types by short and full name, from the assemblies that build on the stand-in (reread when more load).

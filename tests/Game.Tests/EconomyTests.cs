@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
@@ -65,118 +64,22 @@ public class EconomyTests
 
     static LootBoxController Gacha(UINavigatorController nav)
     {
-        var box = Template<LootBoxController>();
-        At(Field<ScrollSnapRect>(box, "swipeBox"), 0, 8);
-        var focus = Field<Transform>(box, "itemFocus");
-        With<Image>(focus);
-        With<Image>(At(focus, 1));
-        With<Image>(At(focus, 2));
-        At(Field<Button>(box, "btnWatchAds"), 2);
-        Field<GameObject>(box, "popupDetail").SetActive(false);
-        var detail = With<PopupDetailBoxController>(Field<GameObject>(box, "popupDetail").transform);
-        Engine.Fill(detail.gameObject);
-        With<Image>(Field<Transform>(detail, "itemFocus"));
-        With<Image>(At(Field<Transform>(detail, "itemFocus"), 0));
-        With<Text>(At(Field<Transform>(detail, "itemFocus"), 1));
-        var config = UIConfig.Instance.GetLootBoxConfig();
-        var lists = new[] { ("listCommonItem", config.GetLootBoxCommon().Count), ("listRareItem", config.GetLootBoxRare().Count), ("listEpictItem", config.GetLootBoxEpic().Count) };
-        foreach (var (name, count) in lists)
-        {
-            var rows = Enumerable.Range(0, count).Select(i => At(detail, 10, i)).ToList();
-            rows.ForEach(r => { With<Image>(r); With<Image>(At(r, 0)); With<Text>(At(r, 1)); });
-            Program.SetField(detail, name, rows);
-        }
-        var open = Template<PopupOpenBox>();
-        for (int i = 0; i < 3; i++)
-        {
-            Transform slot = At(Field<GameObject>(open, "loot"), i);
-            With<Image>(At(slot, 0));
-            With<Image>(At(slot, 0, 0));
-            At(slot, 0, 2);
-            With<Text>(At(slot, 2));
-            At(slot, 7);
-            With<BuffTooltip>(At(Field<GameObject>(open, "tmpLoot"), i));
-        }
-        With<Button>(At(Field<GameObject>(open, "g_button"), 2));
-        At(Field<GameObject>(open, "objBtnOpenBox"), 1);
-        var open5 = Template<PopupOpen5Box>();
-        for (int i = 0; i < 15; i++)
-        {
-            Transform slot = At(Field<GameObject>(open5, "loot"), i);
-            With<Image>(slot);
-            With<Image>(At(slot, 0));
-            With<Text>(At(slot, 1));
-        }
-        With<Text>(At(Field<Button>(Template<PopupNotEnought>(), "btnCenter"), 0));
         GameData.Instance.dataKeeper.AddFreeSupplyBox(-GameData.Instance.dataKeeper.GetNumberSupplyBox());
         nav.QuickOpenGacha();
         Engine.Step();
         return Live<LootBoxController>();
     }
 
-    // The crystal packs and supply items of the shop tab, as its scene holds them.
-    static ShopCrystalSupplyController Shop(UINavigatorController nav, ItemCrystalsPacksData pack)
+    static ShopCrystalSupplyController ShopTab(UINavigatorController nav)
     {
-        With<Button>(new GameObject("btn_tab_crystals_packs").transform);
-        With<Button>(new GameObject("btn_tab_supplyshop").transform);
-        var shop = Template<ShopCrystalSupplyController>();
-        foreach (FieldInfo f in typeof(ShopCrystalSupplyController).GetFields().Where(f => f.FieldType == typeof(Transform)))
-        {
-            With<UIFader>(With<CanvasGroup>((Transform)f.GetValue(shop)).transform);
-        }
-        With<UIFader>(With<CanvasGroup>(At(shop, 0, 2)).transform);
-        With<Text>(At(shop, 0, 2, 1));
-        Transform poor = shop.mPopupConfirmSupplyItemDontEnoughMoney;
-        With<Button>(At(poor, 0, 1));
-        With<Text>(At(poor, 0, 0, 2));
-        At(shop.mListViewCrystalsPacks, 0, 0);
-        for (int i = 0; i < 6; i++)
-        {
-            Transform item = At(shop.mListViewSupply, 0, i);
-            With<Button>(item);
-            With<UIButtonPressedTooltip>(item);
-            With<Text>(At(item, 1, 0));
-            At(item, 1, 3);
-            With<Image>(At(item, 2));
-            With<Image>(At(item, 2, 0));
-            At(item, 2, 1);
-            With<Text>(At(item, 3, 0));
-            With<Text>(At(item, 4));
-            With<Text>(At(item, 5, 0));
-            With<Text>(At(item, 5, 1));
-            At(item, 6);
-        }
-        var sub = Field<Transform>(shop, "mTrSubscriptionPack");
-        With<Button>(sub);
-        With<ItemCrystalsPacksData>(sub);
-        With<Image>(At(sub, 1));
-        With<Text>(At(sub, 1, 0));
-        With<Image>(At(sub, 1, 3));
-        With<Image>(At(sub, 1, 4));
-        With<Text>(At(shop.mPopupConfirmResetSupplyShop, 0, 1));
-        Transform confirm = shop.mPopupConfirmSupplyItem;
-        foreach (int[] path in new[] { new[] { 0, 5, 0 }, new[] { 0, 9, 0 }, new[] { 0, 2, 0 }, new[] { 0, 2, 1 }, new[] { 0, 7 }, new[] { 0, 8 }, new[] { 0, 3 }, new[] { 0, 4 } })
-        {
-            With<Text>(At(confirm, path));
-        }
-        At(confirm, 0, 5, 2);
-        With<Image>(At(confirm, 0, 1));
-        With<ItemNameClickTooltip>(At(confirm, 0, 1));
-        With<Image>(At(confirm, 0, 1, 0));
-        At(confirm, 0, 1, 1);
-        Transform received = shop.mPopupRewardsReceivedSupplyShop;
-        With<Image>(At(received, 0, 1));
-        With<Image>(At(received, 0, 1, 0));
-        With<Text>(At(received, 0, 1, 1));
-        At(received, 0, 1, 2);
-        With<Text>(At(shop.mPopupConfirmCrystalItem, 0, 2, 1));
-        With<Text>(At(shop.mPopupConfirmCrystalItem, 0, 4));
-        With<Text>(At(shop.mPopupConfirmCrystalItem, 0, 5, 0));
-        With<Text>(At(shop.mPopupConfirmSubscriptionPack, 0, 1, 0));
-        Field<List<ItemCrystalsPacksData>>(shop, "mListCrylstalPack").Add(pack);
         nav.SwitchTab(TAB_TYPE.TAB_SHOP);
         Engine.Step();
         return Live<ShopCrystalSupplyController>();
+    }
+
+    static ItemCrystalsPacksData SubscriptionPack(ShopCrystalSupplyController shop)
+    {
+        return Field<Transform>(shop, "mTrSubscriptionPack").GetComponent<ItemCrystalsPacksData>();
     }
 
     static ItemCrystalsPacksData Pack(string productId, TypeCrystalsPacks type)
@@ -306,7 +209,7 @@ public class EconomyTests
         var inventory = UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox();
         var corvus = UIConfig.Instance.GetLootBoxConfig().GetLootBoxEpic().Last(r => r.itemReward == ITEM_NAME.CORVUS_PIECES);
         var detail = Field<GameObject>(box, "popupDetail").GetComponent<PopupDetailBoxController>();
-        Assert.Equal(inventory.percentFocusEpic + corvus.pEpicBox + " %", At(Field<Transform>(detail, "itemFocus"), 1).GetComponent<Text>().text);
+        Assert.Equal(inventory.percentFocusEpic + corvus.pEpicBox + " %", Field<Transform>(detail, "itemFocus").GetChild(1).GetComponent<Text>().text);
 
         // The proximo piece is no epic reward of its own, so only the focus copies can draw it.
         box.SelectBox_OnClick(5);
@@ -323,11 +226,9 @@ public class EconomyTests
     {
         var nav = Home();
         var keeper = GameData.Instance.dataKeeper;
-        var pack = Pack("crystal_small_1", TypeCrystalsPacks.Crystal);
-        var shop = Shop(nav, pack);
-        var label = new GameObject("price").AddComponent<Text>();
-        var priceLabel = label.gameObject.AddComponent<UpdatePriceStringIap>();
-        Program.SetField(priceLabel, "it", pack);
+        var shop = ShopTab(nav);
+        var pack = Field<List<ItemCrystalsPacksData>>(shop, "mListCrylstalPack").First(p => p.mProductId == "crystal_small_1");
+        var label = pack.GetComponentInChildren<UpdatePriceStringIap>().GetComponent<Text>();
         Engine.Step();
         Assert.Equal(Static.__IAP_PRICE_STRING__["crystal_small_1"], label.text);
         int crystal = keeper.Crystal;
@@ -349,7 +250,7 @@ public class EconomyTests
     {
         var nav = Home();
         var keeper = GameData.Instance.dataKeeper;
-        var shop = Shop(nav, Pack("crystal_small_1", TypeCrystalsPacks.Crystal));
+        var shop = ShopTab(nav);
         shop.SetActiveTab(1);
         var stock = SupplyKeeper.Instance.mListItemSupplyProperties;
         int index = stock.FindIndex(i => i.TypeCurrency == ItemSupplyTypeCurrency.Gold && i.IsActive);
@@ -357,7 +258,7 @@ public class EconomyTests
         int cost = item.Cost - item.CostDiscount;
         UIPlayerInfor.Instance.AddGold(cost - 1 - keeper.Gold);
         shop.UpdateUI();
-        GameObject button = At(shop.mListViewSupply, 0, index).gameObject;
+        GameObject button = shop.mListViewSupply.GetChild(0).GetChild(index).gameObject;
         shop.ItemSupplyOnClick(button);
         Assert.True(shop.mPopupConfirmSupplyItemDontEnoughMoney.gameObject.activeSelf);
         Assert.False(shop.mPopupConfirmSupplyItem.gameObject.activeSelf);
@@ -387,13 +288,13 @@ public class EconomyTests
     public void SupplyItemOfferedForAnAdIsGrantedAfterTheAd()
     {
         var nav = Home();
-        var shop = Shop(nav, Pack("crystal_small_1", TypeCrystalsPacks.Crystal));
+        var shop = ShopTab(nav);
         shop.SetActiveTab(1);
         var stock = SupplyKeeper.Instance.mListItemSupplyProperties;
         Engine.Run(1f);
         int index = stock.FindIndex(i => i.TypeCurrency == ItemSupplyTypeCurrency.GoldAds);
         int gold = GameData.Instance.dataKeeper.Gold;
-        shop.ItemSupplyOnClick(At(shop.mListViewSupply, 0, index).gameObject);
+        shop.ItemSupplyOnClick(shop.mListViewSupply.GetChild(0).GetChild(index).gameObject);
         shop.ConfirmItemSupplyAds();
         WatchAd();
         Assert.Equal(gold + stock[index].sumItem, GameData.Instance.dataKeeper.Gold);
@@ -440,8 +341,8 @@ public class EconomyTests
         Assert.Equal(boxes, keeper.GetNumberSupplyBox());
         LayerManager.instance.RemoveLayer<TradingLicensePopup>();
 
-        var pack = Pack("trading_license_7", TypeCrystalsPacks.SubscriptionPack);
-        var shop = Shop(nav, pack);
+        var shop = ShopTab(nav);
+        var pack = SubscriptionPack(shop);
         UnityPurchasing.PayNextPurchase();
         shop.ItemCrystalsPacksOnClick(pack.gameObject);
         shop.OkConfirmItemInPopup();
@@ -509,11 +410,9 @@ public class EconomyTests
     public void TradingLicencePriceLabelShowsThePriceOnlyUntilBought()
     {
         var nav = Home();
-        var pack = Pack("trading_license_7", TypeCrystalsPacks.SubscriptionPack);
-        var shop = Shop(nav, pack);
-        var label = At(Field<Transform>(shop, "mTrSubscriptionPack"), 1, 0).GetComponent<Text>();
-        var priceLabel = label.gameObject.AddComponent<UpdatePriceStringIapTradeLicense>();
-        Program.SetField(priceLabel, "it", pack);
+        var shop = ShopTab(nav);
+        var pack = SubscriptionPack(shop);
+        var label = pack.GetComponentInChildren<UpdatePriceStringIapTradeLicense>().GetComponent<Text>();
         Engine.Step();
         Assert.Equal(Static.__IAP_PRICE_STRING__["trading_license_7"], label.text);
 
