@@ -7,7 +7,8 @@ using static TestWorld;
 
 public class ShipTests
 {
-    // A booted game, then a play scene whose ship has flown in; `before` sets up the save first.
+    // A booted game, then a play scene whose ship has flown in; `before` sets up the save first. The level's dice are
+    // seeded, so that its drops, and whether its waves fall in time, are the same each run.
     static ShipController Play(System.Action before = null)
     {
         TestWorld.Fresh();
@@ -17,6 +18,7 @@ public class ShipTests
             before();
         }
         SceneManager.LoadScene("SceneIngame");
+        Program.SetField(GameController.Instance, "random", new System.Random(1));
         Engine.Run(2f);
         return GameController.Instance.PlayerShip;
     }
