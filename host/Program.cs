@@ -225,7 +225,7 @@ public static class Program
 
     // What the home's screens hold besides their filled fields: the canvas that popups go under, the tooltip prefab,
     // the coin effects' own animations; in the layer prefabs (cached, so done once) the endless button's hold area,
-    // the settings' on/off children and the profile's ship cards (icon with level text and evolve slots).
+    // the settings' on/off children and the ship carousel's item prefab.
     static void BuildHomeScreens(UINavigatorController nav)
     {
         new GameObject("UICanvas");
@@ -246,22 +246,8 @@ public static class Program
         {
             Kids(Field<GameObject>(settings, button), 2);
         }
-        var ships = Field<Transform>(Resources.Load<GameObject>("Layers/PopupUserInfor").GetComponent<PopupUserInfor>(), "listShips");
-        for (int id = 0; id < UIConfig.Instance.GetUpgradeConfig().GetSumShip(); id++)
-        {
-            ShipCard(ships, id);
-        }
-    }
-
-    // A profile's ship card under its list: icon with level text and the ship's evolve slots.
-    public static void ShipCard(Transform ships, int id)
-    {
-        GameObject card = Kids(Kids(ships.gameObject, 1)[0], 2, typeof(Image))[0];
-        Kids(card, 1, typeof(Text));
-        foreach (GameObject slot in Kids(Kids(card, 1)[0], UIConfig.Instance.GetUpgradeConfig().GetShipConfig(id).max_evolve + 1))
-        {
-            Kids(slot, 1);
-        }
+        SetField(Resources.Load<GameObject>("Layers/UIUpgradeController").GetComponentInChildren<SliderSelectShip>(true), "prefabItemSlider",
+            Resources.Load<GameObject>("Prefabs/UI/ItemSelectShip"));
     }
 
     // What a prefab file would hold: children found by index, with their components.

@@ -93,12 +93,13 @@ namespace UnityEngine
             }
         }
 
-        // Destroys every object (with OnDisable/OnDestroy), restarts the clock and input, reloads PlayerPrefs from
-        // GAME_DATA_DIR, forgets loaded resources, reseeds Random and drops a purchase marked to be paid; registered scene
-        // builders stay.
+        // Destroys every object (with OnDisable/OnDestroy, and those that these make), restarts the clock and input, reloads
+        // PlayerPrefs from GAME_DATA_DIR, forgets loaded resources, reseeds Random and drops a purchase marked to be paid;
+        // registered scene builders stay.
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) Kill(g);
+            while (objects.Any(g => !g.dead && g.transform.parent == null))
+                foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) Kill(g);
             objects.Clear();
             routines.Clear();
             invokes.Clear();

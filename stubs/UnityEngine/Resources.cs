@@ -91,8 +91,8 @@ namespace UnityEngine
         }
 
         // Sets a component's serialized field from prefab text: a number, true/false, a string, a JSON list without spaces
-        // (a list of phases), a LayerMask's layer names "A[,B...]", or for an object of the prefab itself (or an array of
-        // them) its path from the root, "Child/Part[,Path...]".
+        // (a list of phases), an enum's name, a LayerMask's layer names "A[,B...]", or for an object of the prefab itself (or
+        // an array or list of them) its path from the root, "Child/Part[,Path...]".
         static void Set(GameObject root, Component c, string key, string text)
         {
             FieldInfo f = Engine.Fields(c.GetType()).FirstOrDefault(x => x.Name == key && Engine.Serialized(x));
@@ -101,15 +101,16 @@ namespace UnityEngine
                 Debug.LogWarning("Prefab " + c.name + ": " + c.GetType().Name + " has no field " + key);
                 return;
             }
-            Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t;
-            object v = typeof(Component).IsAssignableFrom(e) || e == typeof(GameObject) ? Refs(root, e, text.Split(','), t.IsArray)
+            Type t = f.FieldType, e = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : t;
+            object v = typeof(Component).IsAssignableFrom(e) || e == typeof(GameObject) ? Refs(root, t, e, text.Split(','))
                 : t == typeof(LayerMask) ? (LayerMask)text.Split(',').Sum(n => 1 << LayerMask.NameToLayer(n))
                 : text[0] == '[' ? JsonConvert.DeserializeObject(text, t, JsonUtility.settings)
+                : t.IsEnum ? Enum.Parse(t, text)
                 : Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
             f.SetValue(c, v);
         }
 
-        static object Refs(GameObject root, Type e, string[] paths, bool array)
+        static object Refs(GameObject root, Type t, Type e, string[] paths)
         {
             Array found = Array.CreateInstance(e, paths.Length);
             for (int i = 0; i < paths.Length; i++)
@@ -117,7 +118,7 @@ namespace UnityEngine
                 Transform part = root.transform.Find(paths[i]);
                 found.SetValue(e == typeof(GameObject) ? part.gameObject : part.GetComponent(e), i);
             }
-            return array ? found : found.GetValue(0);
+            return t.IsArray ? found : t != e ? Activator.CreateInstance(t, found) : found.GetValue(0);
         }
 
         // Component types by short and full name, from the assemblies that build on the stand-in (reread when more load).

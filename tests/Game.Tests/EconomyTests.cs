@@ -191,38 +191,13 @@ public class EconomyTests
         return pack;
     }
 
-    static TabPilotTraining PilotTab()
-    {
-        var go = new GameObject("TabPilotTraining");
-        go.SetActive(false);
-        var tab = go.AddComponent<TabPilotTraining>();
-        Engine.Fill(go);
-        With<BuffTooltip>(Field<GameObject>(tab, "areaToolTip").transform);
-        foreach (TRANING_TYPE type in new[] { TRANING_TYPE.PILOT_GUN, TRANING_TYPE.PILOT_SHIELD })
-        {
-            for (int level = 1; level <= 2; level++)
-            {
-                Transform item = At(go, go.transform.childCount);
-                With<Image>(item);
-                With<Button>(item);
-                With<Image>(At(item, 0));
-                At(item, 3);
-                var pilot = With<ItemPilotTraining>(item);
-                pilot.tranining_type = type;
-                pilot.LevelTraining = level;
-            }
-        }
-        go.SetActive(true);
-        Engine.Step();
-        return tab;
-    }
-
     [Fact]
     public void PilotTrainingLearnsTheNextLevelWithCardsOnly()
     {
-        Home();
+        Home().SwitchTab(TAB_TYPE.TAB_UPGRADE);
+        Engine.Step();
         var keeper = GameData.Instance.dataKeeper;
-        var tab = PilotTab();
+        var tab = Live<TabPilotTraining>();
         var learn = Field<Button>(tab, "btnLearn");
         var cost = UIConfig.Instance.GetPilotTrainingConfig().GetTrainingConfig(TRANING_TYPE.PILOT_GUN, 1).cardRequire;
         UIPlayerInfor.Instance.AddReward(ITEM_NAME.TRAINING_CARD, cost - 1 - keeper.TrainingCardAmount);
@@ -484,13 +459,11 @@ public class EconomyTests
     {
         var nav = Home();
         var keeper = GameData.Instance.dataKeeper;
-        var pack = Pack("starterpack_3", TypeCrystalsPacks.StarterPack);
-        pack.level_max = 100;
-        pack.transform.SetParent(Template<PopupCustomOfferController>().transform, false);
-        Field<List<ItemCrystalsPacksData>>(Template<PopupCustomOfferController>(), "listPack").Add(pack);
         Static.canShowPopupCustomOfferBackToMain = true;
         Engine.Step();
         var offer = Live<PopupCustomOfferController>();
+        var pack = Field<ItemCrystalsPacksData>(offer, "packOffer");
+        Assert.Equal("starterpack_3", pack.mProductId);
         Assert.Equal(1, keeper.CheckCanOfferStarterPack());
         Assert.True(keeper.GetStarterPackTime() > 0);
         var reward = pack.mListItemReward.First(r => r.itemName == ITEM_NAME.GOLD_SMALL_AMOUNT);

@@ -258,6 +258,25 @@ public class EnemyTests
     }
 
     [Fact]
+    public void SuperDiverLaunchesHomingMissilesAndBlastRings()
+    {
+        Play(false);
+        MiniBoss boss = BossWave("SuperDiver");
+        // Below 60% health it dives, and its dives leave blast rings.
+        DG.Tweening.ShortcutExtensions.DOKill(boss.transform);
+        boss.transform.position = new Vector3(0, 3);
+        Shoot(boss.GetComponentInChildren<MiniBossHitBox>().transform.position, 150);
+        var seen = new HashSet<string>();
+        for (int frame = 0; frame < 60 * 20 && seen.Count < 2; frame++)
+        {
+            Engine.Step();
+            seen.UnionWith(Object.FindObjectsOfType<HeatSeekingMissile>().Select(m => m.name));
+            seen.UnionWith(Object.FindObjectsOfType<ToxicZone>().Select(z => z.name));
+        }
+        Assert.Equal(new[] { "HomingMissile", "SuperShooterBulletRing" }, seen.OrderBy(n => n));
+    }
+
+    [Fact]
     public void BossGoesThroughItsTwoPhasesByHealthThenDropsItsGoldAndEndsTheWave()
     {
         Play(false);

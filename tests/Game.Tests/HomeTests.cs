@@ -140,21 +140,15 @@ public class HomeTests
     [Fact]
     public void ShipFromTheCarouselAndDronesAreKept()
     {
-        Home();
+        var nav = Home();
         var keeper = GameData.Instance.dataKeeper;
         UIPlayerInfor.Instance.AddShipPiece(1, UIConfig.Instance.GetUpgradeConfig().GetShipConfig(1).num_peice_to_unlock);
         Assert.True(UIPlayerInfor.Instance.UnlockShip(1));
         keeper.UnlockDrone(DRONE_NAME.Falcon);
 
-        var go = new GameObject("SliderSelectShip");
-        go.SetActive(false);
-        var slider = go.AddComponent<SliderSelectShip>();
-        Engine.Fill(go);
-        var item = Field<GameObject>(slider, "prefabItemSlider");
-        item.AddComponent<ItemSelectShip>();
-        Engine.Fill(item);
-        go.SetActive(true);
+        nav.SwitchTab(TAB_TYPE.TAB_UPGRADE);
         Engine.Run(1f);
+        var slider = Live<SliderSelectShip>();
         slider.OnPointerDown(null);
         Input.SetTouches(new Touch { phase = TouchPhase.Began });
         Engine.Step();
@@ -210,6 +204,8 @@ public class HomeTests
         Engine.Step();
         var language = Live<PopupSettingLaguage>();
         language.ChangeStatus_OnClick(1);
+        language.ChangeStatus_OnClick(1);
+        Assert.True(Field<List<Toggle>>(language, "listToggle")[1].isOn);
         language.Done_OnClick();
         nav.Setting_OnClick();
         Engine.Step();
@@ -231,6 +227,7 @@ public class HomeTests
         var nav = Home();
         GameData.Instance.dataKeeper.UpdateLevelProgress(1, true, true, true, false);
         GameData.Instance.dataKeeper.SaveHighestEndlessPassedWave(7);
+        GameData.Instance.dataKeeper.GunUpgradeLevelUp(0);
 
         nav.ShowPlayerInfor_OnClick();
         Engine.Step();
@@ -239,12 +236,7 @@ public class HomeTests
         Assert.Equal("1", Field<Text>(profile, "lb_campaign_max_level").text);
         Assert.Equal("7", Field<Text>(profile, "lb_endless_highest_wave").text);
         Assert.Equal("Lv 1", profile.GetComponentsInChildren<Text>().First(t => t.text.StartsWith("Lv")).text);
-        var go = new GameObject("UpdateInfoPilot");
-        go.SetActive(false);
-        var pilot = go.AddComponent<UpdateInfoPilot>();
-        Engine.Fill(go);
-        go.SetActive(true);
-        Engine.Step();
+        var pilot = Live<UpdateInfoPilot>();
         Assert.Equal("2", Field<Text>(pilot, "stars").text);
         Assert.Equal("7", Field<Text>(pilot, "endless").text);
 
@@ -273,6 +265,8 @@ public class HomeTests
         Input.PressKey(KeyCode.Escape);
         Engine.Step();
         Assert.Null(Live<QuitPopup>());
+        Transform days = Field<Transform>(Live<PopupDailyGift>(), "listDay");
+        Assert.Equal(UIConfig.Instance.GetDailyGiftConfig().GetGiftConfig(14).sumReward.ToString(), days.GetChild(14).GetChild(1).GetComponent<Text>().text);
         Live<PopupDailyGift>().Close_OnClick();
         Engine.Step();
         Input.PressKey(KeyCode.Escape);

@@ -119,13 +119,6 @@ public class OnlineTests : IDisposable
     {
         TestWorld.Fresh();
         UINavigatorController nav = Boot();
-        var received = Resources.Load<GameObject>("UI/GiftCode/popup_received_giftcode").GetComponent<PopupReceivedGiftCodeController>();
-        Field<GameObject>(received, "contentView").AddComponent<GridLayoutGroup>();
-        GameObject slot = Field<GameObject>(received, "slotItem");
-        slot.AddComponent<Image>();
-        Program.Kids(slot, 1, typeof(Image));
-        Program.Kids(slot, 1, typeof(Text));
-        Program.Kids(slot, 1);
         DataKeeper data = GameData.Instance.dataKeeper;
         int gold = data.Gold, crystal = data.Crystal;
 
@@ -151,6 +144,7 @@ public class OnlineTests : IDisposable
         data.UpdateLevelProgress(1, true, true, true, true);
         data.UpgradeShip(0);
         data.UpgradeShip(0);
+        data.GunUpgradeLevelUp(0);
         Live<UIHomeController>().LeaderBoardOnClick();
         Engine.Step();
         string rivalStars = data.TotalStar.ToString(), rivalLevel = data.GetLevelMaxCurrent(false).ToString();
@@ -165,9 +159,6 @@ public class OnlineTests : IDisposable
         Assert.Equal(new[] { "1", "Rival", rivalStars }, Enumerable.Range(0, 3).Select(i => first.GetChild(i).GetComponent<Text>().text));
         Assert.StartsWith("Pilot", global.GetChild(1).GetChild(1).GetComponent<Text>().text);
 
-        // The profile prefab's first ship card: icon with level text and evolve slots.
-        var template = Resources.Load<GameObject>("UI/UserInfoOther/UserInfoOther").GetComponent<UserInfoOtherController>();
-        Program.ShipCard(Field<Transform>(template, "listShips"), 0);
         first.GetComponent<FbFriendController>().AvatarOnclick();
         Engine.Step();
         var profile = Live<UserInfoOtherController>();

@@ -219,6 +219,23 @@ public class ShipTests
     }
 
     [Fact]
+    public void KestrelLasersAnEnemyWithinItsRange()
+    {
+        ShipController ship = Play(() =>
+        {
+            GameData.Instance.dataKeeper.UnlockDrone(DRONE_NAME.Kestrel);
+            GameData.Instance.dataKeeper.SelectDrone1(DRONE_NAME.Kestrel);
+        });
+        ship.invulnerable = true;
+        // Its guns stopped, the ship leaves the enemy to the drone.
+        ship.ShipStopShooting();
+        ship.CurrentDrones[0].StartShoot();
+        BaseEnemy enemy = Enemy(ship.CurrentDrones[0].transform.position + new Vector3(0, 1.5f));
+        Engine.Run(2f);
+        Assert.True(enemy.health.CurrentHealth < enemy.health.MaxHealth);
+    }
+
+    [Fact]
     public void AHitBreaksTheShieldFirstThenKillsTheShipAndLosesTheGame()
     {
         ShipController ship = Play();
