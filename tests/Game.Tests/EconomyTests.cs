@@ -18,32 +18,6 @@ public class EconomyTests
         return Menu();
     }
 
-    // What a scene or prefab file would hold: the child at this index path (made when missing), with these components.
-    static Transform At(object root, params int[] path)
-    {
-        Transform t = root is GameObject go ? go.transform : ((Component)root).transform;
-        foreach (int i in path)
-        {
-            while (t.childCount <= i)
-            {
-                new GameObject(t.name + "." + t.childCount).transform.SetParent(t, false);
-            }
-            t = t.GetChild(i);
-        }
-        return t;
-    }
-
-    static T With<T>(Transform t) where T : Component
-    {
-        T c = t.GetComponent<T>();
-        return c != null ? c : t.gameObject.AddComponent<T>();
-    }
-
-    static T Template<T>() where T : Component
-    {
-        return Resources.Load<GameObject>("Layers/" + typeof(T).Name).GetComponent<T>();
-    }
-
     static void Reopen(Component layer)
     {
         layer.gameObject.SetActive(false);
@@ -80,18 +54,6 @@ public class EconomyTests
     static ItemCrystalsPacksData SubscriptionPack(ShopCrystalSupplyController shop)
     {
         return Field<Transform>(shop, "mTrSubscriptionPack").GetComponent<ItemCrystalsPacksData>();
-    }
-
-    static ItemCrystalsPacksData Pack(string productId, TypeCrystalsPacks type)
-    {
-        var pack = new GameObject(productId).AddComponent<ItemCrystalsPacksData>();
-        pack.mProductId = productId;
-        pack.typeCrystalsPacks = type;
-        foreach (UIReward reward in UIConfig.Instance.GetIAPConfig().GetListRewardItem(productId))
-        {
-            pack.mListItemReward.Add(new ItemCystalsPacksValue { itemName = reward.itemReward, sumItem = reward.sumReward });
-        }
-        return pack;
     }
 
     [Fact]
@@ -294,13 +256,6 @@ public class EconomyTests
     {
         Home();
         var keeper = GameData.Instance.dataKeeper;
-        var popup = Template<PopupDailyGift>();
-        for (int i = 0; i < 15; i++)
-        {
-            With<Image>(At(Field<Transform>(popup, "listDay"), i, 0));
-            With<Text>(At(Field<Transform>(popup, "listDay"), i, 1));
-            At(Field<Transform>(popup, "listDay"), i, 2);
-        }
         var gift = UIConfig.Instance.GetDailyGiftConfig().GetGiftConfig(0);
         LayerManager.CreateLayer<PopupDailyGift>().Show(LAYER_TYPE.POPUP);
         int gold = keeper.Gold;
