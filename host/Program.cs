@@ -347,8 +347,12 @@ public static class Program
                     Engine.Step();
                     break;
                 case "mouse":
+                    // A finger: its touch begins, moves or ends, and the mouse follows it, as on a phone.
                     bool down = parts[1] == "down";
-                    Input.SetMouse(down, down ? new Vector3(Number(parts[2]), Number(parts[3])) : Input.mousePosition);
+                    Vector3 at = down ? new Vector3(Number(parts[2]), Number(parts[3])) : Input.mousePosition;
+                    TouchPhase phase = !down ? TouchPhase.Ended : Input.GetMouseButton(0) ? TouchPhase.Moved : TouchPhase.Began;
+                    Input.SetTouches(new Touch { position = at, deltaPosition = at - Input.mousePosition, phase = phase });
+                    Input.SetMouse(down, at);
                     Engine.Step();
                     break;
                 case "key":
