@@ -395,7 +395,12 @@ public static class Program
             Console.WriteLine("no live " + typeName);
             return;
         }
-        var method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+        var method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+        if (method == null)
+        {
+            Console.WriteLine("no method " + target + " with " + args.Length + " arguments");
+            return;
+        }
         var values = method.GetParameters().Select((p, i) => Argument(p.ParameterType, args[i])).ToArray();
         method.Invoke(component, values);
     }
