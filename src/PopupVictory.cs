@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The won level's result: its stars this run, the gold collected (credited here) and the level
-/// progress saved through DataKeeper.UpdateLevelProgress.
+/// progress saved through DataKeeper.UpdateLevelProgress, raising the unlock progression to the next level.
 /// </summary>
 public class PopupVictory : MonoBehaviour
 {
@@ -21,6 +21,8 @@ public class PopupVictory : MonoBehaviour
         gameObject.SetActive(true);
         GameController gc = GameController.Instance;
         int star = GameData.Instance.dataKeeper.UpdateLevelProgress(gc.currentLevelNumber, true, status1, status2, status3, gc.isHardMode);
+        if (gc.isHardMode) GameData.Instance.dataKeeper.SetCurrentHardLevelUnlock(gc.currentLevelNumber + 1);
+        else GameData.Instance.dataKeeper.SetCurrentLevelUnlock(gc.currentLevelNumber + 1);
         star1.SetActive(status1);
         star2.SetActive(status2);
         star3.SetActive(status3);

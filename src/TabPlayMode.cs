@@ -50,7 +50,7 @@ public class TabPlayMode : SingletonLayer<TabPlayMode>
     public void Level_OnClick(int level)
     {
         bool isHard = UIPlayerInfor.Instance.CurModePlay == MODE_PLAY.HARD_CAMPAIGN;
-        if (!GameData.Instance.dataKeeper.IsLevelPlayable(level, isHard) || (!isHard && !UIPlayerInfor.Instance.CheckStarRequire(level)))
+        if (level > (isHard ? UIConfig.Instance.GetLevelHardModeCount() : UIConfig.Instance.GetLevelCount()) || !GameData.Instance.dataKeeper.IsLevelPlayable(level, isHard) || (!isHard && !UIPlayerInfor.Instance.CheckStarRequire(level)))
         {
             return;
         }

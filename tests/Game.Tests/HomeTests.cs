@@ -96,6 +96,11 @@ public class HomeTests
         map.Level_OnClick(2);
         Engine.Step();
         Assert.Null(Live<PopupLevelConfirm>());
+        // The map holds 10 levels: with all 10 won, level 11 stays shut.
+        for (int i = 1; i <= 10; i++) GameData.Instance.dataKeeper.UpdateLevelProgress(i, true, true, true, true);
+        map.Level_OnClick(11);
+        Engine.Step();
+        Assert.Null(Live<PopupLevelConfirm>());
         map.Level_OnClick(1);
         Engine.Step();
         var confirm = Live<PopupLevelConfirm>();

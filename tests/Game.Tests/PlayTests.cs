@@ -56,6 +56,7 @@ public class PlayTests
         Assert.True(gc.collectedGold > 0);
         Assert.Equal(gold + gc.collectedGold, GameData.Instance.dataKeeper.Gold);
         Assert.True(GameData.Instance.dataKeeper.GetStarRatingByLevel(1) >= 1);
+        Assert.Equal(2, GameData.Instance.dataKeeper.GetCurrentLevelUnlockProgression());
     }
 
     // The ship dies (a picked-up shield taken down first), unless an enemy has just killed it, and, 2 s later, the
