@@ -364,7 +364,7 @@ public static class Program
                     Engine.Step();
                     break;
                 case "type":
-                    var input = Active(parts[1]).GetComponent<InputField>();
+                    var input = Active(parts[1], typeof(InputField)).GetComponent<InputField>();
                     input.text = string.Join(" ", parts.Skip(2));
                     input.onEndEdit.Invoke(input.text);
                     Engine.Step();
@@ -426,11 +426,13 @@ public static class Program
         return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    // The active object of that name, or of that path "Parent/Child" where a name repeats; the newest where several are.
-    static GameObject Active(string path)
+    // The active object of that name, or of that path "Parent/Child" where a name repeats, with a component of the type
+    // if one is given; the newest where several are.
+    static GameObject Active(string path, Type type = null)
     {
         string[] names = path.Split('/');
-        return UnityEngine.Object.FindObjectsOfType<GameObject>().LastOrDefault(g => Named(g.transform, names, names.Length - 1))
+        return UnityEngine.Object.FindObjectsOfType<GameObject>().LastOrDefault(g => Named(g.transform, names, names.Length - 1)
+            && (type == null || g.GetComponent(type) != null))
             ?? throw new ArgumentException("no active " + path);
     }
 

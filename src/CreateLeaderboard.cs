@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Holds at most one leaderboard popup under "UICanvas": child 0 lists the global entries, child 1
 /// those of the player's country, child 2 is the row template (0 rank, 1 name, 2 stars texts, and
-/// the FbFriendController that opens the pilot's profile).
+/// the Button whose tap the FbFriendController turns into the pilot's profile); rows are named by rank.
 /// </summary>
 public class CreateLeaderboard : CreateInstance<CreateLeaderboard>
 {
@@ -49,10 +49,12 @@ public class CreateLeaderboard : CreateInstance<CreateLeaderboard>
         {
             GameObject row = Object.Instantiate(m_Transf.GetChild(2).gameObject, list, false);
             row.SetActive(true);
+            row.name = "" + (i + 1);
             row.transform.GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
             row.transform.GetChild(1).GetComponent<Text>().text = profiles[i].name;
             row.transform.GetChild(2).GetComponent<Text>().text = profiles[i].stars;
             row.GetComponent<FbFriendController>().SetUserProfile(profiles[i]);
+            row.GetComponent<Button>().onClick.AddListener(row.GetComponent<FbFriendController>().AvatarOnclick);
         }
     }
 

@@ -54,9 +54,10 @@ namespace UnityEngine
         }
 
         // A prefab is an inactive template kept out of the scene, carrying the component type named like the prefab and
-        // those listed one a line in <path>.prefab as "Type" or "Type key=value ..." (values: see Set); "tag=X" and
-        // "layer=X" set the tag and layer; ">Child" (or ">Parent/Child") starts a child that the lines after it describe,
-        // up to the next ">" or a "<" that goes back to the root ("<Path" to that part). Fill runs once all is made.
+        // those listed one a line in <path>.prefab as "Type" or "Type key=value ..." (values: see Set); "tag=X",
+        // "layer=X" and "active=false" set the tag, layer and active state; ">Child" (or ">Parent/Child") starts a child
+        // that the lines after it describe, up to the next ">" or a "<" that goes back to the root ("<Path" to that part).
+        // Fill runs once all is made.
         static GameObject Prefab(string file, string name)
         {
             Type type = TypeByName(name);
@@ -78,6 +79,7 @@ namespace UnityEngine
                 }
                 else if (line.StartsWith("tag=")) cur.tag = line.Substring(4);
                 else if (line.StartsWith("layer=")) cur.layer = LayerMask.NameToLayer(line.Substring(6));
+                else if (line.StartsWith("active=")) cur.active = bool.Parse(line.Substring(7));
                 else if (TypeByName(words[0]) is Type t)
                 {
                     Component c = cur.GetComponent(t) ?? cur.Add(t);

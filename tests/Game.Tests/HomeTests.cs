@@ -235,6 +235,8 @@ public class HomeTests
         Assert.Equal("1", Field<Text>(profile, "lb_campaign_max_level").text);
         Assert.Equal("7", Field<Text>(profile, "lb_endless_highest_wave").text);
         Assert.Equal("Lv 1", profile.GetComponentsInChildren<Text>().First(t => t.text.StartsWith("Lv")).text);
+        var pip = Assert.Single(profile.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Pip"));
+        Assert.Equal(Field<Transform>(profile, "trainingGunUpgrade"), pip.parent.parent);
         var pilot = Live<UpdateInfoPilot>();
         Assert.Equal("2", Field<Text>(pilot, "stars").text);
         Assert.Equal("7", Field<Text>(pilot, "endless").text);

@@ -159,7 +159,7 @@ public class OnlineTests : IDisposable
         Assert.Equal(new[] { "1", "Rival", rivalStars }, Enumerable.Range(0, 3).Select(i => first.GetChild(i).GetComponent<Text>().text));
         Assert.StartsWith("Pilot", global.GetChild(1).GetChild(1).GetComponent<Text>().text);
 
-        first.GetComponent<FbFriendController>().AvatarOnclick();
+        global.Find("1").GetComponent<Button>().onClick.Invoke();
         Engine.Step();
         var profile = Live<UserInfoOtherController>();
         Assert.Equal("Rival", Field<Text>(profile, "lb_user_name").text);
