@@ -41,6 +41,11 @@ public class UpgradeTests
         upgrade.onClick.Invoke();
         Assert.Equal(3, Keeper.GetShipLevel(0));
         Assert.Equal(30, Keeper.Gold);
+
+        // The day's gift waited for the upgrade tutorial, which a ship at Lv 3 ends.
+        Assert.Null(Live<PopupDailyGift>());
+        Menu();
+        Assert.NotNull(Live<PopupDailyGift>());
     }
 
     [Fact]
