@@ -363,6 +363,14 @@ public class AdsManager : MonoBehaviour
     private void HandleRewardedAdFailedToShow(object sender, AdErrorEventArgs args)
     {
         Debug.Log("HandleRewardedAdFailedToShow event received with message: " + args.Message);
+        // The ad that failed is dropped, so the next request does not show it again, and this one
+        // ends unrewarded.
+        rewardAds.Remove((RewardedAd)sender);
+        showingAds = false;
+        if (videoAdsFinishAction != null)
+        {
+            videoAdsFinishAction(false);
+        }
     }
 
     private void HandleRewardBasedVideoClosed(object sender, EventArgs args)

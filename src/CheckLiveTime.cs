@@ -114,7 +114,7 @@ public class CheckLiveTime : MonoBehaviour
         }
 
         checkTime30s += Time.deltaTime;
-        if (checkTime30s > 1f)
+        if (checkTime30s > 30f)
         {
             checkTime30s = 0;
             if (GameData.Instance.dataKeeper != null)

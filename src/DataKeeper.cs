@@ -510,7 +510,8 @@ public class DataKeeper
         {
             int totalRemainTime = GetBuffRemainTime(buffName);
             int totalBuffTime = (int)bi.realExpireTime - bi.startTime;
-            return (float)totalRemainTime / (float)totalBuffTime;
+            // A reset buff has no span (start and expiry both 0) and gives 0.
+            return totalBuffTime > 0 ? (float)totalRemainTime / (float)totalBuffTime : 0;
         }
         return 0;
     }

@@ -160,11 +160,15 @@ public class FBManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears all three cached keys, so the next InitCallback keeps the name and ID empty.
+	/// Clears all three cached keys and the name, ID and avatar in memory, so the next
+	/// InitCallback keeps the name and ID empty.
 	/// </summary>
 	public void Logout()
 	{
 		FB.LogOut();
+		myName = string.Empty;
+		myId = string.Empty;
+		myAvatar = null;
 		PlayerPrefs.SetString("fbname", string.Empty);
 		PlayerPrefs.SetString("fbid", string.Empty);
 		PlayerPrefs.SetString("fbid_leaderboard", string.Empty);
@@ -173,8 +177,8 @@ public class FBManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The leaderboard ID, avatar and "fbid" are stored before loginDone runs, so the callback
-	/// already sees the new ID.
+	/// The leaderboard ID, avatar, "fbid" and myId are stored before loginDone runs, so the
+	/// callback already sees the new ID.
 	/// </summary>
 	private void AuthCallback(ILoginResult result)
 	{
@@ -194,6 +198,7 @@ public class FBManager : MonoBehaviour
 			GetFriendsInfo();
 
 			PlayerPrefs.SetString("fbid", aToken.UserId);
+			myId = aToken.UserId;
 
 			loginDone.Invoke(true);
 			// Cloud restore is offered only if this device has never synced with Facebook. If
@@ -206,10 +211,16 @@ public class FBManager : MonoBehaviour
 				}, aToken.UserId, false, 3);
 			}  
 
-			// The name is stored only through dataKeeper here, not in PlayerPrefs.
+			// The name is stored through dataKeeper and in memory here, not in PlayerPrefs. A failed
+			// request stores nothing.
 			FB.API("me?field=name", HttpMethod.GET, rs =>
 			{
+				if (rs.ResultDictionary == null || !rs.ResultDictionary.ContainsKey("name"))
+				{
+					return;
+				}
 				string name = rs.ResultDictionary["name"].ToString();
+				myName = name;
 				GameData.Instance.dataKeeper.SetPlayerFbName(name);
 			});
 		}
@@ -270,8 +281,8 @@ public class FBManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the cached name unless refresh is set. When not logged in, the action is never
-	/// invoked, so callers must not wait on it.
+	/// Returns the cached name unless refresh is set. When not logged in or the request fails, the
+	/// action is never invoked, so callers must not wait on it.
 	/// </summary>
 	public void GetUserName(Action<string> action, bool refresh = false)
     {
@@ -288,6 +299,10 @@ public class FBManager : MonoBehaviour
 
 		FB.API("me?field=name", HttpMethod.GET, result =>
 		{
+			if (result.ResultDictionary == null || !result.ResultDictionary.ContainsKey("name"))
+			{
+				return;
+			}
 			// Overwrites the name and ID both in memory and in PlayerPrefs.
 			myName = result.ResultDictionary["name"].ToString();
             myId = result.ResultDictionary["id"].ToString();
@@ -300,7 +315,7 @@ public class FBManager : MonoBehaviour
 
     /// <summary>
     /// myAvatar can come from the inspector, so that sprite is returned unless refresh is set. When
-    /// not logged in, the action is never called.
+    /// not logged in or no picture arrives, the action is never called.
     /// </summary>
     public void GetAvatar(Action<Sprite> action, bool refresh = false)
     {
@@ -318,6 +333,10 @@ public class FBManager : MonoBehaviour
 		FB.API("me/picture?type=large", HttpMethod.GET, result =>
 		{
 			Texture2D avatar = result.Texture;
+			if (avatar == null)
+			{
+				return;
+			}
 			// The sprite covers the whole texture with a centred pivot.
 			myAvatar = Sprite.Create(avatar, new Rect(0, 0, avatar.width, avatar.height), new Vector2(0.5f, 0.5f));
 			action?.Invoke(myAvatar);

@@ -100,7 +100,7 @@ public class GQuestInGame : IQuestInfor
         }
 
         name = name.Replace("@ship@", targetShip.ToString());
-        desc = desc.Replace("@ship@", targetEnemy.ToString());
+        desc = desc.Replace("@ship@", targetShip.ToString());
         desc = desc.Replace("@sum@", progress.ToString());
 
         SetAction(() =>
@@ -207,7 +207,7 @@ public class GQuestInGame : IQuestInfor
 
     public override void UpdateQuestUseTry()
     {
-        // Only the no-retry quest records a retry. The flag is never cleared on this object.
+        // Only the no-retry quest records a retry. The next level pass clears the flag.
         if (idQuest == 3)
         {
             useRetry = true;
@@ -231,13 +231,14 @@ public class GQuestInGame : IQuestInfor
                 }
                 break;
             case 3:
-                // canRetry is false for id 3, so a pass counts only while no retry has been
-                // recorded.
+                // canRetry is false for id 3, so a pass counts only when no retry has been
+                // recorded since the last pass.
                 if (UIPlayerInfor.Instance.CurrentLevel == targetLevel && (useRetry == canRetry))
                 {
                     curProgress++;
                     UpdateQuest();
                 }
+                useRetry = false;
                 break;
             default:
                 break;

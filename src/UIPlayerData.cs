@@ -195,7 +195,7 @@ public class OwnedQuest
     public static string KEY_STORE_DAILY_QUEST = "daily_quest";
     public static string KEY_STORE_SUM_DAILY_QUEST = "sum_daily_quest";
 
-    public static string KEY_STORE_TIME_WEEKY_QUEST = "weeky_quest";
+    public static string KEY_STORE_TIME_WEEKY_QUEST = "time_weeky";
     public static string KEY_STORE_WEEKY_QUEST = "weeky_quest";
     public static string KEY_STORE_SUM_WEEKY_QUEST = "sum_weeky_quest";
 

@@ -57,6 +57,7 @@ public class UpgradeConfig {
             newConfig.level = training.level;
             newConfig.max_level = training.max_level;
             newConfig.base_power = training.base_power;
+            newConfig.base_gold_to_up_level = training.base_gold_to_up_level;
             newConfig.spriteDefault = training.spriteDefault;
             newConfig.listSpriteUpGrade = training.listSpriteUpGrade;
             newConfig.num_card_to_unlock = training.num_card_to_unlock;
@@ -183,7 +184,7 @@ public class UpgradeConfig {
     // hàm lấy hình ảnh theo cấp sao
     public Sprite GetSpriteEvoleShip(int idShip, int numerEvole)
     {
-        if (numerEvole >= _listUpgrade.Count)
+        if (numerEvole >= _listUpgrade[idShip].listSpriteEvolve.Count)
         {
             return _listUpgrade[idShip].spriteDefault;
         }

@@ -41,7 +41,7 @@ public class UtilsFunction:CreateInstance<UtilsFunction>
 					// With no network the image keeps its current sprite and nothing is retried.
 					yield return null;
 				} else {
-					WWW www = new WWW (avatar_url);
+					using WWW www = new WWW (avatar_url);
 					yield return www;
 					// GIFs are skipped because LoadImageIntoTexture decodes only JPG and PNG.
 					if ( string.IsNullOrEmpty (www.text) || www.url.Contains (".gif")) {

@@ -27,6 +27,7 @@ public class OnlineTests : IDisposable
     {
         FB.LogOut();
         FB.SetTestUser(null, null);
+        GoogleMobileAds.Api.RewardedAd.SetTestShowError(null);
     }
 
     // A booted game on the main menu, with the canvas that popups go under.
@@ -72,11 +73,20 @@ public class OnlineTests : IDisposable
         Assert.True(SyncDataManager.Instance.HaveUEverSyncFBBefore);
         Assert.False(loginButton.activeSelf);
         Assert.Equal("Ann Pilot", Assert.Single(LeaderboardStatic.__LIST_LEADERBOARD_GLOBAL__).name);
+        Assert.Equal("1001", FBManager.Instance.myFacebookId);
 
         FBManager.Instance.Logout();
         Assert.False(FB.IsLoggedIn);
         Assert.Equal(string.Empty, PlayerPrefs.GetString("fbid_leaderboard"));
         Assert.True(loginButton.activeSelf);
+        string name = null;
+        FBManager.Instance.GetUserName(n => name = n);
+        Assert.Null(name);
+
+        Login("1004", "Cy");
+        Assert.Equal("1004", FBManager.Instance.myFacebookId);
+        FBManager.Instance.GetUserName(n => name = n);
+        Assert.Equal("Cy", name);
     }
 
     [Fact]
@@ -189,5 +199,22 @@ public class OnlineTests : IDisposable
         Assert.Null(rewarded);
         Live<AdsSceneController>().CloseAds();
         Assert.True(rewarded);
+    }
+
+    [Fact]
+    public void ALoadedAdThatFailsToShowEndsUnrewardedAndIsDropped()
+    {
+        TestWorld.Fresh();
+        GoogleMobileAds.Api.RewardedAd.SetTestShowError("show failed");
+        Boot();
+        for (int i = 0; i < 2; i++)
+        {
+            bool? rewarded = null;
+            AdsManager.Instance.ShowRewardVideoAds(r => rewarded = r);
+            Engine.Step();
+            Assert.False(rewarded);
+            Assert.False(AdsManager.Instance.ShowingAds);
+        }
+        Assert.Null(Live<AdsSceneController>());
     }
 }

@@ -116,6 +116,22 @@ public class QuestTests
     }
 
     [Fact]
+    public void NoRetryQuestSkipsAPassAfterARetryButCountsTheNextClearPass()
+    {
+        Boot();
+        var quest = new GQuestInGame();
+        quest.SetListener(QuestTab());
+        quest.InitQuest(3);
+        UIPlayerInfor.Instance.SetCurrentLevel(3);
+        quest.UpdateQuestUseTry();
+        quest.UpdateQuestPassLevel();
+        Assert.Equal("0/1", quest.GetCurrentProgress());
+        quest.UpdateQuestPassLevel();
+        Assert.Equal("1/1", quest.GetCurrentProgress());
+        Assert.True(quest.isDone);
+    }
+
+    [Fact]
     public void InPlayPopupsShowQuestProgress()
     {
         QuestKeeper keeper = Boot();
