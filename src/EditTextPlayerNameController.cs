@@ -96,12 +96,13 @@ public class EditTextPlayerNameController : MonoBehaviour
         if (input.text.Length > 0)
         {
             GameData.Instance.dataKeeper.SetPlayerFbName(input.text);
+            playerNameDataKeeper = input.text;
             Debug.Log("Text has been entered");
         }
         else if (input.text.Length == 0)
         {
-            // This restores the name read at the last Start or OnEnable. A save above does not
-            // refresh that value.
+            // This restores the name read at the last Start or OnEnable, or the one saved above
+            // since then.
             nameInputField.text = playerNameDataKeeper;
         }
     }

@@ -296,10 +296,10 @@ public class LootBoxController : SingletonLayer<LootBoxController>
         {
             txt_remain_free_time.text = Static.FormatTimeLong(countTime);
         }
-        else if (countTime <= 0)
+        else if (countTime <= 0 && !isWatchAds)
         {
-            // Once the wait has run out, the whole panel is refreshed once a second for as long as
-            // the value stays at or below zero.
+            // Once the wait has run out, the panel is refreshed until it offers the ad, so the
+            // ad's impression is logged once rather than every second.
             UpdateUI();
         }
     }
@@ -820,7 +820,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
     /// </summary>
     public void SelectBox_OnClick(int id)
     {       
-        if (curBoxType == BOX_TYPE.CLASSIC_BOX)
+        if ((BOX_TYPE)id == BOX_TYPE.CLASSIC_BOX)
         {
             itemFocus.gameObject.SetActive(false);
         }
@@ -1172,8 +1172,8 @@ public class LootBoxController : SingletonLayer<LootBoxController>
 
     public void Open5Box_OnClick()
     {
-        // True only for the classic box with at least five free boxes.
-        if (!canOpen5FreeBox)
+        // Five free boxes open only the classic box; every other case pays crystals.
+        if (!canOpen5FreeBox || !curBoxType.Equals(BOX_TYPE.CLASSIC_BOX))
         {
             if (!notEnough5Box)
             {

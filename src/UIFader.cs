@@ -18,10 +18,11 @@ public class UIFader : MonoBehaviour {
     }
 
     /// <summary>
-    /// Starts from the current alpha and leaves the object active.
+    /// Starts from the current alpha, stops a fade-in still running, and leaves the object active.
     /// </summary>
     public void FadeOut()
     {
+        this.StopAllCoroutines();
         float a = this.GetComponent<CanvasGroup>().alpha;
         this.StartCoroutine(this.FadeCanvasGroup(a, 0f, 0.1f));
     }

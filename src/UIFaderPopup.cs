@@ -39,6 +39,7 @@ public class UIFaderPopup : MonoBehaviour
             yield return new WaitForFixedUpdate();
         }
         while (currentTime <= lerpTime);
+        canvasGroup.alpha = end;
     }
     
     private IEnumerator FadeOutCanvasGroup(float start, float end, float lerpTime = 1, bool destroy = true)

@@ -116,6 +116,15 @@ public class EconomyTests
         box.Open5Box_OnClick();
         Assert.Equal(0, keeper.GetNumberSupplyBox());
         Assert.Equal(Drawn(box).crystal, keeper.Crystal);
+
+        // Free boxes open only the classic box: a ship box swiped to is paid in crystals.
+        keeper.AddFreeSupplyBox(5);
+        SetCrystal(22);
+        Reopen(box);
+        box.NextBox_OnClick();
+        box.Open5Box_OnClick();
+        Assert.Equal(5, keeper.GetNumberSupplyBox());
+        Assert.Equal(Drawn(box).crystal, keeper.Crystal);
     }
 
     [Fact]
@@ -139,6 +148,13 @@ public class EconomyTests
         var box = Gacha(nav);
         var watch = Field<Button>(box, "btnWatchAds");
         Assert.True(watch.gameObject.activeSelf);
+        // The offered ad's impression is logged as it is shown, not again every second.
+        var stdout = System.Console.Out;
+        var log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        Engine.Run(3f);
+        System.Console.SetOut(stdout);
+        Assert.DoesNotContain("ads_gacha_show", log.ToString());
         box.OpenBoxWatchAds_OnClick();
         WatchAd();
 
@@ -169,6 +185,17 @@ public class EconomyTests
         Reopen(box);
         box.Open1Box_OnClick();
         Assert.Contains(Field<List<UIReward>>(box, "listRewardBox"), r => r.itemReward == ITEM_NAME.PROXIMO_PIECES);
+    }
+
+    [Fact]
+    public void GiftCodePopupFadesFullyInAtUnitysDefaultFixedStep()
+    {
+        Home().Setting_OnClick();
+        Engine.Step();
+        Time.fixedDeltaTime = 0.02f;
+        Live<UISettingController>().GiftCodeOnClick();
+        Engine.Run(0.5f);
+        Assert.Equal(1f, GameObject.Find("popup_giftcode(Clone)").GetComponent<CanvasGroup>().alpha);
     }
 
     [Fact]

@@ -46,6 +46,26 @@ public class StartTests
     }
 
     [Fact]
+    public void ANameSavedInTheProfileStaysThroughALanguageChange()
+    {
+        TestWorld.Fresh();
+        Boot();
+        var nav = TestWorld.Menu();
+        nav.ShowPlayerInfor_OnClick();
+        Engine.Step();
+        var input = TestWorld.Field<InputField>(Object.FindObjectOfType<EditTextPlayerNameController>(), "nameInputField");
+        input.text = "Ace";
+        input.onEndEdit.Invoke(input.text);
+        nav.Setting_OnClick();
+        Engine.Step();
+        Object.FindObjectOfType<UISettingController>().ChangeLaguage_OnClick();
+        Engine.Step();
+        Object.FindObjectOfType<PopupSettingLaguage>().ChangeStatus_OnClick(1);
+
+        Assert.Equal("Ace", input.text);
+    }
+
+    [Fact]
     public void TestModeAsksTheModeAndNightmareOpensHardMode()
     {
         TestWorld.Fresh();
