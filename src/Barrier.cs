@@ -54,14 +54,17 @@ public class Barrier : BaseEnemy
         this.health.SetHealth(health);
         this.health.SetMaxHealth(health);
         isRotating = obstacleNode.isRotate;
+        isMoving = false;
         this.parentObstacle = parentObstacle;
 
         myTransform.localPosition = obstacleNode.localPosition;
         myTransform.localEulerAngles = Vector3.zero;
-        // Every arm tip is hidden first; the rotating branch re-enables only armCount of them.
+        // Every arm tip and its laser are hidden first; the rotating branch re-enables only
+        // armCount of them.
         for (int i = 0; i < myTransform.GetChild(0).childCount; i++)
         {
             myTransform.GetChild(0).GetChild(i).gameObject.SetActive(false);
+            myTransform.GetChild(1).GetChild(i).gameObject.SetActive(false);
         }
 
         if (obstacleNode.isRotate)

@@ -51,7 +51,7 @@ public class BarrierLaser : BaseEnemy {
 	}
 
 	protected override void OnBecameVisible() {
-		inScreen = false;
+		inScreen = true;
 	}
 
 	protected override void OnTriggerEnter2D(Collider2D collision) {

@@ -187,13 +187,14 @@ public class Obstacle : MonoBehaviour {
 	}
 
 	public void NodeDestroyed(string nodeId) {
-		// Iterates over a copy of the keys so the dictionary is not enumerated directly.
+		// Iterates over a copy of the keys so that a returned laser's key can be removed.
 		List<string> lazers = new List<string>(barrierLazers.Keys);
 		string find = string.Format(".{0}.",nodeId);
         foreach (string lazerKey in lazers) 
 		{
             if(lazerKey.Contains(find)) {
                 Pooling.Instance.ReturnObject(barrierLazers[lazerKey].gameObject.name, barrierLazers[lazerKey].gameObject);
+                barrierLazers.Remove(lazerKey);
             }
         }
 	}

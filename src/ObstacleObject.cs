@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using SimpleJSON;
 using Newtonsoft.Json.Linq;
@@ -102,9 +103,9 @@ public class ObstacleObject
     {
         JSONNode node = new JSONObject();
 
-        // The array is built by formatting text and parsing it back, so the float text must parse
-        // as JSON numbers.
-        node.Add("lp", JSONNode.Parse(string.Format("[{0},{1}]", localPosition.x, localPosition.y)).AsArray);
+        // The array is built by formatting text and parsing it back, so the float text is written
+        // in the invariant culture to parse as JSON numbers.
+        node.Add("lp", JSONNode.Parse(string.Format(CultureInfo.InvariantCulture, "[{0},{1}]", localPosition.x, localPosition.y)).AsArray);
 
         JSONArray jsonArr1 = new JSONArray();
         for (int i = 0; i < obstacleNodes.Count; i++)
@@ -115,7 +116,7 @@ public class ObstacleObject
 
             node1.Add("ni", obstacleNode.nodeId);
             node1.Add("on", obstacleNode.obstacleName);
-            node1.Add("lp", JSONNode.Parse(string.Format("[{0},{1}]", obstacleNode.localPosition.x, obstacleNode.localPosition.y)).AsArray);
+            node1.Add("lp", JSONNode.Parse(string.Format(CultureInfo.InvariantCulture, "[{0},{1}]", obstacleNode.localPosition.x, obstacleNode.localPosition.y)).AsArray);
             node1.Add("r", obstacleNode.isRotate ? 1 : 0);
             // Rotation and movement keys are written only when enabled, matching the conditional
             // read in the constructor.
@@ -133,7 +134,7 @@ public class ObstacleObject
             {
                 node1.Add("l", obstacleNode.looping ? 1 : 0);
                 node1.Add("os", obstacleNode.offset);
-                node1.Add("md", JSONNode.Parse(string.Format("[{0},{1}]", obstacleNode.moveDirection.x, obstacleNode.moveDirection.y)).AsArray);
+                node1.Add("md", JSONNode.Parse(string.Format(CultureInfo.InvariantCulture, "[{0},{1}]", obstacleNode.moveDirection.x, obstacleNode.moveDirection.y)).AsArray);
                 node1.Add("ms", obstacleNode.moveSpeed);
                 // "mdl" is always written when moving, even when it is 0.
                 node1.Add("mdl", obstacleNode.moveDelay);

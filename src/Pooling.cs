@@ -222,8 +222,9 @@ public class Pooling : MonoBehaviour
     /// <summary>
     /// Giải phóng bớt object
     /// </summary>
+    /// <param name="name">Tên loại đối tượng</param>
     /// <param name="count">Còn lại bao nhiêu Object</param>
-    public void ReleseObject(int count)
+    public void ReleseObject(string name, int count)
     {
         Transform container = myTransform.Find(name);
         if (container && container.childCount > count)

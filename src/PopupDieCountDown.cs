@@ -127,7 +127,7 @@ public class PopupDieCountDown : MonoBehaviour
         }
         else
         {
-            if (numRevive == 0)
+            if (numRevive == 0 && increasePrice)
             {
                 playableShipCount = GameData.Instance.dataKeeper.GetListShips().Count;
             }

@@ -372,7 +372,8 @@ public class PopupGameOverEndless : MonoBehaviour
             reward = randomRareBox.itemReward;
         }
 
-        reward_item.GetComponent<RewardVictory>().SetContent(reward, value, GOLD_REWARD.COLLECT);
+        if (!reward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT))
+            reward_item.GetComponent<RewardVictory>().SetContent(reward, value, GOLD_REWARD.COLLECT);
         UIPlayerInfor.Instance.AddReward(reward, (int)value);
     }
     #endregion

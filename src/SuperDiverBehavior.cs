@@ -285,7 +285,9 @@ public class SuperDiverBehavior : MinibossBehavior
 
         int curDive = 0;
 
-        // Fills the pool of reappearance points that GetPosToDive takes from.
+        // Refills the pool of reappearance points that GetPosToDive takes from, without the
+        // points left from the last sequence.
+        listChargePointToDive.Clear();
         listChargePointToDive.AddRange(listPointToDive);
 
         StopMoveFlight();
@@ -311,7 +313,7 @@ public class SuperDiverBehavior : MinibossBehavior
 
             float distance = 15;
 
-            var targetDive = (posShip - posToDive).normalized * distance;
+            var targetDive = posToDive + (posShip - posToDive).normalized * distance;
 
             baseEnemy.myTransform.DORotate(new Vector3(0f, 0f, GetAngleForward(baseEnemy.myTransform.position, targetDive, 1)), 0.2f);
             InGameSound.Instance.MiniBossDive();
@@ -473,8 +475,8 @@ public class SuperDiverBehavior : MinibossBehavior
         {
             float theta = angle * i;
 
-            float x = baseEnemy.myTransform.position.x + (divetargetRamdius * Mathf.Cos(theta));
-            float y = baseEnemy.myTransform.position.y + (divetargetRamdius * Mathf.Sin(theta));
+            float x = baseEnemy.myTransform.position.x + (divetargetRamdius * Mathf.Cos(theta * Mathf.Deg2Rad));
+            float y = baseEnemy.myTransform.position.y + (divetargetRamdius * Mathf.Sin(theta * Mathf.Deg2Rad));
 
             // Uses the ship's z so the blasts sit in the player's plane.
             result.Add(new Vector3(x, y, GameController.Instance.ShipTransform.position.z));

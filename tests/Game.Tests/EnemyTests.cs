@@ -234,6 +234,64 @@ public class EnemyTests
         Assert.False(laser.gameObject.activeSelf);
     }
 
+    // An obstacle shown where it stands: of the nodes given, else of two Barrier nodes 4 apart joined by a laser.
+    static Obstacle Formation(Vector3 at, params ObstacleNode[] nodes)
+    {
+        var obstacle = new GameObject("Obstacle").AddComponent<Obstacle>();
+        var data = new ObstacleObject { localPosition = at };
+        data.obstacleNodes.AddRange(nodes.Length > 0 ? nodes : new[] {
+            new ObstacleNode { nodeId = 1, obstacleName = "Barrier", localPosition = new Vector3(-2, 0) },
+            new ObstacleNode { nodeId = 2, obstacleName = "Barrier", localPosition = new Vector3(2, 0) } });
+        if (nodes.Length == 0) data.pairNodes.Add("1.2");
+        obstacle.Init(data, new Difficult { mobHP = 1 });
+        obstacle.FallingDown(false);
+        return obstacle;
+    }
+
+    [Fact]
+    public void ALaserGoesBackToThePoolOnceAndThePoolTrimsToACount()
+    {
+        Play();
+        Barrier[] nodes = Formation(new Vector3(0, 2)).GetComponentsInChildren<Barrier>();
+        Engine.Step();
+        Shoot(nodes[0].transform.position, nodes[0].health.CurrentHealth);
+        Engine.Run(0.1f);
+        // Another obstacle takes the laser given back; the first one's other node then dies.
+        Obstacle second = Formation(new Vector3(0, -1));
+        BarrierLaser laser = second.GetComponentInChildren<BarrierLaser>();
+        Shoot(nodes[1].transform.position, nodes[1].health.CurrentHealth);
+        Engine.Run(0.1f);
+        Assert.True(laser.gameObject.activeInHierarchy);
+        Assert.Equal(second.transform, laser.transform.parent);
+
+        GameObject[] ends = Enumerable.Range(0, 3).Select(i => Pooling.Instance.SpawnObject("ArmEnd", "Obstacles/")).ToArray();
+        foreach (GameObject end in ends) Pooling.Instance.ReturnObject("ArmEnd", end);
+        Pooling.Instance.ReleseObject("ArmEnd", 1);
+        Engine.Step();
+        Assert.Equal(1, Pooling.Instance.ObjectCount("ArmEnd"));
+    }
+
+    [Fact]
+    public void PooledBarrierSetUpAgainKeepsNoArmNorMoveOfItsLastUse()
+    {
+        Play();
+        Obstacle obstacle = Formation(new Vector3(0, 2), new ObstacleNode { nodeId = 1, obstacleName = "Barrier", isRotate = true,
+            armCount = 2, armLength = 2.5f, rotateSpeed = 40, rotateDirection = 1, isMoving = true, looping = true, offset = 2,
+            moveDirection = Vector2.right, moveSpeed = 1 });
+        Barrier barrier = obstacle.GetComponentInChildren<Barrier>();
+        Engine.Run(0.5f);
+        Assert.Equal(2, barrier.GetComponentsInChildren<BarrierLaser>().Length);
+
+        // The same obstacle and barrier, from the pool, for a still node without arms.
+        obstacle.Init(new ObstacleObject { localPosition = new Vector3(0, 2), obstacleNodes = { new ObstacleNode { nodeId = 1,
+            obstacleName = "Barrier", armCount = 1, armLength = 2.5f, moveDirection = Vector2.right } } }, new Difficult { mobHP = 1 });
+        obstacle.FallingDown(false);
+        Assert.Same(barrier, obstacle.GetComponentInChildren<Barrier>());
+        Engine.Run(0.5f);
+        Assert.Equal(new Vector3(0, 2), barrier.transform.position);
+        Assert.Empty(barrier.GetComponentsInChildren<BarrierLaser>());
+    }
+
     [Fact]
     public void MineArmsWhenTheShipComesNearAndExplodes()
     {
@@ -289,6 +347,25 @@ public class EnemyTests
             seen.UnionWith(Object.FindObjectsOfType<ToxicZone>().Select(z => z.name));
         }
         Assert.Equal(new[] { "HomingMissile", "SuperShooterBulletRing" }, seen.OrderBy(n => n));
+    }
+
+    [Fact]
+    public void SuperDiverOffCentreDivesStraightAtTheShip()
+    {
+        ShipController ship = Play(false);
+        MiniBoss boss = BossWave("SuperDiver");
+        DG.Tweening.ShortcutExtensions.DOKill(boss.transform);
+        boss.transform.position = new Vector3(0, 3);
+        Shoot(boss.GetComponentInChildren<MiniBossHitBox>().transform.position, 150);
+        Engine.Step();
+        boss.transform.position = new Vector3(4, 3);
+        ship.transform.position = new Vector3(4, -3);
+        for (int frame = 0; frame < 60 * 20 && boss.transform.position.y > 0; frame++)
+        {
+            Engine.Step();
+        }
+        Assert.True(boss.transform.position.y <= 0);
+        Assert.Equal(4f, boss.transform.position.x, 1);
     }
 
     [Fact]
