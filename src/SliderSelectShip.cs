@@ -33,8 +33,8 @@ public class SliderSelectShip : MonoBehaviour, IPointerDownHandler, IPointerUpHa
             listItemSlider.Add(item);
         }
         isContentLoaded = true;
-        AutoSelectShip();
         UpdateCurSelectShip();
+        AutoSelectShip();
     }
     /// <summary>
     /// On first enable OnEnable runs before Start, while the list is still null. isContentLoaded
@@ -44,6 +44,10 @@ public class SliderSelectShip : MonoBehaviour, IPointerDownHandler, IPointerUpHa
         if (isContentLoaded) {
             UpdateCurSelectShip();
         }
+    }
+
+    private void OnDestroy() {
+        EventDispatcher.Instance.RemoveListener(EventID.UpdateUI, UpdateUI);
     }
 
     /// <summary>

@@ -99,6 +99,7 @@ public class SupplyKeeper
         Static.itemNameSupplyInHomeSale = 0;
         Static.itemNameSupplyInHome = ITEM_NAME.NONE_ITEM;
         indexItemSupplySlect = -1;
+        float maxSale = 0;
         for (int i = 0; i < mListItemSupplyProperties.Count; i++)
         {
             if (mListItemSupplyProperties[i].Cost > 0 && 
@@ -114,8 +115,9 @@ public class SupplyKeeper
                 {
                     continue;
                 }
-                if (sale > Static.itemNameSupplyInHomeSale && CheckEnoughMoney(mListItemSupplyProperties[i]))
+                if (sale > maxSale && CheckEnoughMoney(mListItemSupplyProperties[i]))
                 {
+                    maxSale = sale;
                     Static.itemNameSupplyInHomeSale = (int)sale;
                     Static.itemNameSupplyInHome = mListItemSupplyProperties[i].itemName;
                     indexItemSupplySlect = i;

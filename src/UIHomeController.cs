@@ -69,6 +69,7 @@ public class UIHomeController : SingletonLayer<UIHomeController>
 	[SerializeField] TutFocusController campaignTutFocusController;
 	[SerializeField] TutFocusController campaignHardTutFocusController;
 	[SerializeField] GameObject btLeaderboard;
+	Action<object> onChangeLang, onLoginFB, onLogoutFB;
 
 	void Start () 
 	{
@@ -76,7 +77,7 @@ public class UIHomeController : SingletonLayer<UIHomeController>
 		// later toolTip call targets that instance, so this must run before any other use.
 		toolTip = UnityEngine.Object.Instantiate(toolTip.gameObject , transform).GetComponent<Tooltip>();
 		// Relabels the pack button in the new language.
-		EventDispatcher.Instance.RegisterListener(EventID.CHANGE_LANG,(pr)=>{
+		EventDispatcher.Instance.RegisterListener(EventID.CHANGE_LANG, onChangeLang = (pr)=>{
 			SetPackInHome();
 		});
 		toolTip.gameObject.SetActive(false);
@@ -87,17 +88,23 @@ public class UIHomeController : SingletonLayer<UIHomeController>
 
 		CheckButtonLoginFB();
 
-		EventDispatcher.Instance.RegisterListener(EventID.LOGIN_FB_SUCCESS, (obj) =>
+		EventDispatcher.Instance.RegisterListener(EventID.LOGIN_FB_SUCCESS, onLoginFB = (obj) =>
 		{
 			btLoginFB.SetActive(false);
 		});
 
-		EventDispatcher.Instance.RegisterListener(EventID.LOGOUT_FB_SUCCESS, (obj) =>
+		EventDispatcher.Instance.RegisterListener(EventID.LOGOUT_FB_SUCCESS, onLogoutFB = (obj) =>
         {
             CheckButtonLoginFB();
         });
     }
 
+	void OnDestroy()
+	{
+		EventDispatcher.Instance.RemoveListener(EventID.CHANGE_LANG, onChangeLang);
+		EventDispatcher.Instance.RemoveListener(EventID.LOGIN_FB_SUCCESS, onLoginFB);
+		EventDispatcher.Instance.RemoveListener(EventID.LOGOUT_FB_SUCCESS, onLogoutFB);
+	}
 
     private void CheckButtonLoginFB() {
 		// The login button stays hidden only when a leaderboard id is stored and a sync has
@@ -361,6 +368,7 @@ public class UIHomeController : SingletonLayer<UIHomeController>
 
 		if (Static.itemNameSupplyInHome == ITEM_NAME.NONE_ITEM)
 		{
+			itSupplyInHome = ITEM_NAME.NONE_ITEM;
 			buttonSupply.SetActive(false);
 			return;
 		}

@@ -649,6 +649,7 @@ public class UINavigatorController : MonoBehaviour
         }
         else
         {
+            curGold = GameData.Instance.dataKeeper.Gold;
             this.lb_gold.text = Static.FormatNumberAddChar(GameData.Instance.dataKeeper.Gold, ",", 999999999);
         }
         if (deltaCrystal > 0)
@@ -661,6 +662,7 @@ public class UINavigatorController : MonoBehaviour
         }
         else
         {
+            curCrystal = GameData.Instance.dataKeeper.Crystal;
             this.lb_ruby.text = Static.FormatNumberAddChar(GameData.Instance.dataKeeper.Crystal, ",", 999999);
         }
     }
@@ -1071,7 +1073,7 @@ public class UINavigatorController : MonoBehaviour
                 }
             case UNLOCK_PROGRESS.UNLOCK_CAMPAIGN_HARD:
                 {
-                    tooltipContent = string.Format(UILocalization.Instance.GetLocalizedValue("txt_tut_unlock_at", text), UILocalization.Instance.GetLocalizedValue("lb_title_endless"), UIConfig.Instance.GetUnlockConfig().GetLevelUnlockProgress(UNLOCK_PROGRESS.UNLOCK_CAMPAIGN_HARD));
+                    tooltipContent = string.Format(UILocalization.Instance.GetLocalizedValue("txt_tut_unlock_at", text), UILocalization.Instance.GetLocalizedValue("lb_title_hard"), UIConfig.Instance.GetUnlockConfig().GetLevelUnlockProgress(UNLOCK_PROGRESS.UNLOCK_CAMPAIGN_HARD));
                     break;
                 }
         }

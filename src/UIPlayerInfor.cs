@@ -557,13 +557,13 @@ public class UIPlayerInfor : MonoBehaviour
                 EventDispatcher.Instance.PostEvent(EventID.UpdateUI, null);
 
                 QuestDataCollection.Instance.EvolveShip();
-                AnalyticDataCollector.Instance.EvolveShip(0, 0, shipCFG.num_peice_to_evole);
+                AnalyticDataCollector.Instance.EvolveShip(0, 0, sumPieceRequire);
 
                 string rank = "C";
                 if (shipInfo.evolve == 1) rank = "B";
                 else if (shipInfo.evolve == 2) rank = "A";
 				
-                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), shipCFG.num_peice_to_evole, 0, rank, string.Empty, infoPiece, infoPiece - shipCFG.num_peice_to_evole);
+                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), sumPieceRequire, 0, rank, string.Empty, infoPiece, infoPiece - sumPieceRequire);
 
                 return true;
             }

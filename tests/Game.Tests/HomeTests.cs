@@ -180,6 +180,29 @@ public class HomeTests
         Assert.Equal(0, GameData.Instance.dataKeeper.CurrentSelectedShipId);
         Assert.Equal(DRONE_NAME.Falcon, GameData.Instance.dataKeeper.SelectedDrone(0));
         Assert.Equal(DRONE_NAME.Empty, GameData.Instance.dataKeeper.SelectedDrone(1));
+
+        // A saved choice other than the first ship stays chosen when the carousel opens.
+        GameData.Instance.dataKeeper.SetCurrentSelectedShipId(1);
+        Menu().SwitchTab(TAB_TYPE.TAB_UPGRADE);
+        Engine.Run(1f);
+        Assert.Equal(1, GameData.Instance.dataKeeper.CurrentSelectedShipId);
+    }
+
+    [Fact]
+    public void HomeAndCarouselLeaveNoListenersOnceGone()
+    {
+        var nav = Home();
+        for (int i = 0; i < 2; i++)
+        {
+            nav.SwitchTab(TAB_TYPE.TAB_UPGRADE);
+            Engine.Step();
+            nav.SwitchTab(TAB_TYPE.TAB_PLAY);
+            Engine.Step();
+        }
+        var listeners = Field<Dictionary<EventID, System.Action<object>>>(EventDispatcher.Instance, "listeners");
+        var targets = listeners.Values.Where(a => a != null).SelectMany(a => a.GetInvocationList()).Select(d => d.Target).ToList();
+        Assert.Contains(Live<UIHomeController>(), targets);
+        Assert.DoesNotContain(targets, t => (t is UIHomeController || t is SliderSelectShip) && (UnityEngine.Object)t == null);
     }
 
     [Fact]
