@@ -63,8 +63,8 @@ public class Attack : EnemyBehavior
     {
         while (coolDown > 0)
         {
-            coolDown -= Time.deltaTime;
             yield return null;
+            coolDown -= Time.deltaTime;
         }
     }
 

@@ -59,6 +59,6 @@ public class CameraShake : MonoBehaviour
     public void Shake(float duration, float amount = 0.05f)
     {
         shakeDuration = duration;
-        shakeAmount = .05f;
+        shakeAmount = amount;
     }
 }

@@ -169,6 +169,17 @@ public class DroneController : MonoBehaviour
 
                 if (drones[i].DroneName.Equals(droneName))
                 {
+                    if (currentDrones[1 - side] == drones[i])
+                    {
+                        // Taken from the other side, the drone leaves it this side's drone: both
+                        // fly over to their new places.
+                        currentDrones[1 - side] = currentDrones[side];
+                        currentDrones[side] = null;
+                        if (currentDrones[1 - side] != null)
+                        {
+                            currentDrones[1 - side].SetSide(side != 0);
+                        }
+                    }
                     if (currentDrones[side] != null)
                     {
                         // The new drone takes the old one's position so the swap does not jump on

@@ -191,12 +191,12 @@ public class DroneHornet : BaseDrone
                 // turn rate.
                 direction = Vector2.up;
                 Static.LookAtDirection2DMinus90(myTransform, myTransform.position + direction);
-                StartCoroutine(Throwing(target, rotateSpeed, charge));
+                StartCoroutine(Throwing(rotateSpeed, charge));
             }
         }
     }
 
-    private IEnumerator Throwing(Transform target, float rotateSpeed, bool charge)
+    private IEnumerator Throwing(float rotateSpeed, bool charge)
     {
         if (charge)
         {

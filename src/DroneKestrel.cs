@@ -53,9 +53,9 @@ public class DroneKestrel : BaseDrone {
 	/// </summary>
 	void OnTriggerStay2D(Collider2D collision) {
 		if (attackable) {
-			shootAction();
 			attackable = false;
 			attackCoolDown = attackSpeed;
+			shootAction();
 		}
 	}
 

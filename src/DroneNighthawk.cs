@@ -115,9 +115,8 @@ public class DroneNighthawk : BaseDrone {
 		}
 		var railBulletSpeed = 70f;
 		var distance = Static.MaxY * 2;
-		// The ray uses Vector2.up while the bullet and trail follow gun.up, so targeting assumes
-		// the gun points straight up.
-		var hits = Physics2D.RaycastAll(gun.position, Vector2.up, distance, 1 << LayerMask.NameToLayer("Enemy"));
+		// The ray, the bullet and the trail all follow gun.up, so an aimed shot hits where it flies.
+		var hits = Physics2D.RaycastAll(gun.position, gun.up, distance, 1 << LayerMask.NameToLayer("Enemy"));
 		var enemies = hits.Select(h => h.transform.GetComponent<BaseEnemy>()).OrderBy(e => (e.myTransform.position - gun.position).sqrMagnitude).Take(hitableCount).ToArray();
 		if (enemies.Length > 0) {
 			// When the pierce cap is reached the shot stops at the last enemy hit; otherwise it

@@ -41,7 +41,7 @@ public class ItemUI : MonoBehaviour
 		if (!reset)
 		{
 			magnetCoolDown.gameObject.SetActive(true);
-			StartCoroutine(MagnetCD());
+			StartCoroutine("MagnetCD");
 		}
 
 		// Moving the icon to first sibling puts the most recently started or refreshed power-up
@@ -74,8 +74,9 @@ public class ItemUI : MonoBehaviour
 	/// </summary>
 	public void CancelMagnetCoolDown()
 	{
-		// The coroutine runs on this component, not on the icon, so it keeps running until the
-		// zeroed time ends its loop on the next frame.
+		// The coroutine runs on this component, not on the icon, so it is stopped here by the name
+		// it was started with; a countdown started later in the same frame then runs alone.
+		StopCoroutine("MagnetCD");
 		magnetCoolDownTime = 0;
 		magnetCoolDown.gameObject.SetActive(false);
 	}

@@ -47,7 +47,7 @@ public class PopupMenuInGame : MonoBehaviour
             GameController.Instance.currentWaveIndex+1>GameController.Instance.WaveLists.Count? GameController.Instance.currentWaveIndex: GameController.Instance.currentWaveIndex + 1, 
             GameController.Instance.WaveLists.Count);
         // OnEnable runs before Start on the first activation, so the toggles may not be loaded yet
-        // when sound is unmuted here.
+        // when sound is silenced here (MuteSound(false) silences it while the menu is open).
         SoundManager.Instance.MuteSound(false);
         ShowInfoObjectives();
     }
@@ -141,7 +141,7 @@ public class PopupMenuInGame : MonoBehaviour
     public void Resume_OnClick()
     {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        // Deactivating this object runs OnDisable, which mutes sound again.
+        // Deactivating this object runs OnDisable, which lets sound play again.
         this.gameObject.SetActive(false);
         GameController.Instance.pausing = false;
         GameController.Instance.PlayerShip.moveAble = true;

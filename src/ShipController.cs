@@ -577,12 +577,17 @@ public class ShipController : MonoBehaviour {
         CancelOverload();
         ships.SetActive(false);
         // Without the collider no further triggers reach OnTriggerEnter2D. GameLose follows 2 s
-        // later.
+        // later; if the level has ended meanwhile, its exit revives the ship, and the death still
+        // fails the second star's condition.
         boxCollider.enabled = false;
         DroneDie();
         yield return new WaitForSeconds(2f);
         Pooling.Instance.ReturnObject("CharacterDie", charDie, 5);
-        GameController.Instance.GameLose();
+        if (GameController.Instance.isGameEnd) {
+            GameController.Instance.FailConditionTwo = true;
+        } else {
+            GameController.Instance.GameLose();
+        }
     }
 
     public void ShipRevive() {
@@ -822,7 +827,7 @@ public class ShipController : MonoBehaviour {
 
             this.PostEvent(EventID.SHIELD_UP);
 
-            // Started by name so ShieldCoolDown can be stopped by name. StopCoroutine(string) only
+            // Started by name so TurnOffShield can stop it by name. StopCoroutine(string) only
             // stops coroutines started with the string overload.
             StartCoroutine("ShieldCoolDownToBreak");
         }
@@ -874,6 +879,7 @@ public class ShipController : MonoBehaviour {
     }
 
     public void TurnOffShield() {
+        StopCoroutine("ShieldCoolDownToBreak");
         shielding = false;
         shieldHit = false;
         UIInGame.Instance.ShieldOff();
@@ -1124,10 +1130,11 @@ public class ShipController : MonoBehaviour {
 
     #region Outro
     public IEnumerator ToInfinityAndBeyond() {
+        // A dead ship is revived first; the revive flight starts the exit again on arrival.
         if (isDead) {
             Revive();
+            yield break;
         }
-        // Waits for the revive flight, which sets isDead false on arrival.
         yield return new WaitUntil(() => isDead == false);
         // The exit waits until every enemy is gone, then 0.8 s more.
         if (GameController.Instance.enemies.Count > 0) {

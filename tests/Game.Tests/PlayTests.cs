@@ -109,6 +109,62 @@ public class PlayTests
         Assert.Equal("LevelMap", SceneManager.GetActiveScene().name);
     }
 
+    [Fact]
+    public void ALevelEndingWhileTheShipIsDeadRevivesItAndIsWonOnce()
+    {
+        GameController gc = Play();
+        KillWave(gc);
+        Engine.Run(3f);
+        int gold = GameData.Instance.dataKeeper.Gold;
+        // The ship is shot down as the last wave is cleared: its exit revives it, and no revive offer shows.
+        gc.PlayerShip.TurnOffShield();
+        gc.PlayerShip.ShipGetHit();
+        KillWave(gc);
+        Engine.Run(8f);
+        Assert.False(gc.PlayerShip.isDead);
+        Assert.Null(Live<PopupDieCountDown>("popupDieCountDown"));
+        Assert.NotNull(Live<PopupVictory>("popupVictory"));
+        Assert.True(gc.FailConditionTwo);
+        Assert.Equal(gold + gc.collectedGold, GameData.Instance.dataKeeper.Gold);
+    }
+
+    [Fact]
+    public void AnEnemyShotAgainTheFrameItsCooldownEndsWaitsItWhole()
+    {
+        GameController gc = Play();
+        BaseEnemy enemy = gc.enemies.First(e => e is Worker);
+        Attack attack = (Attack)enemy.behaviors[BehaviorType.Shoot];
+        // Killed while it charges its shot, it comes back from the pool with the rest of its cooldown.
+        attack.Action(ActionType.Shoot);
+        Engine.Run(0.2f);
+        gc.RemoveEnemy(enemy, true);
+        Assert.Same(enemy.gameObject, Pooling.Instance.SpawnEnemy(enemy.enemyName));
+        while (!attack.isFree())
+        {
+            Engine.Step();
+        }
+        // Shot again in the frame its cooldown ran out, it waits its whole 0.5 s once more.
+        attack.Action(ActionType.Shoot);
+        Engine.Run(0.3f);
+        Assert.True(TestWorld.Field<float>(attack, "coolDown") > 0.1f);
+    }
+
+    [Fact]
+    public void ABossShakesTheCameraAsHardAsItAsks()
+    {
+        Play();
+        Transform cam = Camera.main.transform;
+        Vector3 rest = cam.localPosition;
+        CameraShake.Instance.Shake(1f, 0.2f);
+        float most = 0f;
+        for (int i = 0; i < 30; i++)
+        {
+            Engine.Step();
+            most = Mathf.Max(most, (cam.localPosition - rest).magnitude);
+        }
+        Assert.True(most > 0.05f);
+    }
+
     // From the play scene the game's fader opens another screen; its scene is built and has run a moment.
     static GameController Enter(SCREEN_NAME screen, string scene)
     {

@@ -230,6 +230,15 @@ public class ShipTests
         Assert.Contains("FalconBullet", seen);
         Assert.Contains("FalconBigBullet", seen);
         Assert.Contains("GrosbeakMissile", seen);
+
+        // A drone taken from the other side swaps places with this side's drone.
+        ship.ChangeDrone(0, DRONE_NAME.Grosbeak);
+        Engine.Run(1f);
+        Assert.IsType<DroneGrosbeak>(ship.CurrentDrones[0]);
+        Assert.IsType<DroneFalcon>(ship.CurrentDrones[1]);
+        at = ship.CurrentShip.ActiveShip.position;
+        Near(at.x - 1, at.y - 0.5f, ship.CurrentDrones[0].transform.position);
+        Near(at.x + 1, at.y - 0.5f, ship.CurrentDrones[1].transform.position);
     }
 
     [Fact]
@@ -247,6 +256,60 @@ public class ShipTests
         BaseEnemy enemy = Enemy(ship.CurrentDrones[0].transform.position + new Vector3(0, 1.5f));
         Engine.Run(2f);
         Assert.True(enemy.health.CurrentHealth < enemy.health.MaxHealth);
+    }
+
+    // The ship with one drone of its own; its guns stopped, it leaves the enemies to the drone.
+    static BaseDrone Drone(DRONE_NAME name)
+    {
+        ShipController ship = Play(() =>
+        {
+            GameData.Instance.dataKeeper.UnlockDrone(name);
+            GameData.Instance.dataKeeper.SelectDrone1(name);
+        });
+        ship.invulnerable = true;
+        ship.ShipStopShooting();
+        Engine.Run(1f);
+        return ship.CurrentDrones[0];
+    }
+
+    [Fact]
+    public void NighthawkEvolvedHitsTheEnemyItTurnsTo()
+    {
+        BaseDrone drone = Drone(DRONE_NAME.Nighthawk);
+        GameController.Instance.PlayerShip.SetupDrone(4, 1);
+        drone.StartShoot();
+        // 9 degrees off its axis: aimed at, but wide of a shot straight up.
+        BaseEnemy enemy = Enemy(drone.transform.position + new Vector3(0.55f, 3.5f));
+        Engine.Run(2f);
+        Assert.True(enemy.health.CurrentHealth < enemy.health.MaxHealth);
+    }
+
+    [Fact]
+    public void HornetDivesOnFromTheEnemyItHitToTheNext()
+    {
+        BaseDrone drone = Drone(DRONE_NAME.Hornet);
+        Vector3 at = drone.transform.position;
+        BaseEnemy first = Enemy(at + new Vector3(0, 3f)), next = Enemy(at + new Vector3(3f, 3f));
+        drone.StartShoot();
+        Engine.Run(3f);
+        Assert.True(first.health.CurrentHealth < first.health.MaxHealth);
+        Assert.True(next.health.CurrentHealth < next.health.MaxHealth);
+    }
+
+    [Fact]
+    public void AShieldPickedUpAfterABrokenOneRanOutLastsItsFullTime()
+    {
+        ShipController ship = Play();
+        ship.ShipStopShooting();
+        ship.ShieldUp();
+        ship.ShipGetHit();
+        ship.invulnerable = true;
+        Engine.Run(2.5f);
+        Assert.False(ship.Shielding);
+        // Its 15 s start again.
+        ship.ShieldUp();
+        Engine.Run(12f);
+        Assert.True(ship.Shielding);
     }
 
     [Fact]
