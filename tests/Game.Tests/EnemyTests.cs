@@ -213,12 +213,7 @@ public class EnemyTests
     public void ObstacleFallsItsLaserHurtsTheShipAndANodeTakesItsLaserDown()
     {
         ShipController ship = Play();
-        var obstacle = new GameObject("Obstacle").AddComponent<Obstacle>();
-        var data = new ObstacleObject { localPosition = new Vector3(0, 2), floatSpeed = 1f, pairNodes = { "1.2" } };
-        data.obstacleNodes.Add(new ObstacleNode { nodeId = 1, obstacleName = "Barrier", localPosition = new Vector3(-2, 0) });
-        data.obstacleNodes.Add(new ObstacleNode { nodeId = 2, obstacleName = "Barrier", localPosition = new Vector3(2, 0) });
-        obstacle.Init(data, new Difficult { mobHP = 1 });
-        obstacle.FallingDown(true);
+        Obstacle obstacle = Formation(new Vector3(0, 2), 1f);
         Engine.Run(1f);
         Assert.Equal(1f, obstacle.transform.position.y, 1);
         BarrierLaser laser = obstacle.GetComponentInChildren<BarrierLaser>();
@@ -234,17 +229,18 @@ public class EnemyTests
         Assert.False(laser.gameObject.activeSelf);
     }
 
-    // An obstacle shown where it stands: of the nodes given, else of two Barrier nodes 4 apart joined by a laser.
-    static Obstacle Formation(Vector3 at, params ObstacleNode[] nodes)
+    // An obstacle shown where it stands, falling at the speed given: of the nodes given, else of two Barrier nodes 4
+    // apart joined by a laser.
+    static Obstacle Formation(Vector3 at, float floatSpeed, params ObstacleNode[] nodes)
     {
         var obstacle = new GameObject("Obstacle").AddComponent<Obstacle>();
-        var data = new ObstacleObject { localPosition = at };
+        var data = new ObstacleObject { localPosition = at, floatSpeed = floatSpeed };
         data.obstacleNodes.AddRange(nodes.Length > 0 ? nodes : new[] {
             new ObstacleNode { nodeId = 1, obstacleName = "Barrier", localPosition = new Vector3(-2, 0) },
             new ObstacleNode { nodeId = 2, obstacleName = "Barrier", localPosition = new Vector3(2, 0) } });
         if (nodes.Length == 0) data.pairNodes.Add("1.2");
         obstacle.Init(data, new Difficult { mobHP = 1 });
-        obstacle.FallingDown(false);
+        obstacle.FallingDown(floatSpeed > 0);
         return obstacle;
     }
 
@@ -252,12 +248,12 @@ public class EnemyTests
     public void ALaserGoesBackToThePoolOnceAndThePoolTrimsToACount()
     {
         Play();
-        Barrier[] nodes = Formation(new Vector3(0, 2)).GetComponentsInChildren<Barrier>();
+        Barrier[] nodes = Formation(new Vector3(0, 2), 0).GetComponentsInChildren<Barrier>();
         Engine.Step();
         Shoot(nodes[0].transform.position, nodes[0].health.CurrentHealth);
         Engine.Run(0.1f);
         // Another obstacle takes the laser given back; the first one's other node then dies.
-        Obstacle second = Formation(new Vector3(0, -1));
+        Obstacle second = Formation(new Vector3(0, -1), 0);
         BarrierLaser laser = second.GetComponentInChildren<BarrierLaser>();
         Shoot(nodes[1].transform.position, nodes[1].health.CurrentHealth);
         Engine.Run(0.1f);
@@ -275,7 +271,7 @@ public class EnemyTests
     public void PooledBarrierSetUpAgainKeepsNoArmNorMoveOfItsLastUse()
     {
         Play();
-        Obstacle obstacle = Formation(new Vector3(0, 2), new ObstacleNode { nodeId = 1, obstacleName = "Barrier", isRotate = true,
+        Obstacle obstacle = Formation(new Vector3(0, 2), 0, new ObstacleNode { nodeId = 1, obstacleName = "Barrier", isRotate = true,
             armCount = 2, armLength = 2.5f, rotateSpeed = 40, rotateDirection = 1, isMoving = true, looping = true, offset = 2,
             moveDirection = Vector2.right, moveSpeed = 1 });
         Barrier barrier = obstacle.GetComponentInChildren<Barrier>();
