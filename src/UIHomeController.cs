@@ -126,21 +126,21 @@ public class UIHomeController : SingletonLayer<UIHomeController>
 		if(Input.GetKeyDown(KeyCode.Escape))
         {
 			// kiem tra co mo dialogy hay khong
-			var bHaveDialogShown = true;
+			var noDialogShown = true;
 			foreach(Transform childTran in transform.parent)
             {
 				if (childTran.gameObject.activeSelf == true
 					&& childTran != transform
 					&& childTran.gameObject.name.Contains("(Clone)"))
                 {
-					bHaveDialogShown = false;
+					noDialogShown = false;
 					break;
 				}				
             }
 			
 			// Also skipped while the quit popup is already up, so repeated Back presses never
 			// stack a second one.
-			if(bHaveDialogShown == true
+			if(noDialogShown == true
 				&& GameObject.Find("PopupQuitConfirm(Clone)") == null)
             {
 				// Neu la leaderboard
