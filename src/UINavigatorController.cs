@@ -847,9 +847,9 @@ public class UINavigatorController : MonoBehaviour
     public void LockTab(TAB_TYPE tab)
     {
 
-        foreach (var i in listTabs)
+        foreach (var button in listTabs)
         {
-            ButtonPressed btn = i.GetComponent<ButtonPressed>();
+            ButtonPressed btn = button.GetComponent<ButtonPressed>();
             if (btn.tabType == tab)
             {
                 btn.notActive = true;
@@ -867,11 +867,11 @@ public class UINavigatorController : MonoBehaviour
 
     public void UnlockTab(TAB_TYPE tab)
     {
-        foreach (var i in listTabs)
+        foreach (var button in listTabs)
         {
-            if (i != null)
+            if (button != null)
             {
-                ButtonPressed btn = i.GetComponent<ButtonPressed>();
+                ButtonPressed btn = button.GetComponent<ButtonPressed>();
                 if (btn != null)
                 {
                     if (btn.tabType == tab)
@@ -893,9 +893,9 @@ public class UINavigatorController : MonoBehaviour
     }
     private Vector3 GetPosTab(TAB_TYPE tab)
     {
-        foreach (var i in listTabs)
+        foreach (var button in listTabs)
         {
-            ButtonPressed btn = i.GetComponent<ButtonPressed>();
+            ButtonPressed btn = button.GetComponent<ButtonPressed>();
             if (btn.tabType == tab)
             {
                 return btn.transform.position;
