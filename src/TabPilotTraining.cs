@@ -65,7 +65,6 @@ public class TabPilotTraining : MonoBehaviour
         toolTip.GetComponent<Tooltip>().SetHideTouchOut();
         toolTip.GetComponent<Tooltip>().SetContent(UILocalization.Instance.GetLocalizedValue("txt_pilot_tooltip", toolTip.GetComponent<Tooltip>().TextContent));
 
-        Vector3 v = Input.mousePosition;
         toolTip.GetComponent<Tooltip>().Show(new Vector3(0, 2f, 0));
     }
 
@@ -306,7 +305,6 @@ public class TrainingConfig
         }
 
         // If two entries share a level, the first one wins. If none match, the result is null.
-        PilotTraningConfig pilotTrainingConfig = listPilotConfig.Where(iCfg => iCfg.level.Equals(levelTraining)).FirstOrDefault();
-        return pilotTrainingConfig;
+        return listPilotConfig.Where(iCfg => iCfg.level.Equals(levelTraining)).FirstOrDefault();
     }
 }
