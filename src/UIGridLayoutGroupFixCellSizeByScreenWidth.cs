@@ -13,7 +13,7 @@ public class UIGridLayoutGroupFixCellSizeByScreenWidth : MonoBehaviour
         // The screen width is scaled to the reference height in integer math. Example: a 1080x1920
         // screen gives 720, spacing (720-570)/4 = 37, and a cell width of 720-74 = 646.
         int spacing = (Screen.width * height / Screen.height - widthGrid * numberGrid) / (numberGrid + 1);
-        int width = Screen.width * height / Screen.height - (2 * spacing);
-        gl.cellSize = new Vector2(width, gl.cellSize.y);
+        int cellWidth = Screen.width * height / Screen.height - (2 * spacing);
+        gl.cellSize = new Vector2(cellWidth, gl.cellSize.y);
     }
 }
