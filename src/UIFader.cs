@@ -13,8 +13,8 @@ public class UIFader : MonoBehaviour {
     {
 		this.GetComponent<CanvasGroup> ().alpha = 0f;
 		gameObject.SetActive (true);
-        float a = this.GetComponent<CanvasGroup>().alpha;
-        this.StartCoroutine(this.FadeCanvasGroup(a, 1f, 0.2f));
+        float alpha = this.GetComponent<CanvasGroup>().alpha;
+        this.StartCoroutine(this.FadeCanvasGroup(alpha, 1f, 0.2f));
     }
 
     /// <summary>
@@ -23,8 +23,8 @@ public class UIFader : MonoBehaviour {
     public void FadeOut()
     {
         this.StopAllCoroutines();
-        float a = this.GetComponent<CanvasGroup>().alpha;
-        this.StartCoroutine(this.FadeCanvasGroup(a, 0f, 0.1f));
+        float alpha = this.GetComponent<CanvasGroup>().alpha;
+        this.StartCoroutine(this.FadeCanvasGroup(alpha, 0f, 0.1f));
     }
 
     /// <summary>
