@@ -93,13 +93,13 @@ public class DroneKestrel : BaseDrone {
 
 	bool Evolve1Shoot(bool rotateBack) {
 		Transform target = null;
-		var col1 = Physics2D.OverlapCircleAll(myTransform.position, laserRange, 1 << LayerMask.NameToLayer("Enemy"));
-		var col2 = Physics2D.OverlapCircleAll(myTransform.position, laserRange, 1 << LayerMask.NameToLayer("EnemyBullet"));
-		var col3 = Physics2D.OverlapCircleAll(myTransform.position, laserRange, 1 << LayerMask.NameToLayer("EnemyCollisionBullet"));
-		var collider = col1.Concat(col2).Concat(col3).ToArray();
+		var enemies = Physics2D.OverlapCircleAll(myTransform.position, laserRange, 1 << LayerMask.NameToLayer("Enemy"));
+		var enemyBullets = Physics2D.OverlapCircleAll(myTransform.position, laserRange, 1 << LayerMask.NameToLayer("EnemyBullet"));
+		var collisionBullets = Physics2D.OverlapCircleAll(myTransform.position, laserRange, 1 << LayerMask.NameToLayer("EnemyCollisionBullet"));
+		var candidates = enemies.Concat(enemyBullets).Concat(collisionBullets).ToArray();
 		// Candidates below the beam origin are skipped, so the drone never aims backwards; ties in
 		// distance keep the first found.
-		target = collider.Where(t => InScreen(t.transform.position) && t.transform.position.y >= laserBeam.myTransform.position.y).Select(t => t.transform).OrderBy(e => (e.position - laserBeam.myTransform.position).sqrMagnitude).FirstOrDefault();
+		target = candidates.Where(t => InScreen(t.transform.position) && t.transform.position.y >= laserBeam.myTransform.position.y).Select(t => t.transform).OrderBy(e => (e.position - laserBeam.myTransform.position).sqrMagnitude).FirstOrDefault();
 		if (target != null) {
 			StartCoroutine(Evolve1ShootCo(target, 0.2f, rotateBack));
 			return true;

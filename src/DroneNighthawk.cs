@@ -24,10 +24,10 @@ public class DroneNighthawk : BaseDrone {
 	protected override void Start() {
 		base.Start();
 		// The pooled muzzle effect is parented to the gun so it follows the drone.
-		var g = Pooling.Instance.SpawnObject("NighthawkRailGunShoot", "Effects/").GetComponent<ParticleSystem>();
-		g.transform.SetParent(gun);
-		g.transform.localPosition = Vector3.zero;
-		shootEffect = g;
+		var muzzleEffect = Pooling.Instance.SpawnObject("NighthawkRailGunShoot", "Effects/").GetComponent<ParticleSystem>();
+		muzzleEffect.transform.SetParent(gun);
+		muzzleEffect.transform.localPosition = Vector3.zero;
+		shootEffect = muzzleEffect;
 	}
 	
 	void OnEnable() {
@@ -74,13 +74,13 @@ public class DroneNighthawk : BaseDrone {
 	}
 
 	void Evolve4Shoot() {
-		var ene = GameController.Instance.EnemyNearestToObject(myTransform);
-		if (ene) {
-			var dif = Vector2.Angle(myTransform.up, ene.position - myTransform.position);
+		var target = GameController.Instance.EnemyNearestToObject(myTransform);
+		if (target) {
+			var angle = Vector2.Angle(myTransform.up, target.position - myTransform.position);
 			// Only aims and fires the tracked pattern when the nearest enemy is within 10 degrees
 			// of facing; otherwise it shoots straight with the evolve 2 pattern.
-			if (dif < 10f) {
-				Static.LookAtDirection2DMinus90(myTransform, ene.position);
+			if (angle < 10f) {
+				Static.LookAtDirection2DMinus90(myTransform, target.position);
 				StartCoroutine(Evolve4ShootCo());
 			} else {
 				Evolve2Shoot();
@@ -160,19 +160,19 @@ public class DroneNighthawk : BaseDrone {
 			yield return null;
 		} while (currentTime <= moveTime);
 		currentTime = 0f;
-		var c = Color.white;
-		var cDS = 2.5f;
+		var trailColor = Color.white;
+		var fadeSpeed = 2.5f;
 		do {
 			// Alpha fades at 2.5 per second, so the trail disappears in about 0.4 seconds.
-			c.a -= cDS * Time.deltaTime;
-			railTrail.startColor = c;
-			railTrail.endColor = c;
+			trailColor.a -= fadeSpeed * Time.deltaTime;
+			railTrail.startColor = trailColor;
+			railTrail.endColor = trailColor;
 			currentTime += Time.deltaTime;
 			yield return null;
-		} while (c.a > 0.01f);
-		c.a = 0f;
-		railTrail.startColor = c;
-		railTrail.endColor = c;
+		} while (trailColor.a > 0.01f);
+		trailColor.a = 0f;
+		railTrail.startColor = trailColor;
+		railTrail.endColor = trailColor;
 		railTrail.enabled = false;
 		railGunShooting = false;
 	}
