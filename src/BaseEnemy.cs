@@ -80,10 +80,10 @@ public class BaseEnemy : MonoBehaviour
         {
             if (collision.tag.Equals("Bullet"))
             {
-                Bullet b = collision.GetComponent<Bullet>();
+                Bullet bullet = collision.GetComponent<Bullet>();
                 // The bullet is told about the hit before the damage is applied.
-                b.HitEnemy(this);
-                TakeDamage(b.damage);
+                bullet.HitEnemy(this);
+                TakeDamage(bullet.damage);
             }
             else if (collision.tag.Equals("Ship"))
             {
@@ -514,18 +514,18 @@ public class BaseEnemy : MonoBehaviour
     /// </summary>
     public float GetAnimtionLengthByName(string animationName)
     {
-        float timer = 0;
+        float length = 0;
         RuntimeAnimatorController ac = animator.runtimeAnimatorController;
         for (int i = 0; i < ac.animationClips.Length; i++)
         {
             if (ac.animationClips[i].name.Equals(animationName))
             {
-                timer = ac.animationClips[i].length;
+                length = ac.animationClips[i].length;
                 break;
             }
         }
 
-        return timer;
+        return length;
     }
     #region Rule Copy
     /// <summary>

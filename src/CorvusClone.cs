@@ -151,11 +151,11 @@ public class CorvusClone : Flare
             {
                 hitEdge = true;
                 // Any on-screen enemy redirects the clone toward it instead of a mirror bounce.
-                Transform b = GameController.Instance.enemies.Where(e => e.inScreen).Select(e => e.myTransform).FirstOrDefault();
-                if (b)
+                Transform target = GameController.Instance.enemies.Where(e => e.inScreen).Select(e => e.myTransform).FirstOrDefault();
+                if (target)
                 {
                     direction.z = 0;
-                    direction = (b.position - myTransform.position).normalized;
+                    direction = (target.position - myTransform.position).normalized;
                 }
                 else
                 {
@@ -192,11 +192,11 @@ public class CorvusClone : Flare
             {
                 hitEdge = true;
                 // Ordering by fresh Guids picks a random on-screen enemy.
-                Transform b = GameController.Instance.enemies.Where(e => e.inScreen).Select(e => e.myTransform).OrderBy(t => System.Guid.NewGuid()).FirstOrDefault();
-                if (b)
+                Transform target = GameController.Instance.enemies.Where(e => e.inScreen).Select(e => e.myTransform).OrderBy(t => System.Guid.NewGuid()).FirstOrDefault();
+                if (target)
                 {
                     direction.z = 0;
-                    direction = (b.position - myTransform.position).normalized;
+                    direction = (target.position - myTransform.position).normalized;
                 }
                 else
                 {

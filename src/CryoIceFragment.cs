@@ -41,10 +41,10 @@ public class CryoIceFragment : Flare
             hitable = false;
             if (collision.tag.Equals("Bullet"))
             {
-                Bullet tempBullet = collision.GetComponent<Bullet>();
-                if (tempBullet != null)
+                Bullet bullet = collision.GetComponent<Bullet>();
+                if (bullet != null)
                 {
-                    tempBullet.HitEnemy();
+                    bullet.HitEnemy();
                 }
             }
             else if (collision.tag.Equals("Enemy"))
