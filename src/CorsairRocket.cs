@@ -41,16 +41,14 @@ public class CorsairRocket : Bullet
         if (enemy != null && enemy.inScreen)
         {
             var colliders = Physics2D.OverlapCircleAll(myTransform.position, aoe, 1 << LayerMask.NameToLayer("Enemy"));
-            int num = colliders.Length;
             for (int i = 0; i < colliders.Length; i++)
             {
-                var sphereCollider = colliders[i];
-                BaseEnemy enem = sphereCollider.GetComponent<BaseEnemy>();
+                BaseEnemy other = colliders[i].GetComponent<BaseEnemy>();
                 // The directly hit enemy is skipped here, so it takes no splash damage from this
                 // call.
-                if (enem && enem != enemy)
+                if (other && other != enemy)
                 {
-                    enem.TakeDamage(damage);
+                    other.TakeDamage(damage);
                 }
             }
             Transform explode = Pooling.Instance.SpawnBulletExplode(bullletExplodeName, myTransform.position);
