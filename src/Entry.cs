@@ -79,16 +79,16 @@ public class Entry
         
         jsonNode.Add("sid", spawnCheckPointId);
         
-        var json0 = new JSONArray();
+        var entryGroupsJsonNode = new JSONArray();
         for (int i = 0; i < entryGroups.Count; i++)
         {
-            var json1 = new JSONArray();
-            json1.Add(entryGroups[i].groupDelay);
-            json1.Add(entryGroups[i].enemySpawnDelay);
-            json0.Add(json1);
+            var entryGroupJsonNode = new JSONArray();
+            entryGroupJsonNode.Add(entryGroups[i].groupDelay);
+            entryGroupJsonNode.Add(entryGroups[i].enemySpawnDelay);
+            entryGroupsJsonNode.Add(entryGroupJsonNode);
         }
         
-        jsonNode.Add("eg", json0);
+        jsonNode.Add("eg", entryGroupsJsonNode);
         
         return jsonNode;
     }

@@ -67,13 +67,13 @@ public class MobSet
 
         JSONArray jsonEnemyBinds = new JSONArray();
 
-        List<int> list = new List<int>(enemyBinds.Keys);
+        List<int> slots = new List<int>(enemyBinds.Keys);
 
         for (var i = 0; i < this.enemyBinds.Count; i++)
         {
             // Each pair is built as text and parsed back, so a name containing a quote or
             // backslash would produce broken JSON here; pairs come out in dictionary key order.
-            jsonEnemyBinds.Add( JSON.Parse(String.Format("[{0},\"{1}\"]", list[i], this.enemyBinds[list[i]])).AsArray);
+            jsonEnemyBinds.Add( JSON.Parse(String.Format("[{0},\"{1}\"]", slots[i], this.enemyBinds[slots[i]])).AsArray);
         }
 
         MobSetObject.Add( "b", jsonEnemyBinds);
