@@ -320,30 +320,30 @@ public class EndlessController : GameController
             // This builds cumulative weights from every behavior except the one used last, so the
             // same behavior script never runs twice in a row. For example, weights 40/30/30 with
             // the middle one excluded give thresholds 40 and 70.
-            List<RandomBehavior> list = new List<RandomBehavior>();
-            int x = 0;
+            List<RandomBehavior> weightedBehaviors = new List<RandomBehavior>();
+            int totalWeight = 0;
             for (int i = 0; i < randomBehaviors.Length; i++)
             {
                 if (!randomBehaviors[i].behaviorScript.Equals(lastBehaviorScript))
                 {
                     RandomBehavior rb = new RandomBehavior();
                     rb.behaviorScript = randomBehaviors[i].behaviorScript;
-                    x += randomBehaviors[i].percento;
-                    rb.percento = x;
+                    totalWeight += randomBehaviors[i].percento;
+                    rb.percento = totalWeight;
                     rb.waveType = randomBehaviors[i].waveType;
-                    list.Add(rb);
+                    weightedBehaviors.Add(rb);
                 }
             }
 
             RandomBehavior selectedRandomBehavior = null;
             // The upper bound is exclusive, so the roll is always below the last threshold and
             // lands in one of the entries.
-            int roll = random.Next(0, x);
-            for (int i = 0; i < list.Count; i++)
+            int roll = random.Next(0, totalWeight);
+            for (int i = 0; i < weightedBehaviors.Count; i++)
             {
-                if (roll < list[i].percento)
+                if (roll < weightedBehaviors[i].percento)
                 {
-                    selectedRandomBehavior = list[i];
+                    selectedRandomBehavior = weightedBehaviors[i];
                     break;
                 }
             }
@@ -561,21 +561,21 @@ public class EndlessController : GameController
 
         List<EnemySlot> newSlots = new List<EnemySlot>();
         List<Enemy> enemies = new List<Enemy>();
-        Dictionary<int, string> eDic = EnemyNameByPlaceHolder(formation.waveType);
+        Dictionary<int, string> placeHolderNames = EnemyNameByPlaceHolder(formation.waveType);
         for (int i = 0; i < formation.enemyList.Count; i++)
         {
             EnemySlot newSlot = new EnemySlot();
             newSlot.Copy(formation.enemyList[i]);
             // A slot whose placeholder has no name for this wave type is dropped. The slot and its
             // enemy are never added, so newSlots and enemies stay index-aligned.
-            if (!eDic.ContainsKey(newSlot.placeHolder))
+            if (!placeHolderNames.ContainsKey(newSlot.placeHolder))
             {
                 Debug.Log("EndlessError: F:" + formation.formationName + " PH:" + newSlot.placeHolder);
                 continue;
             }
 
             newSlots.Add(newSlot);
-            enemies.Add(new Enemy(GameData.Instance.enemies[eDic[newSlot.placeHolder]]));
+            enemies.Add(new Enemy(GameData.Instance.enemies[placeHolderNames[newSlot.placeHolder]]));
         }
 
         SetEnemyByWaveDiffcult(ref newSlots, ref enemies, formation, difficultLv);

@@ -158,11 +158,11 @@ public class MobBehavior : MonoBehaviour
         Vector3[] originalPath = GameData.Instance.paths[pathName].path;
         Vector3[] pathDistances = new Vector3[originalPath.Length];
         pathDistances[0] = objTransform.position;
-        Vector3 co = objTransform.position - originalPath[0];
+        Vector3 offset = objTransform.position - originalPath[0];
 
         for (int j = 1; j < pathDistances.Length; j++)
         {
-            pathDistances[j] = originalPath[j] + co;
+            pathDistances[j] = originalPath[j] + offset;
         }
         return pathDistances;
     }
