@@ -22,9 +22,9 @@ public class CryoIceFragment : Flare
     }
     protected override void FixedUpdate()
     {
-        Vector2 targetPos = myTransform.position;
-        targetPos += scatterDirection * speed * Time.fixedDeltaTime;
-        myTransform.position = targetPos;
+        Vector2 newPosition = myTransform.position;
+        newPosition += scatterDirection * speed * Time.fixedDeltaTime;
+        myTransform.position = newPosition;
 
         // Speed shrinks by 4% per physics step and stops shrinking once at or below minSpeed.
         // Starting from 5, that takes about 69 steps.

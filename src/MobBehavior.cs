@@ -156,15 +156,15 @@ public class MobBehavior : MonoBehaviour
     protected Vector3[] PathFromOriginalPath(string pathName, Transform objTransform)
     {
         Vector3[] originalPath = GameData.Instance.paths[pathName].path;
-        Vector3[] pathDistances = new Vector3[originalPath.Length];
-        pathDistances[0] = objTransform.position;
+        Vector3[] path = new Vector3[originalPath.Length];
+        path[0] = objTransform.position;
         Vector3 offset = objTransform.position - originalPath[0];
 
-        for (int j = 1; j < pathDistances.Length; j++)
+        for (int j = 1; j < path.Length; j++)
         {
-            pathDistances[j] = originalPath[j] + offset;
+            path[j] = originalPath[j] + offset;
         }
-        return pathDistances;
+        return path;
     }
 
     /// <summary>
