@@ -320,8 +320,8 @@ public class CheckLiveTime : MonoBehaviour
                     List<IQuest> listFinishAchie = new List<IQuest>();
                     for (int j = 0; j < GameData.Instance.questKeeper.listAchievementsQuest.Count; j++)
                     {
-                        IQuest _daily = GameData.Instance.questKeeper.listAchievementsQuest[j];
-                        if (_daily.isFinish && _daily.questFinishViewed == false && !_daily.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_daily.strTypeQuest.Equals(QUEST_TYPE2.ADS))
+                        IQuest _achievement = GameData.Instance.questKeeper.listAchievementsQuest[j];
+                        if (_achievement.isFinish && _achievement.questFinishViewed == false && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.ADS))
                         {
                             listFinishAchie.Add(GameData.Instance.questKeeper.listAchievementsQuest[j]);
                         }
@@ -607,8 +607,8 @@ public class CheckLiveTime : MonoBehaviour
         List<IQuest> listFinishAchie = new List<IQuest>();
         for (int i = 0; i < GameData.Instance.questKeeper.listAchievementsQuest.Count; i++)
         {
-            IQuest _daily = GameData.Instance.questKeeper.listAchievementsQuest[i];
-            if (_daily.isFinish && _daily.questFinishViewed == false && !_daily.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_daily.strTypeQuest.Equals(QUEST_TYPE2.ADS))
+            IQuest _achievement = GameData.Instance.questKeeper.listAchievementsQuest[i];
+            if (_achievement.isFinish && _achievement.questFinishViewed == false && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.ADS))
             {
                 listFinishAchie.Add(GameData.Instance.questKeeper.listAchievementsQuest[i]);
             }
@@ -631,77 +631,77 @@ public class CheckLiveTime : MonoBehaviour
 		}
 
         int currentLevel = GameData.Instance.dataKeeper.GetCurrentLevelUnlockProgression();
-        bool tmp = false;
+        bool hasNewProgress = false;
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_SHOP, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_SHOP.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_UPGRADESHIP, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_UPGRADESHIP.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_EVOLVESHIP, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_EVOLVESHIP.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_QUEST, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_QUEST.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_GACHA, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_GACHA.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_SPITFIRE, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_SPITFIRE.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_REDTAIL, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_REDTAIL.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
 
-        return tmp;
+        return hasNewProgress;
     }
 
-    public bool IsUnlockProgression(UNLOCK_PROGRESS unloc)
+    public bool IsUnlockProgression(UNLOCK_PROGRESS unlock)
     {
-        return UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(unloc, GameData.Instance.dataKeeper.GetCurrentLevelUnlockProgression());
+        return UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(unlock, GameData.Instance.dataKeeper.GetCurrentLevelUnlockProgression());
     }
 
     /// <summary>
