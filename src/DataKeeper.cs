@@ -152,8 +152,7 @@ public class DataKeeper
 
     string LoadForTest(string fileName)
     {
-        string json = Static.Decrypt(SaveLoad.LoadJSON("/SaveData/", fileName + ".txt"));
-        return json;
+        return Static.Decrypt(SaveLoad.LoadJSON("/SaveData/", fileName + ".txt"));
     }
 
     /// <summary>
@@ -2116,15 +2115,13 @@ public class DataKeeper
     public int GetTimeRemainSupplyShopReset()
     {
         int refreshTime = 4 * 60 * 60; //4 hours
-        int tR = refreshTime - (Static.CurrentTimeInSecond - trackingData.supplyShopCreateTime);
-        return tR;
+        return refreshTime - (Static.CurrentTimeInSecond - trackingData.supplyShopCreateTime);
     }
 
     public int GetTimeRemainAdsSupplyShopReset()
     {
         int refreshTime = 2 * 60 * 60; //2 hours
-        int tR = refreshTime - (Static.CurrentTimeInSecond - trackingData.adsSupplyShopCreateTime);
-        return tR;
+        return refreshTime - (Static.CurrentTimeInSecond - trackingData.adsSupplyShopCreateTime);
     }
 
 
@@ -2531,8 +2528,7 @@ public class DataKeeper
     /// </summary>
     public int TimesSinceLastWatchAdsQuest()
     {
-        int time = Static.CurrentTimeInSecond - trackingData.lastWatchAdsTime;
-        return time;
+        return Static.CurrentTimeInSecond - trackingData.lastWatchAdsTime;
     }
     public void SetTimeWatchAdsGacha()
     {
@@ -2541,8 +2537,7 @@ public class DataKeeper
     }
     public int TimesSinceLastWatchAdsGacha()
     {
-        int time = Static.CurrentTimeInSecond - trackingData.lastWatchAdsTimeGacha;
-        return time;
+        return Static.CurrentTimeInSecond - trackingData.lastWatchAdsTimeGacha;
     }
     public void SetViewedNotiAdsSupplyBox()
     {
