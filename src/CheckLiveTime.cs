@@ -137,7 +137,7 @@ public class CheckLiveTime : MonoBehaviour
     /// </summary>
     public bool CheckStatusActivedBuff(ITEM_NAME buffName)
     {
-        return GameData.Instance.dataKeeper.GetBuffRemainTime(buffName.ToString()) > 0 ? true : false;
+        return GameData.Instance.dataKeeper.GetBuffRemainTime(buffName.ToString()) > 0;
     }
 
     /// <summary>
@@ -393,7 +393,7 @@ public class CheckLiveTime : MonoBehaviour
                         int droneLevel = GameData.Instance.dataKeeper.GetDroneEvolve(dr);
                         ITEM_NAME dronePart = UIConfig.Instance.GetDroneUpgradeConfig().GetInventoryDroneUpdate().listDroneInfo[id].drone_part;
                         int sumPartOwned = GameData.Instance.dataKeeper.GetItemQuantity(dronePart.ToString());
-                        int dronePartNeed = (UIConfig.Instance.GetDroneEvolveConfig())._inventoryDroneEvolve.listDroneEvolve[droneLevel].drone_part;
+                        int dronePartNeed = UIConfig.Instance.GetDroneEvolveConfig()._inventoryDroneEvolve.listDroneEvolve[droneLevel].drone_part;
                         if (sumPartOwned >= dronePartNeed)
                         {
                             GameData.Instance.dataKeeper.ChangeTutorialQueue(TutorialData.UnlockDrone, true);
@@ -442,7 +442,7 @@ public class CheckLiveTime : MonoBehaviour
 
             if (percent < 0)
             {
-                GameData.Instance.dataKeeper.ResetBuff(buff.ToString());
+                GameData.Instance.dataKeeper.ResetBuff(buff);
             }
         }
         EventDispatcher.Instance.PostEvent(EventID.UPDATE_BUFF);

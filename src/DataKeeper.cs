@@ -2516,7 +2516,7 @@ public class DataKeeper
     }
     public bool IsHasNewShip()
     {
-        return trackingData.listNewShipUnlock.Count > 0 ? true : false;
+        return trackingData.listNewShipUnlock.Count > 0;
     }
     public void SetTimeWatchAdsQuest()
     {
