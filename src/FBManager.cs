@@ -256,20 +256,20 @@ public class FBManager : MonoBehaviour
 
 		if (json.NodeHasKey("friends"))
 		{
-			JSONNode friend = json["friends"];
-			if (friend.NodeHasKey("data") && friend["data"].IsArray)
+			JSONNode friends = json["friends"];
+			if (friends.NodeHasKey("data") && friends["data"].IsArray)
 			{
-				JSONArray data = friend["data"].AsArray;
+				JSONArray data = friends["data"].AsArray;
 				for (int i = 0; i < data.Count; i++)
 				{
 					JSONNode item = data[i];
 					if (item.NodeHasKey("id"))
 					{
-						string value = (string)item["id"];
+						string friendId = (string)item["id"];
 						// Friend IDs are dropped, not queued, while dataKeeper is null.
 						if (GameData.Instance.dataKeeper != null)
 						{
-							GameData.Instance.dataKeeper.AddFriendFB(value);
+							GameData.Instance.dataKeeper.AddFriendFB(friendId);
 						}
 					}
 				}
