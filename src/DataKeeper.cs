@@ -177,10 +177,10 @@ public class DataKeeper
             if(!File.Exists(folder + fileName)) folder = Static.strPathSavedRData;
             if (File.Exists(folder + fileName))
             {
-                string j = SaveLoad.LoadText(folder, fileName);
-                if (j != string.Empty)
+                string fileText = SaveLoad.LoadText(folder, fileName);
+                if (fileText != string.Empty)
                 {
-                    json = Static.Decrypt(j);
+                    json = Static.Decrypt(fileText);
                 }
             }
         }
@@ -703,14 +703,14 @@ public class DataKeeper
     /// </summary>
     void FakeShipInfo(ShipInfo shipInfo)
     {
-        string analyticData1 = "ship_@?@";
-        string analyticData2 = "ship_@?@_level";
-        string analyticData3 = "ship_@?@_evolve";
-        string analyticData4 = "ship_@?@_power";
-        GameData.Instance.AddValue(analyticData1.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.shipName.ToString());
-        GameData.Instance.AddValue(analyticData2.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.level);
-        GameData.Instance.AddValue(analyticData3.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.evolve);
-        GameData.Instance.AddValue(analyticData4.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.power);
+        string nameKey = "ship_@?@";
+        string levelKey = "ship_@?@_level";
+        string evolveKey = "ship_@?@_evolve";
+        string powerKey = "ship_@?@_power";
+        GameData.Instance.AddValue(nameKey.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.shipName.ToString());
+        GameData.Instance.AddValue(levelKey.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.level);
+        GameData.Instance.AddValue(evolveKey.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.evolve);
+        GameData.Instance.AddValue(powerKey.Replace("@?@", shipInfo.shipName.ToString()), shipInfo.power);
     }
     /// <summary>
     /// Adds the ship only when its id is not owned yet. UnlockShip adds unconditionally and can
@@ -1002,12 +1002,12 @@ public class DataKeeper
     }
     void FakePlayerProgress(LevelProgress levelProgress)
     {
-        string analyticData1 = "krc_campaign_times_played_lv_@id@";
-        string analyticData2 = "krc_campaign_star_lv_@id@";
-        string analyticData3 = "krc_campaign_times_win_lv_@id@";
-        GameData.Instance.AddValue(analyticData1.Replace("@id@", levelProgress.level.ToString()), levelProgress.totalPlayedTimes);
-        GameData.Instance.AddValue(analyticData2.Replace("@id@", levelProgress.level.ToString()), levelProgress.star);
-        GameData.Instance.AddValue(analyticData3.Replace("@id@", levelProgress.level.ToString()), levelProgress.winTimes);
+        string playedTimesKey = "krc_campaign_times_played_lv_@id@";
+        string starKey = "krc_campaign_star_lv_@id@";
+        string winTimesKey = "krc_campaign_times_win_lv_@id@";
+        GameData.Instance.AddValue(playedTimesKey.Replace("@id@", levelProgress.level.ToString()), levelProgress.totalPlayedTimes);
+        GameData.Instance.AddValue(starKey.Replace("@id@", levelProgress.level.ToString()), levelProgress.star);
+        GameData.Instance.AddValue(winTimesKey.Replace("@id@", levelProgress.level.ToString()), levelProgress.winTimes);
     }
     /// <summary>
     /// Get LevelProgress of level
