@@ -385,8 +385,8 @@ public class CheckLiveTime : MonoBehaviour
                     // enum order. The current drone level indexes listDroneEvolve and must be a
                     // valid index there. The first drone with enough parts queues the tutorial and
                     // stops the loop.
-                    var dicDrone = UIConfig.Instance.GetDroneUpgradeConfig().GetInventoryDroneUpdate().listDroneInfo;
-                    for (int id = 0, iMax = dicDrone.Length; id < iMax; id++)
+                    var droneInfos = UIConfig.Instance.GetDroneUpgradeConfig().GetInventoryDroneUpdate().listDroneInfo;
+                    for (int id = 0, iMax = droneInfos.Length; id < iMax; id++)
                     {
 
                         DRONE_NAME dr = (DRONE_NAME)id;
