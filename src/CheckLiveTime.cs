@@ -137,7 +137,7 @@ public class CheckLiveTime : MonoBehaviour
     /// </summary>
     public bool CheckStatusActivedBuff(ITEM_NAME buffName)
     {
-        return GameData.Instance.dataKeeper.GetBuffRemainTime(buffName.ToString()) > 0 ? true : false;
+        return GameData.Instance.dataKeeper.GetBuffRemainTime(buffName.ToString()) > 0;
     }
 
     /// <summary>
@@ -320,8 +320,8 @@ public class CheckLiveTime : MonoBehaviour
                     List<IQuest> listFinishAchie = new List<IQuest>();
                     for (int j = 0; j < GameData.Instance.questKeeper.listAchievementsQuest.Count; j++)
                     {
-                        IQuest _daily = GameData.Instance.questKeeper.listAchievementsQuest[j];
-                        if (_daily.isFinish && _daily.questFinishViewed == false && !_daily.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_daily.strTypeQuest.Equals(QUEST_TYPE2.ADS))
+                        IQuest _achievement = GameData.Instance.questKeeper.listAchievementsQuest[j];
+                        if (_achievement.isFinish && _achievement.questFinishViewed == false && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.ADS))
                         {
                             listFinishAchie.Add(GameData.Instance.questKeeper.listAchievementsQuest[j]);
                         }
@@ -385,15 +385,15 @@ public class CheckLiveTime : MonoBehaviour
                     // enum order. The current drone level indexes listDroneEvolve and must be a
                     // valid index there. The first drone with enough parts queues the tutorial and
                     // stops the loop.
-                    var dicDrone = UIConfig.Instance.GetDroneUpgradeConfig().GetInventoryDroneUpdate().listDroneInfo;
-                    for (int id = 0, iMax = dicDrone.Length; id < iMax; id++)
+                    var droneInfos = UIConfig.Instance.GetDroneUpgradeConfig().GetInventoryDroneUpdate().listDroneInfo;
+                    for (int id = 0, iMax = droneInfos.Length; id < iMax; id++)
                     {
 
                         DRONE_NAME dr = (DRONE_NAME)id;
                         int droneLevel = GameData.Instance.dataKeeper.GetDroneEvolve(dr);
                         ITEM_NAME dronePart = UIConfig.Instance.GetDroneUpgradeConfig().GetInventoryDroneUpdate().listDroneInfo[id].drone_part;
                         int sumPartOwned = GameData.Instance.dataKeeper.GetItemQuantity(dronePart.ToString());
-                        int dronePartNeed = (UIConfig.Instance.GetDroneEvolveConfig())._inventoryDroneEvolve.listDroneEvolve[droneLevel].drone_part;
+                        int dronePartNeed = UIConfig.Instance.GetDroneEvolveConfig()._inventoryDroneEvolve.listDroneEvolve[droneLevel].drone_part;
                         if (sumPartOwned >= dronePartNeed)
                         {
                             GameData.Instance.dataKeeper.ChangeTutorialQueue(TutorialData.UnlockDrone, true);
@@ -442,7 +442,7 @@ public class CheckLiveTime : MonoBehaviour
 
             if (percent < 0)
             {
-                GameData.Instance.dataKeeper.ResetBuff(buff.ToString());
+                GameData.Instance.dataKeeper.ResetBuff(buff);
             }
         }
         EventDispatcher.Instance.PostEvent(EventID.UPDATE_BUFF);
@@ -607,8 +607,8 @@ public class CheckLiveTime : MonoBehaviour
         List<IQuest> listFinishAchie = new List<IQuest>();
         for (int i = 0; i < GameData.Instance.questKeeper.listAchievementsQuest.Count; i++)
         {
-            IQuest _daily = GameData.Instance.questKeeper.listAchievementsQuest[i];
-            if (_daily.isFinish && _daily.questFinishViewed == false && !_daily.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_daily.strTypeQuest.Equals(QUEST_TYPE2.ADS))
+            IQuest _achievement = GameData.Instance.questKeeper.listAchievementsQuest[i];
+            if (_achievement.isFinish && _achievement.questFinishViewed == false && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.SPEND) && !_achievement.strTypeQuest.Equals(QUEST_TYPE2.ADS))
             {
                 listFinishAchie.Add(GameData.Instance.questKeeper.listAchievementsQuest[i]);
             }
@@ -631,77 +631,77 @@ public class CheckLiveTime : MonoBehaviour
 		}
 
         int currentLevel = GameData.Instance.dataKeeper.GetCurrentLevelUnlockProgression();
-        bool tmp = false;
+        bool hasNewProgress = false;
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_SHOP, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_SHOP.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_UPGRADESHIP, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_UPGRADESHIP.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_EVOLVESHIP, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_EVOLVESHIP.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_QUEST, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_QUEST.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_GACHA, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_GACHA.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_SPITFIRE, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_SPITFIRE.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_REDTAIL, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_REDTAIL.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
         if (UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS, currentLevel))
         {
             if ((GameData.Instance.dataKeeper.IsFirstTimeProgression(UNLOCK_PROGRESS.UNLOCK_ENDLESS.ToString())))
             {
-                tmp = true;
+                hasNewProgress = true;
             }
         }
 
-        return tmp;
+        return hasNewProgress;
     }
 
-    public bool IsUnlockProgression(UNLOCK_PROGRESS unloc)
+    public bool IsUnlockProgression(UNLOCK_PROGRESS unlock)
     {
-        return UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(unloc, GameData.Instance.dataKeeper.GetCurrentLevelUnlockProgression());
+        return UIConfig.Instance.GetUnlockConfig().CheckAbleUnlockProgression(unlock, GameData.Instance.dataKeeper.GetCurrentLevelUnlockProgression());
     }
 
     /// <summary>
