@@ -89,32 +89,32 @@ public class PopupMenuInGame : MonoBehaviour
     {
         // Child 1 is the sliding part and child 2 is the label. SetToggleText also reads its Text
         // from child 2.
-        Transform tranFx = null, tranFo = null;
+        Transform knob = null, label = null;
         if (toggle.transform.childCount >= 3)
         {
-            tranFx = toggle.transform.GetChild(1);
-            tranFo = toggle.transform.GetChild(2);
+            knob = toggle.transform.GetChild(1);
+            label = toggle.transform.GetChild(2);
         }
 
         if (toggle.isOn)
         {
-            if (tranFx != null)
+            if (knob != null)
             {
                 // In the on state, child 1 moves 77 from wherever it sits now, not to a fixed x.
-                Vector3 pos = new Vector3(tranFx.GetComponent<RectTransform>().localPosition.x + 77, 0f, 0f);
-                tranFx.transform.localPosition = pos;
+                Vector3 pos = new Vector3(knob.GetComponent<RectTransform>().localPosition.x + 77, 0f, 0f);
+                knob.transform.localPosition = pos;
             }
 
-            tranFo.transform.localPosition = new Vector3(-41f, 0f, 0f);
+            label.transform.localPosition = new Vector3(-41f, 0f, 0f);
 
            
         }
         else
         {
             Vector3 pos = new Vector3(-67f, 0f, 0f);
-            tranFx.transform.localPosition = pos;
+            knob.transform.localPosition = pos;
             
-            tranFo.transform.localPosition = new Vector3(38f, 0f, 0f);
+            label.transform.localPosition = new Vector3(38f, 0f, 0f);
 
          
         }
