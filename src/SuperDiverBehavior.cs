@@ -491,7 +491,7 @@ public class SuperDiverBehavior : MinibossBehavior
         aoeWarning.SetPosition(1, endPoint);
         aoeWarning.widthMultiplier = 0.15f;
 
-        var timeShowWarning = 0.3f;
+        var shrinkSpeed = 0.3f;
 
         // Width falls from 0.15 by 0.3 per second, so the line fades out over about 0.5 s. Its
         // start follows the warning object each frame.
@@ -499,7 +499,7 @@ public class SuperDiverBehavior : MinibossBehavior
         {
             aoeWarning.SetPosition(0, aoeWarning.transform.position);
             aoeWarning.SetPosition(1, endPoint);
-            aoeWarning.widthMultiplier -= Time.deltaTime * timeShowWarning;
+            aoeWarning.widthMultiplier -= Time.deltaTime * shrinkSpeed;
 
             yield return null;
         } while (aoeWarning.widthMultiplier > 0);

@@ -126,13 +126,13 @@ public class Vampire : Elite {
         aoeWarning.SetPosition(0, startPoint);
         aoeWarning.SetPosition(1, endPoint);
         aoeWarning.widthMultiplier = 0.15f;
-        var timeShowWarning = 0.3f;
+        var shrinkSpeed = 0.3f;
 
         do {
             aoeWarning.SetPosition(0, aoeWarning.transform.position);
             aoeWarning.SetPosition(1, endPoint);
             // The width starts at 0.15 and shrinks by 0.3 per second, so the warning lasts 0.5 s.
-            aoeWarning.widthMultiplier -= Time.deltaTime * timeShowWarning;
+            aoeWarning.widthMultiplier -= Time.deltaTime * shrinkSpeed;
             yield return null;
         } while (aoeWarning.widthMultiplier > 0);
 
