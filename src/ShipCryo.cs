@@ -133,9 +133,9 @@ public class ShipCryo : BaseShip {
     /// </summary>
     public override void TurretGun()
     {
-		Color mainIceColor = turretIce.color;
-        mainIceColor.a = 0f;
-        turretIce.color = mainIceColor;
+		Color turretIceColor = turretIce.color;
+        turretIceColor.a = 0f;
+        turretIce.color = turretIceColor;
 
 		for (int i = 0; i < turretGuns.Length; i++) {
             ShootTurret(turretGuns[i], turretBulletName);
@@ -206,15 +206,15 @@ public class ShipCryo : BaseShip {
     /// </summary>
     private IEnumerator TurretIceGrowOut(){
         float delay = turretAttackSpeed / 2f;
-        Color mainIceColor = turretIce.color;
+        Color turretIceColor = turretIce.color;
         float growSpeed = 1 / delay;
         do{
-            mainIceColor.a += growSpeed * Time.deltaTime;
-            turretIce.color = mainIceColor;
+            turretIceColor.a += growSpeed * Time.deltaTime;
+            turretIce.color = turretIceColor;
             yield return null;
-        }while(mainIceColor.a < 0.95f);
-        mainIceColor.a = 1f;
-        turretIce.color = mainIceColor;
+        }while(turretIceColor.a < 0.95f);
+        turretIceColor.a = 1f;
+        turretIce.color = turretIceColor;
     }
 
     private void ShootSubTurret () {
