@@ -23,8 +23,7 @@ public class Path
         {
             // Only x and y are read; z is always 0, matching ToJsonNode, which writes two numbers
             // per point.
-            Vector3 newPos = new Vector3(arrayPath[i].AsArray[0], arrayPath[i].AsArray[1], 0);
-            path[i] = newPos;
+            path[i] = new Vector3(arrayPath[i].AsArray[0], arrayPath[i].AsArray[1], 0);
         }
         // Ease and PathType are stored as integers, so saved paths depend on the enum numbering
         // staying the same.

@@ -229,7 +229,6 @@ public class Pooling : MonoBehaviour
         Transform container = myTransform.Find(name);
         if (container && container.childCount > count)
         {
-            int totalReleaseObject = container.childCount - count;
             for (int i = container.childCount - 1; i >= count; i--)
             {
                 Destroy(container.GetChild(i).gameObject);

@@ -77,10 +77,9 @@ public class PopupDefeat : MonoBehaviour
 
         //check ALlOW SHOW TUTORIAL
         var listTutorialQueue = GameData.Instance.dataKeeper.GetTutorialQueue();
-        var tutorialQueueCount = listTutorialQueue.Count;
         // Only the head of the tutorial queue is looked at. If it is already in the success list,
         // it is passed back to ChangeTutorialQueue and no focus is shown.
-        if (tutorialQueueCount > 0)
+        if (listTutorialQueue.Count > 0)
         {
             var tutorialData = listTutorialQueue[0];
             var listTutorialSuccess = GameData.Instance.dataKeeper.GetTutorialSuccess();
@@ -265,8 +264,7 @@ public class PopupDefeat : MonoBehaviour
         AnalyticsManager.Instance.LevelEnd("lose", 0,"levelmap"); //for old analytics
         AnalyticsManager.Instance.CustomLevelEnd(UIPlayerInfor.Instance.CurrentLevel, "lose", 3 - UINaviInGame.Instance.reviveCount, GameController.Instance.isHardMode);  //for new analytics
         var listTutorialQueue = GameData.Instance.dataKeeper.GetTutorialQueue();
-        var tutorialQueueCount = listTutorialQueue.Count;
-        if (tutorialQueueCount > 0)
+        if (listTutorialQueue.Count > 0)
         {
             var tutorialData = listTutorialQueue[0];
 

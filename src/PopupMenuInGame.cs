@@ -101,8 +101,7 @@ public class PopupMenuInGame : MonoBehaviour
             if (knob != null)
             {
                 // In the on state, child 1 moves 77 from wherever it sits now, not to a fixed x.
-                Vector3 pos = new Vector3(knob.GetComponent<RectTransform>().localPosition.x + 77, 0f, 0f);
-                knob.transform.localPosition = pos;
+                knob.transform.localPosition = new Vector3(knob.GetComponent<RectTransform>().localPosition.x + 77, 0f, 0f);
             }
 
             label.transform.localPosition = new Vector3(-41f, 0f, 0f);
@@ -111,8 +110,7 @@ public class PopupMenuInGame : MonoBehaviour
         }
         else
         {
-            Vector3 pos = new Vector3(-67f, 0f, 0f);
-            knob.transform.localPosition = pos;
+            knob.transform.localPosition = new Vector3(-67f, 0f, 0f);
             
             label.transform.localPosition = new Vector3(38f, 0f, 0f);
 

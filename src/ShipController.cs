@@ -1063,8 +1063,7 @@ public class ShipController : MonoBehaviour {
         myTransform.DOMove(inScreenPosition, 1f, false).SetEase(Ease.OutQuad).OnComplete(delegate {
             SpawnDrone();
             isDead = false;
-            bool gameEnd = GameController.Instance.isGameEnd;
-            if (gameEnd) {
+            if (GameController.Instance.isGameEnd) {
                 // If the game ended while dead, the revived ship goes straight into the exit
                 // flight.
                 StartCoroutine(ToInfinityAndBeyond());

@@ -355,9 +355,7 @@ public class SuperDiverBehavior : MinibossBehavior
     {
         var direction = (to - from).normalized;
 
-        float angle = Vector2.Angle(direction, Vector2.down) * (from.x < to.x ? 1 : -1);
-
-        return angle;
+        return Vector2.Angle(direction, Vector2.down) * (from.x < to.x ? 1 : -1);
     }
 
     Vector3 GetPosToDive(int numDive)

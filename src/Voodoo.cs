@@ -167,8 +167,7 @@ public class Voodoo : Elite
         var direction = (to - from).normalized;
         // Unsigned angle from straight down, made positive when the target is to the right. An
         // equal x counts as negative.
-        var angle = Vector2.Angle(direction, Vector2.down) * (from.x < to.x ? 1 : -1);
-        return angle;
+        return Vector2.Angle(direction, Vector2.down) * (from.x < to.x ? 1 : -1);
     }
 
     public override void Action(object[] args)
@@ -188,8 +187,7 @@ public class Voodoo : Elite
     {
         // isSlow comes untyped from the dispatcher or SlowZone, so the cast throws unless it is a
         // boxed bool.
-        bool _isSlow = (bool) isSlow;
-        if (_isSlow)
+        if ((bool) isSlow)
         {
             // Stops a running speed recovery so it cannot raise the speed while the ship is slowed
             // again.
