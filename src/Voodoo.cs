@@ -115,7 +115,7 @@ public class Voodoo : Elite
             Vector3 initDir = new Vector3(1,1);
             int iceCount = 4;
             var angle = 360 / iceCount;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < iceCount; i++)
             {
                 VoodooBullet2 bullet = Pooling.Instance.SpawnObject("VoodooBullet2", "Bullets/BossBullet/")
                     .GetComponent<VoodooBullet2>();
