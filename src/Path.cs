@@ -33,8 +33,8 @@ public class Path
 
     public JSONNode ToJsonNode()
     {
-        JSONNode jSONNode = new JSONObject();
-        jSONNode.Add("n", name);
+        JSONNode node = new JSONObject();
+        node.Add("n", name);
         JSONArray pathPos = new JSONArray();
         for (int i = 0; i < path.Length; i++)
         {
@@ -43,9 +43,9 @@ public class Path
             pos.Add(path[i].y);
             pathPos.Add(pos);
         }
-        jSONNode.Add("pth", pathPos);
-        jSONNode.Add("ea", (int)ease);
-        jSONNode.Add("pt", (int)pathType);
-        return jSONNode;
+        node.Add("pth", pathPos);
+        node.Add("ea", (int)ease);
+        node.Add("pt", (int)pathType);
+        return node;
     }
 }
