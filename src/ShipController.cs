@@ -818,9 +818,9 @@ public class ShipController : MonoBehaviour {
 			shipShield.transform.GetChild(2).gameObject.SetActive(false);
             shieldHit = false;
             shielding = true;
-            Transform smoothTranform = shipShield.transform;
-            smoothTranform.localScale = Vector3.zero;
-            smoothTranform.DOScale(Vector3.one, 0.3f);
+            Transform shieldTransform = shipShield.transform;
+            shieldTransform.localScale = Vector3.zero;
+            shieldTransform.DOScale(Vector3.one, 0.3f);
             UIInGame.Instance.ShieldOn();
             QuestDataCollection.Instance.EnableShield();
             ItemUI.Instance.ShieldCoolDown(shieldCoolDown, false);
