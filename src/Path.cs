@@ -23,8 +23,7 @@ public class Path
         {
             // Only x and y are read; z is always 0, matching ToJsonNode, which writes two numbers
             // per point.
-            Vector3 newPos = new Vector3(arrayPath[i].AsArray[0], arrayPath[i].AsArray[1], 0);
-            path[i] = newPos;
+            path[i] = new Vector3(arrayPath[i].AsArray[0], arrayPath[i].AsArray[1], 0);
         }
         // Ease and PathType are stored as integers, so saved paths depend on the enum numbering
         // staying the same.
@@ -34,8 +33,8 @@ public class Path
 
     public JSONNode ToJsonNode()
     {
-        JSONNode jSONNode = new JSONObject();
-        jSONNode.Add("n", name);
+        JSONNode node = new JSONObject();
+        node.Add("n", name);
         JSONArray pathPos = new JSONArray();
         for (int i = 0; i < path.Length; i++)
         {
@@ -44,9 +43,9 @@ public class Path
             pos.Add(path[i].y);
             pathPos.Add(pos);
         }
-        jSONNode.Add("pth", pathPos);
-        jSONNode.Add("ea", (int)ease);
-        jSONNode.Add("pt", (int)pathType);
-        return jSONNode;
+        node.Add("pth", pathPos);
+        node.Add("ea", (int)ease);
+        node.Add("pt", (int)pathType);
+        return node;
     }
 }
