@@ -328,9 +328,8 @@ public class UINaviInGame : MonoBehaviour
         {
             if (GameController.Instance.isEndless)
             {
-                // In endless mode the wave number is truncated to int, and the collected gold is
-                // passed as a single-element reward array.
-                ShowPopupLoseEndless((int)((EndlessController)GameController.Instance).CurrentWaveNumber, new int[] { GameController.Instance.collectedGold });
+                // In endless mode the collected gold is passed as a single-element reward array.
+                ShowPopupLoseEndless(((EndlessController)GameController.Instance).CurrentWaveNumber, new int[] { GameController.Instance.collectedGold });
             }
             else
             {
