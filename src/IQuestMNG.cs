@@ -48,18 +48,18 @@ public class IQuestMNG : SingletonLayer<IQuestMNG>, QuestMNG
     /// </summary>
     public void GoQuest(int index)
     {
-        IQuestInfor go;
+        IQuestInfor quest;
         if (CurrentList()[index].strTypeQuest == QUEST_TYPE2.SPEND)
         {
-            go = new GQuestOutGame();
-            go.InitQuest(3);
+            quest = new GQuestOutGame();
+            quest.InitQuest(3);
         }
         else
         {
-            go = new GQuestInGame();
-            go.InitQuest(0);
+            quest = new GQuestInGame();
+            quest.InitQuest(0);
         }
-        go.GetAction().Invoke();
+        quest.GetAction().Invoke();
     }
 
     public void CallBack_UpdateLevelQuest(QUEST_PROPER questProperty, int idQuest)
