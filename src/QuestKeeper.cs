@@ -55,9 +55,9 @@ public class QuestKeeper
     /// <summary>
     /// A daily quest comes before an achievement; null when the table has no such quest.
     /// </summary>
-    public IQuest GetQuest(string questType)
+    public IQuest GetQuest(string questName)
     {
-        return listDailyQuest.Find(q => q.quest == questType) ?? listAchievementsQuest.Find(q => q.quest == questType);
+        return listDailyQuest.Find(q => q.quest == questName) ?? listAchievementsQuest.Find(q => q.quest == questName);
     }
 
     /// <summary>
@@ -107,9 +107,9 @@ public class QuestKeeper
         return string.Join("\n", quests.ConvertAll(GetProgressText));
     }
 
-    public void AddProgress(string questType, int amount)
+    public void AddProgress(string questName, int amount)
     {
-        IQuest quest = GetQuest(questType);
+        IQuest quest = GetQuest(questName);
         if (quest != null)
         {
             SetProgress(quest, quest.progress + amount);
