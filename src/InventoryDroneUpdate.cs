@@ -24,17 +24,17 @@ public class InventoryDroneUpdate : ScriptableObject
 	/// Linear search returning the first entry whose drone_name matches; later duplicates are never
 	/// reached. Returns null when no entry matches, so callers must check.
 	/// </summary>
-	public DroneInfo GetDroneInfo (DRONE_NAME dn)
+	public DroneInfo GetDroneInfo (DRONE_NAME droneName)
 	{
-		DroneInfo d = null;
+		DroneInfo droneInfo = null;
 		// Throws if listDroneInfo was never assigned.
 		for (int i = 0; i < listDroneInfo.Length; i++) {
-			if (dn == listDroneInfo [i].drone_name) {
-				d = listDroneInfo [i];
+			if (droneName == listDroneInfo [i].drone_name) {
+				droneInfo = listDroneInfo [i];
 				break;
 			}
 		}
-		return d;
+		return droneInfo;
 	}
 }
 /// <summary>
@@ -43,15 +43,15 @@ public class InventoryDroneUpdate : ScriptableObject
 /// </summary>
 public class DroneUpgradeConfig
 {
-	private InventoryDroneUpdate _inventoryInventoryDroneUpgrade;
-	public DroneUpgradeConfig (InventoryDroneUpdate inventoryInventoryDroneUpgrade)
+	private InventoryDroneUpdate _inventoryDroneUpdate;
+	public DroneUpgradeConfig (InventoryDroneUpdate inventoryDroneUpdate)
 	{
-		_inventoryInventoryDroneUpgrade = inventoryInventoryDroneUpgrade;
+		_inventoryDroneUpdate = inventoryDroneUpdate;
 	}
 
 	public InventoryDroneUpdate GetInventoryDroneUpdate ()
 	{
-		return _inventoryInventoryDroneUpgrade;
+		return _inventoryDroneUpdate;
 	}
 }
 
