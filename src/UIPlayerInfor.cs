@@ -105,48 +105,48 @@ public class UIPlayerInfor : MonoBehaviour
 
         // Whole days since first open, truncated. For example, 250560 seconds is 2.9 days, which
         // gives 2.
-        int firstLv = (int)((Static.CurrentTimeInSecond - AnalyticsManager.Instance.firstOpenTime) / 60f / 60f / 24f);
-        FirebaseAnalytics.SetUserProperty("retentType", firstLv.ToString());
+        int daysSinceFirstOpen = (int)((Static.CurrentTimeInSecond - AnalyticsManager.Instance.firstOpenTime) / 60f / 60f / 24f);
+        FirebaseAnalytics.SetUserProperty("retentType", daysSinceFirstOpen.ToString());
 
         // Each milestone is sent at most once per install because of its PlayerPrefs flag. It
         // fires only when the game is opened on exactly that day, so a player who does not open it
         // on day 3 never sends d3.
-        if (firstLv == 1 && PlayerPrefs.GetInt("retent_d1", 0) == 0)
+        if (daysSinceFirstOpen == 1 && PlayerPrefs.GetInt("retent_d1", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(1);
             PlayerPrefs.SetInt("retent_d1", 1);
         }
         else
-        if (firstLv == 3 && PlayerPrefs.GetInt("retent_d3", 0) == 0)
+        if (daysSinceFirstOpen == 3 && PlayerPrefs.GetInt("retent_d3", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(3);
             PlayerPrefs.SetInt("retent_d3", 1);
         }
         else
-        if (firstLv == 7 && PlayerPrefs.GetInt("retent_d7", 0) == 0)
+        if (daysSinceFirstOpen == 7 && PlayerPrefs.GetInt("retent_d7", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(7);
             PlayerPrefs.SetInt("retent_d7", 1);
         }
         else
-        if (firstLv == 14 && PlayerPrefs.GetInt("retent_d14", 0) == 0)
+        if (daysSinceFirstOpen == 14 && PlayerPrefs.GetInt("retent_d14", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(14);
             PlayerPrefs.SetInt("retent_d14", 1);
         }
         else
-        if (firstLv == 30 && PlayerPrefs.GetInt("retent_d30", 0) == 0)
+        if (daysSinceFirstOpen == 30 && PlayerPrefs.GetInt("retent_d30", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(30);
             PlayerPrefs.SetInt("retent_d30", 1);
         }
 
-        // curTry is the seconds from 1970 to today's local midnight, with the time of day removed.
+        // today is the seconds from 1970 to today's local midnight, with the time of day removed.
         // Every launch on the same calendar day therefore yields the same value.
-        int totalDay = PlayerPrefs.GetInt("lastplayedday", 0);
+        int lastPlayedDay = PlayerPrefs.GetInt("lastplayedday", 0);
         DateTime now = DateTime.Now;
         TimeSpan nowSpan = new TimeSpan(now.Hour, now.Minute, now.Second);
-        int curTry = (int)(now.Subtract(nowSpan) - new DateTime(1970, 1, 1)).TotalSeconds;
+        int today = (int)(now.Subtract(nowSpan) - new DateTime(1970, 1, 1)).TotalSeconds;
 
         int totalPlayday = PlayerPrefs.GetInt("totalPlayDay", 0);
 
@@ -154,13 +154,13 @@ public class UIPlayerInfor : MonoBehaviour
         // Counts at most one play day per calendar day, because the gap between two stored
         // midnights is a whole number of days. On first launch the stored value is 0, so that day
         // is counted.
-        if (curTry - totalDay >= 86400)
+        if (today - lastPlayedDay >= 86400)
         {
             totalPlayday++;
             PlayerPrefs.SetInt("totalPlayDay", totalPlayday);
-            totalDay = curTry;
+            lastPlayedDay = today;
 
-            PlayerPrefs.SetInt("lastplayedday", totalDay);
+            PlayerPrefs.SetInt("lastplayedday", lastPlayedDay);
         }
 
         FirebaseAnalytics.SetUserProperty("daysPlayed", totalPlayday.ToString());
