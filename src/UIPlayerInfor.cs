@@ -240,11 +240,11 @@ public class UIPlayerInfor : MonoBehaviour
         ProductConfig productConfig = UIConfig.Instance.GetIAPConfig().GetProductConfig(id);
         float rewardCrystalTotal = 0f;
         List<UIReward> listReward = productConfig.listReward;
-        foreach (UIReward uIReward in listReward)
+        foreach (UIReward reward in listReward)
         {
-            if (uIReward.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT))
+            if (reward.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT))
             {
-                rewardCrystalTotal += uIReward.sumReward;
+                rewardCrystalTotal += reward.sumReward;
             }
         }
         GameData.Instance.dataKeeper.Purchase(id, rewardCrystalTotal,productConfig.price,productConfig.sumDayExceed);
@@ -473,8 +473,8 @@ public class UIPlayerInfor : MonoBehaviour
         {
             return false;
         }
-        float goldGet = GetGoldForLevelUp(idShip);
-        if (goldGet > GameData.Instance.dataKeeper.Gold)
+        float sumGoldRequire = GetGoldForLevelUp(idShip);
+        if (sumGoldRequire > GameData.Instance.dataKeeper.Gold)
         {
             return false;
         }
@@ -544,13 +544,13 @@ public class UIPlayerInfor : MonoBehaviour
         {
             int sumPieceRequire = Formula.GetPieceCostToEvolveShip(shipInfo.evolve + 1);
             UpgradeShip shipCFG = UIConfig.Instance.GetUpgradeConfig().GetShipConfig(shipId);
-			int infoPiece = GetShipPieceQuantity(shipId);
+			int pieceQuantity = GetShipPieceQuantity(shipId);
             string errorStr = string.Empty;
-			if(infoPiece< sumPieceRequire)
+			if(pieceQuantity< sumPieceRequire)
 			{
 			    errorStr+="piece";
 			}
-            if (shipInfo.evolve < shipCFG.max_evolve && infoPiece >= sumPieceRequire)
+            if (shipInfo.evolve < shipCFG.max_evolve && pieceQuantity >= sumPieceRequire)
             {
                 AddShipPiece(shipId, -sumPieceRequire, true);
                 GameData.Instance.dataKeeper.EvolveShip(shipId);
@@ -563,7 +563,7 @@ public class UIPlayerInfor : MonoBehaviour
                 if (shipInfo.evolve == 1) rank = "B";
                 else if (shipInfo.evolve == 2) rank = "A";
 				
-                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), sumPieceRequire, 0, rank, string.Empty, infoPiece, infoPiece - sumPieceRequire);
+                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), sumPieceRequire, 0, rank, string.Empty, pieceQuantity, pieceQuantity - sumPieceRequire);
 
                 return true;
             }
@@ -572,7 +572,7 @@ public class UIPlayerInfor : MonoBehaviour
                 string rank = "C";
                 if (shipInfo.evolve == 1) rank = "B";
                 else if (shipInfo.evolve == 2) rank = "A";
-                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), shipCFG.num_peice_to_evole, 0, rank, errorStr, infoPiece, infoPiece);
+                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), shipCFG.num_peice_to_evole, 0, rank, errorStr, pieceQuantity, pieceQuantity);
             }
             return false;
         }
@@ -616,8 +616,8 @@ public class UIPlayerInfor : MonoBehaviour
     public bool UnlockShip(int shipId)
     {
         int sumPieceRequire = UIConfig.Instance.GetUpgradeConfig().GetShipConfig(shipId).num_peice_to_unlock;
-        int infoPiece = GetShipPieceQuantity(shipId);
-        if (sumPieceRequire <= infoPiece)
+        int pieceQuantity = GetShipPieceQuantity(shipId);
+        if (sumPieceRequire <= pieceQuantity)
         {
             ShipInfo shipInfo = DOUnlockShip(shipId);
             AddShipPiece(shipId, -sumPieceRequire, true);
