@@ -85,9 +85,9 @@ public class UpgradeConfig {
 	public int GetIdShipFromName(SHIP_NAME shipName) {
 		// Returns -1 when no ship has this name. Callers must check for it before using the id as
 		// a key, because the indexer-based getters throw on -1.
-		foreach (var inforPlayerFleetItem in _listUpgrade) {
-			if (inforPlayerFleetItem.Value.nameShip == shipName) {
-				return inforPlayerFleetItem.Value.id;
+		foreach (var item in _listUpgrade) {
+			if (item.Value.nameShip == shipName) {
+				return item.Value.id;
 			}
 		}
 		return -1;
@@ -111,13 +111,13 @@ public class UpgradeConfig {
         return card;
     }
     // lấy thông tin con tàu => sử dụng cho kỹ năng dùng chung với tàu
-    public UpgradeShip GetShipConfig(int shipName)
+    public UpgradeShip GetShipConfig(int shipId)
     {
         // Unknown ids return null here. The sprite getters below index the dictionary directly and
         // throw KeyNotFoundException instead.
-        if (_listUpgrade.ContainsKey(shipName))
+        if (_listUpgrade.ContainsKey(shipId))
         {
-            UpgradeShip config = _listUpgrade[shipName];
+            UpgradeShip config = _listUpgrade[shipId];
             return config;
         }
         return null;
