@@ -116,8 +116,7 @@ public class DataPlayerRecord
     {
         string keyStore = krc_time_done_quest_in_quest_mode.Replace("@1@", quest);
         keyStore = keyStore.Replace("2", quest_mode);
-        int value = GameData.Instance.GetNodeIntValue(keyStore, -1);
-        return value;
+        return GameData.Instance.GetNodeIntValue(keyStore, -1);
     }
 
     public static void SetDayDailyGift(int day)

@@ -239,8 +239,7 @@ public class UIPlayerInfor : MonoBehaviour
         string id = product.definition.id;
         ProductConfig productConfig = UIConfig.Instance.GetIAPConfig().GetProductConfig(id);
         float rewardCrystalTotal = 0f;
-        List<UIReward> listReward = productConfig.listReward;
-        foreach (UIReward reward in listReward)
+        foreach (UIReward reward in productConfig.listReward)
         {
             if (reward.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT))
             {
@@ -412,8 +411,7 @@ public class UIPlayerInfor : MonoBehaviour
     private ShipInfo DOUnlockShip(int shipId)
     {
         UpgradeShip upgradeShip = UIConfig.Instance.GetUpgradeConfig().GetShipConfig(shipId);
-        ShipInfo shipOwned = GameData.Instance.dataKeeper.UnlockShip(shipId, upgradeShip.nameShip);
-        return shipOwned;
+        return GameData.Instance.dataKeeper.UnlockShip(shipId, upgradeShip.nameShip);
     }
 
     public bool IsAtlevelMap

@@ -76,8 +76,7 @@ public class UpgradeConfig {
     public float GetInforGoldToUpLevelSkill(int level,int idSkill)
     {
         UpgradeTraining skill = _listTraining[idSkill];
-        float goldToNextLevel = skill.base_gold_to_up_level;
-        return goldToNextLevel;
+        return skill.base_gold_to_up_level;
     }
 
     // lấy id con tàu
@@ -107,8 +106,7 @@ public class UpgradeConfig {
     // hàm lấy ra số lượng cần nâng cấp item để upgrade tàu
     public int GetSumCardToUpGradeSkill(int idSkill, int numUpgrade)
     {
-        int card = _listTraining[idSkill].num_card_to_upgrade;
-        return card;
+        return _listTraining[idSkill].num_card_to_upgrade;
     }
     // lấy thông tin con tàu => sử dụng cho kỹ năng dùng chung với tàu
     public UpgradeShip GetShipConfig(int shipId)
@@ -117,8 +115,7 @@ public class UpgradeConfig {
         // throw KeyNotFoundException instead.
         if (_listUpgrade.ContainsKey(shipId))
         {
-            UpgradeShip config = _listUpgrade[shipId];
-            return config;
+            return _listUpgrade[shipId];
         }
         return null;
     }
@@ -139,8 +136,7 @@ public class UpgradeConfig {
     {
         if (_listTraining.ContainsKey(idSkill))
         {
-            UpgradeTraining config = _listTraining[idSkill];
-            return config;
+            return _listTraining[idSkill];
         }
         return null;
     }
@@ -161,8 +157,7 @@ public class UpgradeConfig {
     {
         if (_listTraining.ContainsKey(idTraining))
         {
-            UpgradeTraining info = _listTraining[idTraining];
-            return info;
+            return _listTraining[idTraining];
         }
         return null;
     }
@@ -275,8 +270,7 @@ public class UpgradeConfig {
         // bonus = base percent × upgrades × level, rounded to the nearest whole number. For
         // example, 2.5 × 3 × 2 = 15. Mathf.Round sends halves to the even number, so 1.25 × 1 × 2
         // = 2.5 gives 2.
-        var damageAdded = percetDamInc * level;
-        return Mathf.Round(damageAdded);
+        return Mathf.Round(percetDamInc * level);
     }
     /// <summary>
     /// These return the live dictionaries, so any change a caller makes alters every later lookup.
