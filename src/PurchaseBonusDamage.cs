@@ -11,10 +11,10 @@ public class PurchaseBonusDamage : CreateInstance<PurchaseBonusDamage>{
     {
     }
     public float GetDamegeBonus() {
-        var tempTime = GameData.Instance.dataKeeper.GetStackPurchaseBonusDamage();
-        stackOld = tempTime;
+        var stack = GameData.Instance.dataKeeper.GetStackPurchaseBonusDamage();
+        stackOld = stack;
         // Clamps the stored stack to 0..30, so the multiplier never exceeds 1.3.
-        stackCur = tempTime < DAME_MAX ? tempTime : DAME_MAX;
+        stackCur = stack < DAME_MAX ? stack : DAME_MAX;
         if (stackCur < 0)
             stackCur = 0;
         return stackCur;
@@ -55,11 +55,11 @@ public class PurchaseBonusDamage : CreateInstance<PurchaseBonusDamage>{
         }
     }
     public void AddStackByPurchase(int price) {
-        var tempTime = GameData.Instance.dataKeeper.GetStackPurchaseBonusDamage();
+        var stack = GameData.Instance.dataKeeper.GetStackPurchaseBonusDamage();
         // A price of 5 adds 20 points; the stored total is not capped here, only when read.
-        tempTime += (10 + price * 2);
-        stackCur = tempTime;
-        GameData.Instance.dataKeeper.SetStackPurchaseBonusDamage(tempTime);
+        stack += (10 + price * 2);
+        stackCur = stack;
+        GameData.Instance.dataKeeper.SetStackPurchaseBonusDamage(stack);
     }
     public void SaveStack() {
         if (GameData.Instance.dataKeeper != null && stackCur > 0)
