@@ -16,27 +16,27 @@ public class UtilsFunction:CreateInstance<UtilsFunction>
 	/// </summary>
 	const int __SIZE_CACHE__ = 200;
 	static Dictionary<String,Sprite> __AVATAR_CACHE__ = new Dictionary<string, Sprite>();
-	public void LoadSpriteImageFromUrl(string avatar_url, GameObject g)
+	public void LoadSpriteImageFromUrl(string avatar_url, GameObject avatarIcon)
 	{
 		// Addresses of two characters or fewer are ignored.
-		if (g != null && avatar_url.Length > 2) {
-			BMain.Instance.StartCoroutine (loadSpriteImageHelper (avatar_url, g));
+		if (avatarIcon != null && avatar_url.Length > 2) {
+			BMain.Instance.StartCoroutine (loadSpriteImageHelper (avatar_url, avatarIcon));
 		}
 	}
-	System.Collections.IEnumerator loadSpriteImageHelper(string avatar_url, GameObject g)
+	System.Collections.IEnumerator loadSpriteImageHelper(string avatar_url, GameObject avatarIcon)
 	{
 		if (__AVATAR_CACHE__ == null) {
 			__AVATAR_CACHE__ = new Dictionary<string, Sprite> ();
 		}
-		Image img = g.GetComponent<Image > ();
+		Image img = avatarIcon.GetComponent<Image > ();
 		if (img != null) {
 			if (__AVATAR_CACHE__ != null && __AVATAR_CACHE__.ContainsKey (avatar_url)) {
 				img.sprite = __AVATAR_CACHE__ [avatar_url];
 			} else {
 				// Only a starting size; LoadImageIntoTexture resizes the texture to the downloaded
 				// image.
-				int width = (int)g.GetComponent<RectTransform> ().rect.width;
-				int height = (int)g.GetComponent<RectTransform> ().rect.height;
+				int width = (int)avatarIcon.GetComponent<RectTransform> ().rect.width;
+				int height = (int)avatarIcon.GetComponent<RectTransform> ().rect.height;
 				if (Application.internetReachability == NetworkReachability.NotReachable) {
 					// With no network the image keeps its current sprite and nothing is retried.
 					yield return null;
@@ -50,14 +50,14 @@ public class UtilsFunction:CreateInstance<UtilsFunction>
 						Texture2D tex = new Texture2D (width, height);
 						www.LoadImageIntoTexture (tex);
 						// Centre pivot; a 128x128 texture gets its pivot at (64,64).
-						Sprite t = Sprite.Create (tex, new Rect (0f, 0f, tex.width, tex.height), Vector2.one / 2);
+						Sprite sprite = Sprite.Create (tex, new Rect (0f, 0f, tex.width, tex.height), Vector2.one / 2);
 						// The Image may be destroyed during the download; Unity's null check
 						// catches that.
 						if (img != null) {
-							img.sprite = t;
+							img.sprite = sprite;
 							if (__AVATAR_CACHE__ != null) {
 								if(!__AVATAR_CACHE__.ContainsKey (avatar_url) && __AVATAR_CACHE__.Count < __SIZE_CACHE__){
-									__AVATAR_CACHE__.Add (avatar_url, t);
+									__AVATAR_CACHE__.Add (avatar_url, sprite);
 								}
 							}
 						}
