@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UIConfig {
     private UpgradeConfig _upgradeConfig;
-    private ItemConfig _ItemConfig;
+    private ItemConfig _itemConfig;
     private LevelConfig _levelConfig;
     private LootBoxConfig _lootBoxConfig;
     private IQuestConfig _questConfig;
@@ -43,7 +43,7 @@ public class UIConfig {
     /// instance.
     /// </summary>
     public void Init() {
-        var resource = Resources.Load<InventoryUpgradeConfig>("Data/Configs/upgradeConfig");
+        var resourceUpgradeConfig = Resources.Load<InventoryUpgradeConfig>("Data/Configs/upgradeConfig");
         var resourceItemConfig = Resources.Load<InventoryItem>("Data/Configs/ListItem");
         var resourceLevelConfig = Resources.Load<InventoryLevel>("Data/Configs/LevelConfig_formula2");
         var resourceLootboxConfig = Resources.Load<InventoryLootBox>("Data/Configs/ListLootBox");
@@ -59,8 +59,8 @@ public class UIConfig {
         // Campaign rewards are the only table built without a loaded asset.
         _cmpRwConfig = new CampaignRewardConfig();
         _iapConfig = new IAPConfig(resourceIAPConfig);
-        _ItemConfig = new ItemConfig(resourceItemConfig);
-        _upgradeConfig = new UpgradeConfig(resource);
+        _itemConfig = new ItemConfig(resourceItemConfig);
+        _upgradeConfig = new UpgradeConfig(resourceUpgradeConfig);
         _levelConfig = new LevelConfig(resourceLevelConfig);
         _lootBoxConfig = new LootBoxConfig(resourceLootboxConfig);
         _questConfig = new IQuestConfig(resourceQuestConfig);
@@ -104,7 +104,7 @@ public class UIConfig {
     }
 
     public ItemConfig GetItemConfig() {
-        return _ItemConfig;
+        return _itemConfig;
     }
 
     public BuffConfig GetBuffConfig() {
