@@ -55,14 +55,14 @@ public class UIPlayerData
         for (int i = 0; i < listSkill.Count; i++)
         {
             OwnedSkill skill = listSkill.ToArray()[i];
-            string idSkill = OwnedSkill.KEY_STORE_SKILL.Replace("@?@", skill.nameSkill.ToString());
-            string levelSkill = OwnedSkill.KEY_STORE_LEVEL_SKILL.Replace("@?@", skill.nameSkill.ToString());
-            string powerSkill = OwnedSkill.KEY_STORE_POWER_SKILL.Replace("@?@", skill.nameSkill.ToString());
+            string idKey = OwnedSkill.KEY_STORE_SKILL.Replace("@?@", skill.nameSkill.ToString());
+            string levelKey = OwnedSkill.KEY_STORE_LEVEL_SKILL.Replace("@?@", skill.nameSkill.ToString());
+            string powerKey = OwnedSkill.KEY_STORE_POWER_SKILL.Replace("@?@", skill.nameSkill.ToString());
             string numUpgradeKey = OwnedSkill.KEY_STORE_NUM_UPGRADE.Replace("@?@", skill.nameSkill.ToString());
-            GameData.Instance.AddValue(idSkill, skill.idSkill);
-            GameData.Instance.AddValue(levelSkill, skill.level);
+            GameData.Instance.AddValue(idKey, skill.idSkill);
+            GameData.Instance.AddValue(levelKey, skill.level);
             GameData.Instance.AddValue(numUpgradeKey, skill.num_upgrade);
-            GameData.Instance.AddValue(powerSkill, skill.power);
+            GameData.Instance.AddValue(powerKey, skill.power);
         }
     }
 
@@ -72,19 +72,19 @@ public class UIPlayerData
         // dropped.
         foreach (var item in UIConfig.Instance.GetUpgradeConfig().dicTrainConfig)
         {
-            string idSkill = OwnedSkill.KEY_STORE_SKILL.Replace("@?@", item.Value.nameSkill.ToString());
-            string levelSkill = OwnedSkill.KEY_STORE_LEVEL_SKILL.Replace("@?@", item.Value.nameSkill.ToString());
-            string powerSkill = OwnedSkill.KEY_STORE_POWER_SKILL.Replace("@?@", item.Value.nameSkill.ToString());
+            string idKey = OwnedSkill.KEY_STORE_SKILL.Replace("@?@", item.Value.nameSkill.ToString());
+            string levelKey = OwnedSkill.KEY_STORE_LEVEL_SKILL.Replace("@?@", item.Value.nameSkill.ToString());
+            string powerKey = OwnedSkill.KEY_STORE_POWER_SKILL.Replace("@?@", item.Value.nameSkill.ToString());
             string numUpgradeKey = OwnedSkill.KEY_STORE_NUM_UPGRADE.Replace("@?@", item.Value.nameSkill.ToString());
             // A skill counts as owned only when its id key exists. Level, upgrade count and power
             // then default to 0 when their own keys are absent.
-            if (GameData.Instance.NodeHasKey(idSkill))
+            if (GameData.Instance.NodeHasKey(idKey))
             {
                 OwnedSkill sk = new OwnedSkill();
-                sk.level = GameData.Instance.GetNodeIntValue(levelSkill, 0);
+                sk.level = GameData.Instance.GetNodeIntValue(levelKey, 0);
                 sk.nameSkill = item.Value.nameSkill;
                 sk.num_upgrade = GameData.Instance.GetNodeIntValue(numUpgradeKey, 0);
-                sk.power = GameData.Instance.GetNodeFloatValue(powerSkill, 0f);
+                sk.power = GameData.Instance.GetNodeFloatValue(powerKey, 0f);
                 // The id comes from the config, not from the stored id value.
                 sk.idSkill = UIConfig.Instance.GetUpgradeConfig().GetIdSkillFromName(sk.nameSkill);
                 listSkill.Add(sk);
