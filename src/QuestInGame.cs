@@ -25,9 +25,9 @@ public class QuestInGame : MonoBehaviour
     /// </summary>
     public bool SetContent()
     {
-        List<IQuest> list = CheckLiveTime.Instance.GetFinishDailyQuestInGame();
-        list.AddRange(CheckLiveTime.Instance.GetFinishAchivementsQuestInGame());
-        txtQuest.text = GameData.Instance.questKeeper.GetProgressText(list);
-        return list.Count > 0;
+        List<IQuest> quests = CheckLiveTime.Instance.GetFinishDailyQuestInGame();
+        quests.AddRange(CheckLiveTime.Instance.GetFinishAchivementsQuestInGame());
+        txtQuest.text = GameData.Instance.questKeeper.GetProgressText(quests);
+        return quests.Count > 0;
     }
 }
