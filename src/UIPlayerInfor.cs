@@ -105,48 +105,48 @@ public class UIPlayerInfor : MonoBehaviour
 
         // Whole days since first open, truncated. For example, 250560 seconds is 2.9 days, which
         // gives 2.
-        int firstLv = (int)((Static.CurrentTimeInSecond - AnalyticsManager.Instance.firstOpenTime) / 60f / 60f / 24f);
-        FirebaseAnalytics.SetUserProperty("retentType", firstLv.ToString());
+        int daysSinceFirstOpen = (int)((Static.CurrentTimeInSecond - AnalyticsManager.Instance.firstOpenTime) / 60f / 60f / 24f);
+        FirebaseAnalytics.SetUserProperty("retentType", daysSinceFirstOpen.ToString());
 
         // Each milestone is sent at most once per install because of its PlayerPrefs flag. It
         // fires only when the game is opened on exactly that day, so a player who does not open it
         // on day 3 never sends d3.
-        if (firstLv == 1 && PlayerPrefs.GetInt("retent_d1", 0) == 0)
+        if (daysSinceFirstOpen == 1 && PlayerPrefs.GetInt("retent_d1", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(1);
             PlayerPrefs.SetInt("retent_d1", 1);
         }
         else
-        if (firstLv == 3 && PlayerPrefs.GetInt("retent_d3", 0) == 0)
+        if (daysSinceFirstOpen == 3 && PlayerPrefs.GetInt("retent_d3", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(3);
             PlayerPrefs.SetInt("retent_d3", 1);
         }
         else
-        if (firstLv == 7 && PlayerPrefs.GetInt("retent_d7", 0) == 0)
+        if (daysSinceFirstOpen == 7 && PlayerPrefs.GetInt("retent_d7", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(7);
             PlayerPrefs.SetInt("retent_d7", 1);
         }
         else
-        if (firstLv == 14 && PlayerPrefs.GetInt("retent_d14", 0) == 0)
+        if (daysSinceFirstOpen == 14 && PlayerPrefs.GetInt("retent_d14", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(14);
             PlayerPrefs.SetInt("retent_d14", 1);
         }
         else
-        if (firstLv == 30 && PlayerPrefs.GetInt("retent_d30", 0) == 0)
+        if (daysSinceFirstOpen == 30 && PlayerPrefs.GetInt("retent_d30", 0) == 0)
         {
             AnalyticsManager.Instance.Retent(30);
             PlayerPrefs.SetInt("retent_d30", 1);
         }
 
-        // curTry is the seconds from 1970 to today's local midnight, with the time of day removed.
+        // today is the seconds from 1970 to today's local midnight, with the time of day removed.
         // Every launch on the same calendar day therefore yields the same value.
-        int totalDay = PlayerPrefs.GetInt("lastplayedday", 0);
+        int lastPlayedDay = PlayerPrefs.GetInt("lastplayedday", 0);
         DateTime now = DateTime.Now;
         TimeSpan nowSpan = new TimeSpan(now.Hour, now.Minute, now.Second);
-        int curTry = (int)(now.Subtract(nowSpan) - new DateTime(1970, 1, 1)).TotalSeconds;
+        int today = (int)(now.Subtract(nowSpan) - new DateTime(1970, 1, 1)).TotalSeconds;
 
         int totalPlayday = PlayerPrefs.GetInt("totalPlayDay", 0);
 
@@ -154,13 +154,13 @@ public class UIPlayerInfor : MonoBehaviour
         // Counts at most one play day per calendar day, because the gap between two stored
         // midnights is a whole number of days. On first launch the stored value is 0, so that day
         // is counted.
-        if (curTry - totalDay >= 86400)
+        if (today - lastPlayedDay >= 86400)
         {
             totalPlayday++;
             PlayerPrefs.SetInt("totalPlayDay", totalPlayday);
-            totalDay = curTry;
+            lastPlayedDay = today;
 
-            PlayerPrefs.SetInt("lastplayedday", totalDay);
+            PlayerPrefs.SetInt("lastplayedday", lastPlayedDay);
         }
 
         FirebaseAnalytics.SetUserProperty("daysPlayed", totalPlayday.ToString());
@@ -239,12 +239,11 @@ public class UIPlayerInfor : MonoBehaviour
         string id = product.definition.id;
         ProductConfig productConfig = UIConfig.Instance.GetIAPConfig().GetProductConfig(id);
         float rewardCrystalTotal = 0f;
-        List<UIReward> listReward = productConfig.listReward;
-        foreach (UIReward uIReward in listReward)
+        foreach (UIReward reward in productConfig.listReward)
         {
-            if (uIReward.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT))
+            if (reward.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT))
             {
-                rewardCrystalTotal += uIReward.sumReward;
+                rewardCrystalTotal += reward.sumReward;
             }
         }
         GameData.Instance.dataKeeper.Purchase(id, rewardCrystalTotal,productConfig.price,productConfig.sumDayExceed);
@@ -412,8 +411,7 @@ public class UIPlayerInfor : MonoBehaviour
     private ShipInfo DOUnlockShip(int shipId)
     {
         UpgradeShip upgradeShip = UIConfig.Instance.GetUpgradeConfig().GetShipConfig(shipId);
-        ShipInfo shipOwned = GameData.Instance.dataKeeper.UnlockShip(shipId, upgradeShip.nameShip);
-        return shipOwned;
+        return GameData.Instance.dataKeeper.UnlockShip(shipId, upgradeShip.nameShip);
     }
 
     public bool IsAtlevelMap
@@ -473,8 +471,8 @@ public class UIPlayerInfor : MonoBehaviour
         {
             return false;
         }
-        float goldGet = GetGoldForLevelUp(idShip);
-        if (goldGet > GameData.Instance.dataKeeper.Gold)
+        float sumGoldRequire = GetGoldForLevelUp(idShip);
+        if (sumGoldRequire > GameData.Instance.dataKeeper.Gold)
         {
             return false;
         }
@@ -544,13 +542,13 @@ public class UIPlayerInfor : MonoBehaviour
         {
             int sumPieceRequire = Formula.GetPieceCostToEvolveShip(shipInfo.evolve + 1);
             UpgradeShip shipCFG = UIConfig.Instance.GetUpgradeConfig().GetShipConfig(shipId);
-			int infoPiece = GetShipPieceQuantity(shipId);
+			int pieceQuantity = GetShipPieceQuantity(shipId);
             string errorStr = string.Empty;
-			if(infoPiece< sumPieceRequire)
+			if(pieceQuantity< sumPieceRequire)
 			{
 			    errorStr+="piece";
 			}
-            if (shipInfo.evolve < shipCFG.max_evolve && infoPiece >= sumPieceRequire)
+            if (shipInfo.evolve < shipCFG.max_evolve && pieceQuantity >= sumPieceRequire)
             {
                 AddShipPiece(shipId, -sumPieceRequire, true);
                 GameData.Instance.dataKeeper.EvolveShip(shipId);
@@ -563,7 +561,7 @@ public class UIPlayerInfor : MonoBehaviour
                 if (shipInfo.evolve == 1) rank = "B";
                 else if (shipInfo.evolve == 2) rank = "A";
 				
-                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), sumPieceRequire, 0, rank, string.Empty, infoPiece, infoPiece - sumPieceRequire);
+                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), sumPieceRequire, 0, rank, string.Empty, pieceQuantity, pieceQuantity - sumPieceRequire);
 
                 return true;
             }
@@ -572,7 +570,7 @@ public class UIPlayerInfor : MonoBehaviour
                 string rank = "C";
                 if (shipInfo.evolve == 1) rank = "B";
                 else if (shipInfo.evolve == 2) rank = "A";
-                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), shipCFG.num_peice_to_evole, 0, rank, errorStr, infoPiece, infoPiece);
+                AnalyticsManager.Instance.EvolveShip(shipInfo.shipName.ToString(), shipCFG.num_peice_to_evole, 0, rank, errorStr, pieceQuantity, pieceQuantity);
             }
             return false;
         }
@@ -616,8 +614,8 @@ public class UIPlayerInfor : MonoBehaviour
     public bool UnlockShip(int shipId)
     {
         int sumPieceRequire = UIConfig.Instance.GetUpgradeConfig().GetShipConfig(shipId).num_peice_to_unlock;
-        int infoPiece = GetShipPieceQuantity(shipId);
-        if (sumPieceRequire <= infoPiece)
+        int pieceQuantity = GetShipPieceQuantity(shipId);
+        if (sumPieceRequire <= pieceQuantity)
         {
             ShipInfo shipInfo = DOUnlockShip(shipId);
             AddShipPiece(shipId, -sumPieceRequire, true);
