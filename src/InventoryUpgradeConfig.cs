@@ -68,7 +68,7 @@ public class InventoryUpgradeConfig : ScriptableObject {
         listUpgradeConfig = new UpgradeShip[5];
         for (int id = 0; id < listUpgradeConfig.Length; id++)
         {
-            var upgradeCfg = new UpgradeShip(); ;
+            var upgradeCfg = new UpgradeShip();
             
             // Base power rises by 100 per slot: 1000, 1100, 1200, 1300, 1400.
             upgradeCfg.base_power = upgradeCfg.base_power + (id * 100);

@@ -373,11 +373,10 @@ public class PopupDefeat : MonoBehaviour
             if (result)
             {
                 var listBooster = UIConfig.Instance.GetBoostConfig().GetListBooster();
-                int rate = 0;
                 // The int overload excludes its upper bound, so the index runs from 0 to Count -
                 // 1. The booster list must not be empty.
-                rate = UnityEngine.Random.Range(0, listBooster.Count);
-                BoosterConfig booster = listBooster[rate];
+                int index = UnityEngine.Random.Range(0, listBooster.Count);
+                BoosterConfig booster = listBooster[index];
                 switch (booster.type)
                 {
                     case BOOSTER_TYPE.GUN:
