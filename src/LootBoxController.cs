@@ -760,13 +760,13 @@ public class LootBoxController : SingletonLayer<LootBoxController>
             switch (item.itemType)
             {
                 case ITEM_TYPE.COMMON:
-                    AnalyticDataCollector.Instance.GachaGetItem(1, 0, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? (int)item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? (int)item.sumReward : 0);
+                    AnalyticDataCollector.Instance.GachaGetItem(1, 0, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? item.sumReward : 0);
                     break;
                 case ITEM_TYPE.RARE:
-                    AnalyticDataCollector.Instance.GachaGetItem(0, 1, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? (int)item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? (int)item.sumReward : 0);
+                    AnalyticDataCollector.Instance.GachaGetItem(0, 1, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? item.sumReward : 0);
                     break;
                 case ITEM_TYPE.EPIC:
-                    AnalyticDataCollector.Instance.GachaGetItem(0, 0, 1, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? (int)item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? (int)item.sumReward : 0);
+                    AnalyticDataCollector.Instance.GachaGetItem(0, 0, 1, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? item.sumReward : 0);
                     break;
             }
         }
@@ -1161,11 +1161,11 @@ public class LootBoxController : SingletonLayer<LootBoxController>
             UIPlayerInfor.Instance.AddReward(listRewardBox[i].itemReward, amount);
             if (rewardItem.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT))
             {
-                AnalyticDataCollector.Instance.EarnGold(Earn_gold.gacha, (int)rewardItem.sumReward);
+                AnalyticDataCollector.Instance.EarnGold(Earn_gold.gacha, rewardItem.sumReward);
             }
             else if (rewardItem.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) || rewardItem.itemReward.Equals(ITEM_NAME.CRYSTAL_MEDIUM_AMOUNT))
             {
-                AnalyticDataCollector.Instance.EarnGem(Earn_crystal.gacha, (int)rewardItem.sumReward);
+                AnalyticDataCollector.Instance.EarnGem(Earn_crystal.gacha, rewardItem.sumReward);
             }
         }
     }

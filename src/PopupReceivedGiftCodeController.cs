@@ -57,12 +57,11 @@ public class PopupReceivedGiftCodeController : MonoBehaviour
         for (int i=0; i<listItemReceved.Count; i++)
         {
             ItemCystalsPacksValue itemValue = listItemReceved[i];
-            GameObject go = Instantiate(slotItem) as GameObject;
+            GameObject go = Instantiate(slotItem);
             Transform t = go.transform;
             // Slot prefab children are assumed in order: 0 icon, 1 count text, 2 ship-part marker.
             t.GetChild(1).GetComponent<Text>().text = Static.GetNumberItemNameFormatString(itemValue.itemName, itemValue.sumItem);
-            ITEM_NAME item_name = (ITEM_NAME)itemValue.itemName;
-            if (Static.ItemNameIsShipParts((int)item_name))
+            if (Static.ItemNameIsShipParts((int)itemValue.itemName))
             {
                 t.GetChild(2).gameObject.SetActive(true);
             }
