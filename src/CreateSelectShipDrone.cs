@@ -14,9 +14,7 @@ public class CreateSelectShipDrone : CreateInstance<CreateSelectShipDrone>
         // SetParent fails.
         var UICanvas = GameObject.Find("UICanvas").transform;
 
-        var rs = Resources.Load("UI/SelectShip_Drone/popup_select_ship_drone");
-
-        m_GameObject = Object.Instantiate(rs) as GameObject;
+        m_GameObject = Object.Instantiate(Resources.Load("UI/SelectShip_Drone/popup_select_ship_drone")) as GameObject;
 
         m_Transf = m_GameObject.transform;
 

@@ -12,8 +12,7 @@ public class CreateToastMessage : CreateInstance<CreateToastMessage>
             Object.Destroy(m_GameObject);
         }
         var mainCanvas = GameObject.Find("UICanvas").transform;
-        var gameObject = Resources.Load("UI/ToastMessage/ToastMessage");
-        m_GameObject = Object.Instantiate(gameObject) as GameObject;
+        m_GameObject = Object.Instantiate(Resources.Load("UI/ToastMessage/ToastMessage")) as GameObject;
         m_Transf = m_GameObject.transform;
         // False keeps the prefab's local layout instead of its world position under the canvas.
         m_Transf.SetParent(mainCanvas, false);

@@ -12,8 +12,7 @@ public class CreateUserInfoOther : CreateInstance<CreateUserInfoOther>
             MonoBehaviour.Destroy(m_GameObject);
 
         Transform canvas = GameObject.Find("UICanvas").transform;
-        var obj = Resources.Load("UI/UserInfoOther/UserInfoOther");
-        m_GameObject = MonoBehaviour.Instantiate(obj) as GameObject;
+        m_GameObject = MonoBehaviour.Instantiate(Resources.Load("UI/UserInfoOther/UserInfoOther")) as GameObject;
         m_Transf = m_GameObject.transform;
         m_Transf.SetParent(canvas, false);
 
