@@ -58,7 +58,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
     private bool isFree = false;
     private bool isWatchAds = false;
     private bool isContentLoaded = false;
-    private bool canChangeShip = false;
+    private bool canChangeBox = false;
     private bool canOpen1FreeBox = false;
     private bool canOpen5FreeBox = false;
     private bool notEnough1Box = false;
@@ -100,7 +100,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
         // Set last because OnEnable runs before Start on first activation and skips UpdateUI until
         // this is true.
         isContentLoaded = true;
-        canChangeShip = true;
+        canChangeBox = true;
         fCountTimeAds = 0f;
     }
 
@@ -1016,8 +1016,8 @@ public class LootBoxController : SingletonLayer<LootBoxController>
 
     public void NextBox_OnClick()
     {
-        // canChangeShip is false until Start finishes, so earlier clicks only play the sound.
-        if (curIdBox + 1 < MAX_NUMBER_BOX && canChangeShip)
+        // canChangeBox is false until Start finishes, so earlier clicks only play the sound.
+        if (curIdBox + 1 < MAX_NUMBER_BOX && canChangeBox)
         {
             curIdBox++;
             SelectBox_OnClick(curIdBox);
@@ -1030,7 +1030,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
 
     public void PreBox_OnClick()
     {
-        if (curIdBox > 0 && canChangeShip)
+        if (curIdBox > 0 && canChangeBox)
         {
             curIdBox--;
             SelectBox_OnClick(curIdBox);
