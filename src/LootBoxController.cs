@@ -395,10 +395,10 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 // Focus copies are truncated by the cast, unlike the config weights above; 0.057
                 // gives 5 copies. Each copy is a new UIReward typed RARE here and EPIC in the epic
                 // branch, and that type picks the analytics column in GenItemLootBox.
-                int indexValian = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusRare * 100);
+                int focusCopies = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusRare * 100);
                 if (curBoxType.Equals(BOX_TYPE.VALIANT_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.VALIANT_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -407,7 +407,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.SPITFIRE_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.SPITFIRE_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -416,7 +416,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.REDTAIL_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.REDTAIL_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -425,7 +425,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.FIZARD_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.FIZARD_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -469,10 +469,10 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                     }
                 }
 
-                int indexProximo = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusEpic * 100);
+                int focusCopies = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusEpic * 100);
                 if (curBoxType.Equals(BOX_TYPE.PROXIMO_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.PROXIMO_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
@@ -481,7 +481,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.TEMPEST_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.TEMPEST_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
@@ -490,7 +490,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.CORVUS_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.CORVUS_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
@@ -499,7 +499,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.CRYO_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.CRYO_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
