@@ -778,9 +778,9 @@ public class LootBoxController : SingletonLayer<LootBoxController>
     /// <summary>
     /// Regenerates listRewardBox in place, so it must run before anything reads the rewards.
     /// </summary>
-    private void AddList4BoxFocus(int sumBox, BOX_TYPE bt)
+    private void AddList4BoxFocus(int sumBox, BOX_TYPE boxType)
     {
-        if (GameData.Instance.dataKeeper.CountMap4Focus(bt, 1))
+        if (GameData.Instance.dataKeeper.CountMap4Focus(boxType, 1))
         {
             GenerateListRewardOpenBox(sumBox, false, true);
         }
