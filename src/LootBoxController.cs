@@ -1179,17 +1179,17 @@ public class LootBoxController : SingletonLayer<LootBoxController>
             {
                 // The popup gets its own copy, so the next draw, which clears listRewardBox, does
                 // not empty the list the popup shows.
-                List<UIReward> temp = new List<UIReward>();
+                List<UIReward> popupRewards = new List<UIReward>();
 
                 UIPlayerInfor.Instance.AddCrystal(-reqCrystalOpen5Box);
                 AnalyticDataCollector.Instance.OpenlootBox((int)reqCrystalOpen5Box, 5, isFree, isWatchAds);
                 GenItemLootBox(5);
-                temp.AddRange(listRewardBox);
+                popupRewards.AddRange(listRewardBox);
                 AddReward();
                 UpdateUI();
                 PopupOpen5Box popup = LayerManager.CreateLayer<PopupOpen5Box>();
                 popup.Show(LAYER_TYPE.POPUP);
-                popup.SetContentOpenBox(temp, curBoxType);
+                popup.SetContentOpenBox(popupRewards, curBoxType);
                 popup.SetActOpen1Another(Open1Box_OnClick);
                 popup.SetActOpen5Another(Open5Box_OnClick);
             }
@@ -1209,17 +1209,17 @@ public class LootBoxController : SingletonLayer<LootBoxController>
         }
         else
         {
-            List<UIReward> temp = new List<UIReward>();
+            List<UIReward> popupRewards = new List<UIReward>();
             AnalyticDataCollector.Instance.OpenlootBox((int)reqCrystalOpen5Box, 5, isFree, isWatchAds);
             GenItemLootBox(5);
-            temp.AddRange(listRewardBox);
+            popupRewards.AddRange(listRewardBox);
             AddReward();
             // The five free boxes are spent only after the rewards are drawn and granted.
             GameData.Instance.dataKeeper.AddFreeSupplyBox(-5);
             UpdateUI();
             PopupOpen5Box popup = LayerManager.CreateLayer<PopupOpen5Box>();
             popup.Show(LAYER_TYPE.POPUP);
-            popup.SetContentOpenBox(temp, curBoxType);
+            popup.SetContentOpenBox(popupRewards, curBoxType);
             popup.SetActOpen1Another(Open1Box_OnClick);
             popup.SetActOpen5Another(Open5Box_OnClick);
         }
