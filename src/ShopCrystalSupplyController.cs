@@ -382,16 +382,16 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
             {
                 if (GameObject.Find("PopupAnnouncement(Clone)") == null && GameObject.Find("PopupUserInfor(Clone)") == null)
                 {
-                    bool flag = false;
+                    bool popupWasOpen = false;
                     for (int i = 0; i < popupPurchases.childCount; i++)
                     {
                         if (popupPurchases.GetChild(i).gameObject.activeSelf)
                         {
-                            flag = true;
+                            popupWasOpen = true;
                         }
                         popupPurchases.GetChild(i).gameObject.SetActive(false);
                     }
-                    if (!flag)
+                    if (!popupWasOpen)
                     {
                         UINavigatorController.instance.SwitchTab(TAB_TYPE.TAB_PLAY);
                     }
