@@ -803,9 +803,9 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
         return timeCreatePack;
     }
 
-    private void ButtonItemSupplyShopPressed(GameObject go, int id)
+    private void ButtonItemSupplyShopPressed(GameObject item, int id)
     {
-        mIndexItemSupplySelect = int.Parse(go.name);
+        mIndexItemSupplySelect = int.Parse(item.name);
         if (mIndexItemSupplySelect < mSupplyKeeper.mListItemSupplyProperties.Count)
         {
             ItemSupplyProperties itemSupplyProperties = mSupplyKeeper.mListItemSupplyProperties[mIndexItemSupplySelect];
@@ -820,8 +820,8 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
             }
             Tooltip tooltip = toolTip.GetComponent<Tooltip>();
             tooltip.SetHideSelf();
-            var v3 = go.transform.position;
-            tooltip.Show(new Vector3(v3.x, v3.y - 0.5f, 0));
+            var itemPosition = item.transform.position;
+            tooltip.Show(new Vector3(itemPosition.x, itemPosition.y - 0.5f, 0));
             tooltip.SetContent(UILocalization.Instance.GetLocalizedValue(Static.GetTooltipTextby(itemSupplyProperties.itemName), tooltip.TextContent));
 
             tooltip.SetHideTouchOut();
@@ -845,10 +845,10 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
         }
     }
 
-    public void ItemSupplyOnClick(GameObject go)
+    public void ItemSupplyOnClick(GameObject item)
     {
         OutGameSound.Instance.PlaySoundClickButton();
-        mIndexItemSupplySelect = int.Parse(go.name);
+        mIndexItemSupplySelect = int.Parse(item.name);
         if (mIndexItemSupplySelect < mSupplyKeeper.mListItemSupplyProperties.Count)
         {
             ItemSupplyProperties itemSupplyProperties = mSupplyKeeper.mListItemSupplyProperties[mIndexItemSupplySelect];
