@@ -1217,10 +1217,10 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
         }
     }
 
-    public void ItemCrystalsPacksOnClick(GameObject go)
+    public void ItemCrystalsPacksOnClick(GameObject pack)
     {
         OutGameSound.Instance.PlaySoundClickButton();
-        ItemCrystalsPacksData itemCrystalsPacksData = go.GetComponent<ItemCrystalsPacksData>();
+        ItemCrystalsPacksData itemCrystalsPacksData = pack.GetComponent<ItemCrystalsPacksData>();
         mItemCrystalsPacksDataSelect = itemCrystalsPacksData;
         switch (itemCrystalsPacksData.typeCrystalsPacks)
         {
