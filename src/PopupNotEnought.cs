@@ -38,10 +38,10 @@ public class PopupNotEnought : SingletonLayer<PopupNotEnought>
     {
      	txt_title.text = txt_header;
     }
-    public void SetTextContent(string textHeader)
+    public void SetTextContent(string textContent)
     {
-     	textHeader = UILocalization.Instance.GetLocalizedValue(textHeader, txt_content);
-       	txt_content.text = textHeader;
+     	textContent = UILocalization.Instance.GetLocalizedValue(textContent, txt_content);
+       	txt_content.text = textContent;
     }
     /// <summary>
     /// Setting an action is what shows its button. Nothing in this class hides a button again.
