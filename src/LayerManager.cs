@@ -10,7 +10,7 @@ using UnityEngine;
 public class LayerManager : MonoBehaviour
 {
     public static LayerManager instance;
-    static readonly Dictionary<Type, string> sceneNames = new Dictionary<Type, string>
+    static readonly Dictionary<Type, string> prefabNames = new Dictionary<Type, string>
     {
         { typeof(UISettingController), "Tab_Setting" },
         { typeof(PopupAnnounce), "PopupAnnouncement" },
@@ -35,7 +35,7 @@ public class LayerManager : MonoBehaviour
         {
             layer = Instantiate(Resources.Load<GameObject>("Layers/" + typeof(T).Name), instance.transform).GetComponent<T>();
             string name;
-            if (sceneNames.TryGetValue(typeof(T), out name))
+            if (prefabNames.TryGetValue(typeof(T), out name))
             {
                 layer.name = name + "(Clone)";
             }
