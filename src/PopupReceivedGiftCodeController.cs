@@ -57,8 +57,8 @@ public class PopupReceivedGiftCodeController : MonoBehaviour
         for (int i=0; i<listItemReceved.Count; i++)
         {
             ItemCystalsPacksValue itemValue = listItemReceved[i];
-            GameObject go = Instantiate(slotItem);
-            Transform t = go.transform;
+            GameObject slot = Instantiate(slotItem);
+            Transform t = slot.transform;
             // Slot prefab children are assumed in order: 0 icon, 1 count text, 2 ship-part marker.
             t.GetChild(1).GetComponent<Text>().text = Static.GetNumberItemNameFormatString(itemValue.itemName, itemValue.sumItem);
             if (Static.ItemNameIsShipParts((int)itemValue.itemName))
@@ -69,12 +69,12 @@ public class PopupReceivedGiftCodeController : MonoBehaviour
             {
                 t.GetChild(2).gameObject.SetActive(false);
             }
-            go.GetComponent<Image>().sprite = UIConfig.Instance.GetItemConfig().GetSpriteBgItem(itemValue.itemName);
+            slot.GetComponent<Image>().sprite = UIConfig.Instance.GetItemConfig().GetSpriteBgItem(itemValue.itemName);
             t.GetChild(0).GetComponent<Image>().sprite = UIConfig.Instance.GetItemConfig().GetSpriteItemWithName(itemValue.itemName);
             // Parenting with worldPositionStays false keeps the prefab's local layout inside the
             // grid.
             t.SetParent(contentView.transform, false);
-            go.SetActive(true);
+            slot.SetActive(true);
             // Rewards are granted as each slot is built, so calling AddItem twice with the same
             // content grants twice.
             UIPlayerInfor.Instance.AddReward(itemValue.itemName, itemValue.sumItem);
