@@ -47,16 +47,16 @@ public class ConfigTestPanel : MonoBehaviour
     {
         if (!goldIF.text.Equals(string.Empty))
         {
-            int g = int.Parse(goldIF.text);
+            int gold = int.Parse(goldIF.text);
             // Gold is set to an absolute value by adding the difference, e.g. entering 500 with
             // 800 held adds -300.
-            GameData.Instance.dataKeeper.AddGold(g - GameData.Instance.dataKeeper.Gold);            
+            GameData.Instance.dataKeeper.AddGold(gold - GameData.Instance.dataKeeper.Gold);            
             goldIF.text = string.Empty;
         }
         if (!crystalIF.text.Equals(string.Empty))
         {
-            int c = int.Parse(crystalIF.text);
-            GameData.Instance.dataKeeper.AddCrystal(c - GameData.Instance.dataKeeper.Crystal);
+            int crystal = int.Parse(crystalIF.text);
+            GameData.Instance.dataKeeper.AddCrystal(crystal - GameData.Instance.dataKeeper.Crystal);
             crystalIF.text = string.Empty;
         }
         if (!levelUnlockIF.text.Equals(string.Empty))
