@@ -199,13 +199,13 @@ public class AdsSceneController : MonoBehaviour
 
     IEnumerator ShowInformText()
     {
-        char[] strs = informStr.ToCharArray();
+        char[] chars = informStr.ToCharArray();
         informText.text = string.Empty;
         yield return new WaitForSecondsRealtime(0.75f);
-        for (int i = 0; i < strs.Length; i++)
+        for (int i = 0; i < chars.Length; i++)
         {
             yield return new WaitForSecondsRealtime(0.02f);
-            informText.text += strs[i];
+            informText.text += chars[i];
         }
     }
 
