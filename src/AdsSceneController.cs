@@ -156,23 +156,23 @@ public class AdsSceneController : MonoBehaviour
     {
         float currentTime = 0;
         float time = 0.25f;
-        Color xC = xButtonImage.color;
-        Color cC = closeButtonImage.color;
-        Vector2 ttBGSize = new Vector2(64, 64);
+        Color xButtonStartColor = xButtonImage.color;
+        Color closeButtonStartColor = closeButtonImage.color;
+        Vector2 timeTextBGFinishedSize = new Vector2(64, 64);
         timeText.text = string.Empty;
         do
         {
             // Over 0.25 seconds a goes from 0 toward 1, e.g. 0.125 seconds in gives 0.5.
             float a = currentTime / time;
-            xButtonImage.color = Color.Lerp(xC, white, a);
-            closeButtonImage.color = Color.Lerp(cC, green, a);
-            timeTextBG.sizeDelta = Vector2.Lerp(timeTextBGDefaultSize, ttBGSize, a);
+            xButtonImage.color = Color.Lerp(xButtonStartColor, white, a);
+            closeButtonImage.color = Color.Lerp(closeButtonStartColor, green, a);
+            timeTextBG.sizeDelta = Vector2.Lerp(timeTextBGDefaultSize, timeTextBGFinishedSize, a);
             currentTime += Time.unscaledDeltaTime;
             yield return null;
         } while (currentTime <= time && adsShowing);
         xButtonImage.color = white;
         closeButtonImage.color = green;
-        timeTextBG.sizeDelta = ttBGSize;
+        timeTextBG.sizeDelta = timeTextBGFinishedSize;
     }
 
     public void DialogCloseVideo()
