@@ -113,10 +113,10 @@ public class EditTextPlayerNameController : MonoBehaviour
     private void SetUserName()
     {
         // Storing the reply means later fills use it without asking Facebook again.
-        FBManager.Instance.GetUserName((string un) =>
+        FBManager.Instance.GetUserName((string userName) =>
         {
-            nameInputField.text = un;
-            GameData.Instance.dataKeeper.SetPlayerFbName(un);
+            nameInputField.text = userName;
+            GameData.Instance.dataKeeper.SetPlayerFbName(userName);
         }, false);
     }
 }
