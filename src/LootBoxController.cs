@@ -58,7 +58,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
     private bool isFree = false;
     private bool isWatchAds = false;
     private bool isContentLoaded = false;
-    private bool canChangeShip = false;
+    private bool canChangeBox = false;
     private bool canOpen1FreeBox = false;
     private bool canOpen5FreeBox = false;
     private bool notEnough1Box = false;
@@ -100,7 +100,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
         // Set last because OnEnable runs before Start on first activation and skips UpdateUI until
         // this is true.
         isContentLoaded = true;
-        canChangeShip = true;
+        canChangeBox = true;
         fCountTimeAds = 0f;
     }
 
@@ -395,10 +395,10 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 // Focus copies are truncated by the cast, unlike the config weights above; 0.057
                 // gives 5 copies. Each copy is a new UIReward typed RARE here and EPIC in the epic
                 // branch, and that type picks the analytics column in GenItemLootBox.
-                int indexValian = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusRare * 100);
+                int focusCopies = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusRare * 100);
                 if (curBoxType.Equals(BOX_TYPE.VALIANT_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.VALIANT_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -407,7 +407,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.SPITFIRE_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.SPITFIRE_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -416,7 +416,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.REDTAIL_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.REDTAIL_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -425,7 +425,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.FIZARD_BOX))
                 {
-                    for (int index = 0; index < indexValian; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.FIZARD_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.RARE;
@@ -469,10 +469,10 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                     }
                 }
 
-                int indexProximo = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusEpic * 100);
+                int focusCopies = (int)(UIConfig.Instance.GetLootBoxConfig().GetInventoryLootBox().percentFocusEpic * 100);
                 if (curBoxType.Equals(BOX_TYPE.PROXIMO_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.PROXIMO_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
@@ -481,7 +481,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.TEMPEST_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.TEMPEST_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
@@ -490,7 +490,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.CORVUS_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.CORVUS_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
@@ -499,7 +499,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
                 }
                 else if (curBoxType.Equals(BOX_TYPE.CRYO_BOX))
                 {
-                    for (int index = 0; index < indexProximo; index++)
+                    for (int index = 0; index < focusCopies; index++)
                     {
                         UIReward itemReward = new UIReward(ITEM_NAME.CRYO_PIECES, 1);
                         itemReward.itemType = ITEM_TYPE.EPIC;
@@ -760,13 +760,13 @@ public class LootBoxController : SingletonLayer<LootBoxController>
             switch (item.itemType)
             {
                 case ITEM_TYPE.COMMON:
-                    AnalyticDataCollector.Instance.GachaGetItem(1, 0, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? (int)item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? (int)item.sumReward : 0);
+                    AnalyticDataCollector.Instance.GachaGetItem(1, 0, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? item.sumReward : 0);
                     break;
                 case ITEM_TYPE.RARE:
-                    AnalyticDataCollector.Instance.GachaGetItem(0, 1, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? (int)item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? (int)item.sumReward : 0);
+                    AnalyticDataCollector.Instance.GachaGetItem(0, 1, 0, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? item.sumReward : 0);
                     break;
                 case ITEM_TYPE.EPIC:
-                    AnalyticDataCollector.Instance.GachaGetItem(0, 0, 1, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? (int)item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? (int)item.sumReward : 0);
+                    AnalyticDataCollector.Instance.GachaGetItem(0, 0, 1, item.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT) ? item.sumReward : 0, item.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) ? item.sumReward : 0);
                     break;
             }
         }
@@ -778,9 +778,9 @@ public class LootBoxController : SingletonLayer<LootBoxController>
     /// <summary>
     /// Regenerates listRewardBox in place, so it must run before anything reads the rewards.
     /// </summary>
-    private void AddList4BoxFocus(int sumBox, BOX_TYPE bt)
+    private void AddList4BoxFocus(int sumBox, BOX_TYPE boxType)
     {
-        if (GameData.Instance.dataKeeper.CountMap4Focus(bt, 1))
+        if (GameData.Instance.dataKeeper.CountMap4Focus(boxType, 1))
         {
             GenerateListRewardOpenBox(sumBox, false, true);
         }
@@ -1016,8 +1016,8 @@ public class LootBoxController : SingletonLayer<LootBoxController>
 
     public void NextBox_OnClick()
     {
-        // canChangeShip is false until Start finishes, so earlier clicks only play the sound.
-        if (curIdBox + 1 < MAX_NUMBER_BOX && canChangeShip)
+        // canChangeBox is false until Start finishes, so earlier clicks only play the sound.
+        if (curIdBox + 1 < MAX_NUMBER_BOX && canChangeBox)
         {
             curIdBox++;
             SelectBox_OnClick(curIdBox);
@@ -1030,7 +1030,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
 
     public void PreBox_OnClick()
     {
-        if (curIdBox > 0 && canChangeShip)
+        if (curIdBox > 0 && canChangeBox)
         {
             curIdBox--;
             SelectBox_OnClick(curIdBox);
@@ -1161,11 +1161,11 @@ public class LootBoxController : SingletonLayer<LootBoxController>
             UIPlayerInfor.Instance.AddReward(listRewardBox[i].itemReward, amount);
             if (rewardItem.itemReward.Equals(ITEM_NAME.GOLD_SMALL_AMOUNT))
             {
-                AnalyticDataCollector.Instance.EarnGold(Earn_gold.gacha, (int)rewardItem.sumReward);
+                AnalyticDataCollector.Instance.EarnGold(Earn_gold.gacha, rewardItem.sumReward);
             }
             else if (rewardItem.itemReward.Equals(ITEM_NAME.CRYSTAL_SMALL_AMOUNT) || rewardItem.itemReward.Equals(ITEM_NAME.CRYSTAL_MEDIUM_AMOUNT))
             {
-                AnalyticDataCollector.Instance.EarnGem(Earn_crystal.gacha, (int)rewardItem.sumReward);
+                AnalyticDataCollector.Instance.EarnGem(Earn_crystal.gacha, rewardItem.sumReward);
             }
         }
     }
@@ -1179,17 +1179,17 @@ public class LootBoxController : SingletonLayer<LootBoxController>
             {
                 // The popup gets its own copy, so the next draw, which clears listRewardBox, does
                 // not empty the list the popup shows.
-                List<UIReward> temp = new List<UIReward>();
+                List<UIReward> popupRewards = new List<UIReward>();
 
                 UIPlayerInfor.Instance.AddCrystal(-reqCrystalOpen5Box);
                 AnalyticDataCollector.Instance.OpenlootBox((int)reqCrystalOpen5Box, 5, isFree, isWatchAds);
                 GenItemLootBox(5);
-                temp.AddRange(listRewardBox);
+                popupRewards.AddRange(listRewardBox);
                 AddReward();
                 UpdateUI();
                 PopupOpen5Box popup = LayerManager.CreateLayer<PopupOpen5Box>();
                 popup.Show(LAYER_TYPE.POPUP);
-                popup.SetContentOpenBox(temp, curBoxType);
+                popup.SetContentOpenBox(popupRewards, curBoxType);
                 popup.SetActOpen1Another(Open1Box_OnClick);
                 popup.SetActOpen5Another(Open5Box_OnClick);
             }
@@ -1209,17 +1209,17 @@ public class LootBoxController : SingletonLayer<LootBoxController>
         }
         else
         {
-            List<UIReward> temp = new List<UIReward>();
+            List<UIReward> popupRewards = new List<UIReward>();
             AnalyticDataCollector.Instance.OpenlootBox((int)reqCrystalOpen5Box, 5, isFree, isWatchAds);
             GenItemLootBox(5);
-            temp.AddRange(listRewardBox);
+            popupRewards.AddRange(listRewardBox);
             AddReward();
             // The five free boxes are spent only after the rewards are drawn and granted.
             GameData.Instance.dataKeeper.AddFreeSupplyBox(-5);
             UpdateUI();
             PopupOpen5Box popup = LayerManager.CreateLayer<PopupOpen5Box>();
             popup.Show(LAYER_TYPE.POPUP);
-            popup.SetContentOpenBox(temp, curBoxType);
+            popup.SetContentOpenBox(popupRewards, curBoxType);
             popup.SetActOpen1Another(Open1Box_OnClick);
             popup.SetActOpen5Another(Open5Box_OnClick);
         }

@@ -382,16 +382,16 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
             {
                 if (GameObject.Find("PopupAnnouncement(Clone)") == null && GameObject.Find("PopupUserInfor(Clone)") == null)
                 {
-                    bool flag = false;
+                    bool popupWasOpen = false;
                     for (int i = 0; i < popupPurchases.childCount; i++)
                     {
                         if (popupPurchases.GetChild(i).gameObject.activeSelf)
                         {
-                            flag = true;
+                            popupWasOpen = true;
                         }
                         popupPurchases.GetChild(i).gameObject.SetActive(false);
                     }
-                    if (!flag)
+                    if (!popupWasOpen)
                     {
                         UINavigatorController.instance.SwitchTab(TAB_TYPE.TAB_PLAY);
                     }
@@ -803,9 +803,9 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
         return timeCreatePack;
     }
 
-    private void ButtonItemSupplyShopPressed(GameObject go, int id)
+    private void ButtonItemSupplyShopPressed(GameObject item, int id)
     {
-        mIndexItemSupplySelect = int.Parse(go.name);
+        mIndexItemSupplySelect = int.Parse(item.name);
         if (mIndexItemSupplySelect < mSupplyKeeper.mListItemSupplyProperties.Count)
         {
             ItemSupplyProperties itemSupplyProperties = mSupplyKeeper.mListItemSupplyProperties[mIndexItemSupplySelect];
@@ -820,8 +820,8 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
             }
             Tooltip tooltip = toolTip.GetComponent<Tooltip>();
             tooltip.SetHideSelf();
-            var v3 = go.transform.position;
-            tooltip.Show(new Vector3(v3.x, v3.y - 0.5f, 0));
+            var itemPosition = item.transform.position;
+            tooltip.Show(new Vector3(itemPosition.x, itemPosition.y - 0.5f, 0));
             tooltip.SetContent(UILocalization.Instance.GetLocalizedValue(Static.GetTooltipTextby(itemSupplyProperties.itemName), tooltip.TextContent));
 
             tooltip.SetHideTouchOut();
@@ -845,10 +845,10 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
         }
     }
 
-    public void ItemSupplyOnClick(GameObject go)
+    public void ItemSupplyOnClick(GameObject item)
     {
         OutGameSound.Instance.PlaySoundClickButton();
-        mIndexItemSupplySelect = int.Parse(go.name);
+        mIndexItemSupplySelect = int.Parse(item.name);
         if (mIndexItemSupplySelect < mSupplyKeeper.mListItemSupplyProperties.Count)
         {
             ItemSupplyProperties itemSupplyProperties = mSupplyKeeper.mListItemSupplyProperties[mIndexItemSupplySelect];
@@ -1217,10 +1217,10 @@ public class ShopCrystalSupplyController : SingletonLayer<ShopCrystalSupplyContr
         }
     }
 
-    public void ItemCrystalsPacksOnClick(GameObject go)
+    public void ItemCrystalsPacksOnClick(GameObject pack)
     {
         OutGameSound.Instance.PlaySoundClickButton();
-        ItemCrystalsPacksData itemCrystalsPacksData = go.GetComponent<ItemCrystalsPacksData>();
+        ItemCrystalsPacksData itemCrystalsPacksData = pack.GetComponent<ItemCrystalsPacksData>();
         mItemCrystalsPacksDataSelect = itemCrystalsPacksData;
         switch (itemCrystalsPacksData.typeCrystalsPacks)
         {
