@@ -1150,8 +1150,7 @@ public class LootBoxController : SingletonLayer<LootBoxController>
         for (int i = 0; i < listRewardBox.Count; i++)
         {
             UIReward rewardItem = listRewardBox[i];
-            // The cast drops any fraction, so 1.5 becomes 1.
-            int amount = (int)listRewardBox[i].sumReward;
+            int amount = listRewardBox[i].sumReward;
             if (UIConfig.Instance.GetBuffConfig().GetConfig(listRewardBox[i].itemReward) != null)
             {
                 // Rewards that have a buff config are granted as leftHour times the amount; 2 with
