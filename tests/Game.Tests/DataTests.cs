@@ -91,9 +91,10 @@ public class DataTests
         Assert.Equal(4, dk.GetItemQuantity("TEMPEST_PIECES"));
         Assert.InRange(dk.GetBuffRemainTime("GOLD_BOOST"), 24 * 3600 - 5, 24 * 3600);
 
-        dk.AddBuffTime("HERO_GALAXY", 1.5f / 3600);
-        Assert.Equal(1, dk.GetBuffRemainTime("HERO_GALAXY"));
-        System.Threading.Thread.Sleep(2100);
+        // Whole seconds of the clock: 2 s added read back as 2, or 1 once a second has turned.
+        dk.AddBuffTime("HERO_GALAXY", 2.5f / 3600);
+        Assert.InRange(dk.GetBuffRemainTime("HERO_GALAXY"), 1, 2);
+        System.Threading.Thread.Sleep(3100);
         Assert.Equal(0, dk.GetBuffRemainTime("HERO_GALAXY"));
     }
 
