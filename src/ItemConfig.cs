@@ -30,25 +30,25 @@ public class ItemConfig {
 
         for (int i = 0; i < itemConfigs.listItemShipPiece.Count; i++)
         {
-            var item = itemConfigs.listItemShipPiece.ToArray()[i];
+            var item = itemConfigs.listItemShipPiece[i];
             dicItemPieceShip.Add(item.itemName, item);
         }
 
         for (int i = 0; i < itemConfigs.listItemTraining.Count; i++)
         {
-            var item = itemConfigs.listItemTraining.ToArray()[i];
+            var item = itemConfigs.listItemTraining[i];
             dicItemSkill.Add(item.itemName, item);
         }
 
         for (int i = 0; i < itemConfigs.listItemOther.Count; i++)
         {
-            var item = itemConfigs.listItemOther.ToArray()[i];
+            var item = itemConfigs.listItemOther[i];
             dicItemOther.Add(item.itemName, item);
         }
 
         for (int i = 0; i < itemConfigs.listDronePart.Count; i++)
         {
-            var item = itemConfigs.listDronePart.ToArray()[i];
+            var item = itemConfigs.listDronePart[i];
             dicItemDronePart.Add(item.itemName, item);
         }
 

@@ -54,7 +54,7 @@ public class UIPlayerData
     {
         for (int i = 0; i < listSkill.Count; i++)
         {
-            OwnedSkill skill = listSkill.ToArray()[i];
+            OwnedSkill skill = listSkill[i];
             string idKey = OwnedSkill.KEY_STORE_SKILL.Replace("@?@", skill.nameSkill.ToString());
             string levelKey = OwnedSkill.KEY_STORE_LEVEL_SKILL.Replace("@?@", skill.nameSkill.ToString());
             string powerKey = OwnedSkill.KEY_STORE_POWER_SKILL.Replace("@?@", skill.nameSkill.ToString());

@@ -13,12 +13,12 @@ public class UnlockProgConfig {
         dicUnlockLevel = new Dictionary<UNLOCK_PROGRESS, int>();
         for (int i = 0; i < _inventUnlock.listUnlockConfig.Count; i++)
         {
-            UnlockConfig newConfig = _inventUnlock.listUnlockConfig[i];
-            for (int j = 0; j < newConfig.listUnlock.Count; j++)
+            UnlockConfig unlockConfig = _inventUnlock.listUnlockConfig[i];
+            for (int j = 0; j < unlockConfig.listUnlock.Count; j++)
             {
                 // Add throws if a feature is listed under two levels, so each feature must appear
                 // once across all entries.
-                dicUnlockLevel.Add(newConfig.listUnlock[j], newConfig.level);
+                dicUnlockLevel.Add(unlockConfig.listUnlock[j], unlockConfig.level);
             }
             
         }
@@ -52,11 +52,11 @@ public class UnlockProgConfig {
         // A feature with no entry reports level 0.
         return 0;
     }
-    public int GetLevelUnlockProgress(UNLOCK_PROGRESS levelUnlock)
+    public int GetLevelUnlockProgress(UNLOCK_PROGRESS unlockProgress)
     {
-        if (dicUnlockLevel.ContainsKey(levelUnlock))
+        if (dicUnlockLevel.ContainsKey(unlockProgress))
         {
-            return dicUnlockLevel[levelUnlock];
+            return dicUnlockLevel[unlockProgress];
         }
 
         return 0;
