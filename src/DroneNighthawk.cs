@@ -24,10 +24,9 @@ public class DroneNighthawk : BaseDrone {
 	protected override void Start() {
 		base.Start();
 		// The pooled muzzle effect is parented to the gun so it follows the drone.
-		var muzzleEffect = Pooling.Instance.SpawnObject("NighthawkRailGunShoot", "Effects/").GetComponent<ParticleSystem>();
-		muzzleEffect.transform.SetParent(gun);
-		muzzleEffect.transform.localPosition = Vector3.zero;
-		shootEffect = muzzleEffect;
+		shootEffect = Pooling.Instance.SpawnObject("NighthawkRailGunShoot", "Effects/").GetComponent<ParticleSystem>();
+		shootEffect.transform.SetParent(gun);
+		shootEffect.transform.localPosition = Vector3.zero;
 	}
 	
 	void OnEnable() {

@@ -75,8 +75,7 @@ public class UpgradeConfig {
 
     public float GetInforGoldToUpLevelSkill(int level,int idSkill)
     {
-        UpgradeTraining skill = _listTraining[idSkill];
-        return skill.base_gold_to_up_level;
+        return _listTraining[idSkill].base_gold_to_up_level;
     }
 
     // lấy id con tàu
